@@ -1,0 +1,1 @@
+using Selnevel.IJ.Common.ViewModel.Base;using System.Text;namespace Selnevel.IJ.EvleBex.WPF.Route{public class EspInstallGaRouteNavigator:RouteNavigatorBase{public override string GetNextViewModelName()=>"CheckPowerSupplyViewModel";}}

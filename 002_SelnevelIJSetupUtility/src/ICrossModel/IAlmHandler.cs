@@ -1,0 +1,12 @@
+/*
+ * Host-implemented ALM sender, with library path and consent setters, driven by CrossModelHandler.
+ */
+namespace Selnevel.IJ.Setup.Utility.ICrossModel
+{
+    public interface IAlmHandler
+    {
+        void CollectAndSendAlm();
+        void SetDllPath(string dllPath);
+        void SetIsAgreeSendALM(bool isAgreeSendALM);
+	}
+}

@@ -1,0 +1,10 @@
+/*
+ * Extends IUsageInfo with a boolean IsAlmTagName check decided by the implementer.
+ */
+namespace Selnevel.IJ.Setup.Utility.ICrossModel
+{
+    public interface IAlmUsageInfo :IUsageInfo
+    {
+        bool IsAlmTagName();
+    }
+}

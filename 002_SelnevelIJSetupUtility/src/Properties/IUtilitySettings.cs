@@ -1,0 +1,13 @@
+/*
+ * Host-supplied settings that UtilitySettings reads for the executing language ID.
+ */
+namespace Selnevel.IJ.Setup.Utility.Properties
+{
+    public interface IUtilitySettings
+    {
+		/// <summary>
+		/// 実行言語ID
+		/// </summary>
+		string ExeLangID { get; set; }
+	}
+}

@@ -1,0 +1,12 @@
+/*
+ * Exposes the host-set language ID, falling back to "1033" while Settings or its value is null.
+ */
+namespace Selnevel.IJ.Setup.Utility.Properties
+{
+    public static class UtilitySettings
+    {
+        public static IUtilitySettings Settings { get; set; }
+
+        public static string ExeLangID => Settings?.ExeLangID ?? "1033";
+    }
+}

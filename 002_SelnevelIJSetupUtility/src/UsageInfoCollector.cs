@@ -1,0 +1,57 @@
+/*
+ * Keeps the latest UsageInfo for each tag name in one static list, ordered by first appearance,
+ * and clears the values of listed tags at setup start.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Selnevel.IJ.Setup.Utility
+{
+    /// <summary>
+    /// ALMにて、値を収集する機能
+    /// </summary>
+    public static class UsageInfoCollector
+    {
+        public static IReadOnlyList<string> ResetOnSetupStartList { get; internal set; }
+        public static List<UsageInfo> CollectedValues { get; } = new List<UsageInfo>();
+
+        /// <summary>
+        /// ALM値の記録を行いたい
+        /// </summary>
+        /// <param name="usageInfo">ALM送信する値</param>
+        public static void Collect(UsageInfo usageInfo)
+        {
+            if (usageInfo == null)
+            {
+                throw new ArgumentNullException(nameof(usageInfo));
+            }
+
+            // Tags compare by exact, case-sensitive string equality; a new tag is appended, and a
+            // known tag's entry is replaced by the given object at the same position.
+            if (CollectedValues.FirstOrDefault(a => a.TagName == usageInfo.TagName) == null)
+            {
+                CollectedValues.Add(usageInfo);
+                return;
+            }
+
+            int index = CollectedValues.FindIndex(info => info.TagName == usageInfo.TagName);
+            CollectedValues[index] = usageInfo;
+        }
+
+        internal static void ResetOnSetupStart()
+        {
+            // Without a list set through CrossModelHandler.InitializeAlmResetList, nothing is
+            // reset.
+            if (ResetOnSetupStartList == null) return;
+
+            foreach (UsageInfo usage in CollectedValues)
+            {
+                if (ResetOnSetupStartList.Contains(usage.TagName))
+                {
+                    usage.Reset();
+                }
+            }
+        }
+    }
+}

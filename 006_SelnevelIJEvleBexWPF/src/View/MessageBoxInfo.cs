@@ -1,0 +1,63 @@
+/*
+ * Holds one message box's button and icon types plus the resource names of its texts. Update
+ * resolves those names against the View resource properties for the current culture.
+ */
+using System.Reflection;
+using Selnevel.IJ.EvleBex.WPF.View.Properties;
+using System.Windows;
+
+namespace Selnevel.IJ.EvleBex.WPF.View
+{
+    /// <summary>
+    /// MSetupのメッセージボックスに必要な情報を格納するクラス
+    /// </summary>
+    public class MessageBoxInfo
+    {
+        public MessageBoxInfo(string mainMessageID, string captionID, MessageBoxButton buttonType, MessageBoxImage iconType)
+        {
+            this.MainMessageID = mainMessageID;
+            this.CaptionID = captionID;
+            this.ButtonType = buttonType;
+            this.IconType = iconType;
+        }
+
+        public string MainMessage { get; set; }
+
+        public string Caption { get; set; }
+
+        public MessageBoxButton ButtonType { get; }
+
+        public MessageBoxImage IconType { get; }
+
+        private string MainMessageID { get; }
+
+        private string CaptionID { get; }
+
+        /// <summary>
+        /// 現在のカルチャ情報に整合した文言に更新する
+        /// </summary>
+        internal MessageBoxInfo Update()
+        {
+            // Each text falls back to its resource name when no property matches, and a matching
+            // property that is not a string yields null. The instance is changed in place and
+            // returned, so the call can be chained.
+            MainMessage = MainMessageID;
+            Caption = CaptionID;
+
+            foreach (var prop in typeof(Resources).GetProperties())
+            {
+                if(prop.Name == MainMessageID)
+                {
+                    MainMessage = prop.GetValue(typeof(Resources)) as string;
+                }
+
+                if(prop.Name == CaptionID)
+                {
+                    Caption = prop.GetValue(typeof(Resources)) as string;
+                }
+            }
+
+            return this;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+/*
+ * Interface-choice screen for wireless connection; like the other choice screens, it derives from
+ * DirectionFocusUserControl and only loads its XAML.
+ */
+using Selnevel.IJ.EvleBex.WPF.ViewModel.MyUserControl;
+using System.Windows.Controls;
+
+namespace Selnevel.IJ.EvleBex.WPF.View.Views
+{
+    /// <summary>
+    /// SelectIFForWirelessView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class SelectIFForWirelessView : DirectionFocusUserControl
+    {
+        public SelectIFForWirelessView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,29 @@
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
+{
+    /// <summary>
+    /// APP側誘導判定結果
+    /// </summary>
+    public enum AppCLSInductionResult
+    {
+        /// <summary>
+        /// 空文字
+        /// </summary>
+        Empty = 0,
+
+        /// <summary>
+        /// 誘導アリ(モバイルホットスポット)
+        /// </summary>
+        Executable = 1,
+
+        /// <summary>
+        /// 判定不能
+        /// </summary>
+        Indeterminant = 2,
+
+        /// <summary>
+        /// 誘導ナシ(ディレクト）
+        /// </summary>
+        NotExecutable = 3
+    }
+
+}

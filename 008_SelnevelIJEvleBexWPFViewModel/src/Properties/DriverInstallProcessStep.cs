@@ -1,0 +1,33 @@
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
+{
+    /// <summary>
+    /// ドライバーインストールのステータス
+    /// </summary>
+    public enum DriverInstallProcessStep
+    {
+        /// <summary>
+        /// 空
+        /// </summary>
+        Empty = 0,
+
+        /// <summary>
+        /// ドライバインストール
+        /// </summary>
+        DriverInstalling = 1,
+
+        /// <summary>
+        /// 印刷可能か確認
+        /// </summary>
+        ConnectionChecking = 2,
+
+        /// <summary>
+        /// プリンタキューの作成
+        /// </summary>
+        QueueCreating = 3,
+
+        /// <summary>
+        /// 処理完了
+        /// </summary>
+        ProcessComplete = 4
+    }
+}

@@ -1,0 +1,28 @@
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
+{
+    /// <summary>
+    /// 　IP検索種別
+    /// </summary>
+    public enum IPSearchType
+    {
+        /// <summary>
+        /// 空
+        /// </summary>
+        Empty = 0,
+
+        /// <summary>
+        /// IPv4
+        /// </summary>
+        IPv4 = 1,
+
+        /// <summary>
+        /// IPv6
+        /// </summary>
+        IPv6 = 2,
+
+        /// <summary>
+        /// ホスト名
+        /// </summary>
+        Hostname = 3
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Direction of a page visit; ActivityRegistrant records OnNext or OnBack, and Empty is the zero
+ * default.
+ */
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
+{
+    public enum NavigateState
+    {
+        Empty = 0,
+
+        OnBack,
+
+        OnNext
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * View-side hook that view models call to have resources changed.
+ */
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces
+{
+    public interface IResourceHandler
+    {
+        void ChangeResource();
+    }
+}

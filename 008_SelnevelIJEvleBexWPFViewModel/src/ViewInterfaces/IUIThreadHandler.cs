@@ -1,0 +1,14 @@
+/*
+ * Runs an action, or a function returning its result, on the UI thread.
+ */
+using System;
+
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces
+{
+    public interface IUIThreadHandler
+    {
+        void RunOnUIThread(Action action);
+
+        T RunOnUIThread<T>(Func<T> func);
+    }
+}

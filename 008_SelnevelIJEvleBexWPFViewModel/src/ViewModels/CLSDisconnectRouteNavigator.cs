@@ -1,0 +1,20 @@
+/*
+ * After the CLS disconnect screen, the route always leads to the TRL web manual, the same end
+ * point as CLS failure.
+ */
+using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
+    /// <summary>
+    /// CLS断操作に関するRouteNavigator
+    /// </summary>
+    internal class CLSDisconnectRouteNavigator : RouteNavigatorBase {
+        /// <summary>
+        /// 次の画面名を取得する
+        /// </summary>
+        /// <returns></returns>
+        internal override string GetNextViewModelName() {
+            return "WebTRLManualViewModel";
+        }
+    }
+}

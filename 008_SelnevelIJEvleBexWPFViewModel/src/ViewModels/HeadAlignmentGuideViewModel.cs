@@ -1,0 +1,16 @@
+using Selnevel.IJ.Common.Utility;
+using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
+
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
+{
+    /// <summary>
+    /// Head Alignment Guide ViewModel.
+    /// </summary>
+    public class HeadAlignmentGuideViewModel : EvleBexViewModelBase
+    {
+        /// <inheritdoc/>
+        public HeadAlignmentGuideViewModel(params object[] objectArgs) : base(objectArgs)
+        {
+        }
+    }
+}

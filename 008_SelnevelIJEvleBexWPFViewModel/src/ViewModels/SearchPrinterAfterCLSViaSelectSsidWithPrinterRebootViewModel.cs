@@ -1,0 +1,20 @@
+using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common;
+
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
+{
+    /// <summary>
+    /// The View Model class for web-tru-cls-waitingmsg screen registered for select wireless
+    /// </summary>
+    public class SearchPrinterAfterCLSViaSelectSsidWithPrinterRebootViewModel : SearchPrinterAfterCLSWithPrinterRebootViewModel
+    {
+        /// <summary>
+        /// Initializes a new instance of the SearchPrinterAfterCLSViaSelectSsidWithPrinterRebootViewModel class.
+        /// </summary>
+        /// <param name="objectArgs">Default parameter</param>
+        public SearchPrinterAfterCLSViaSelectSsidWithPrinterRebootViewModel(object[] objectArgs)
+            : base(objectArgs)
+        {
+        }
+    }
+}

@@ -1,0 +1,28 @@
+/*
+ * Leaves the setup complete screen for FinishRebootPCViewModel when the PreNextProcess entry
+ * recorded a boxed true, and for FinishViewModel otherwise, including false or null. First throws
+ * if no PreNextProcess entry exists.
+ */
+using System.Linq;
+using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+
+namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
+{
+    /// <summary>
+    /// セットアップ完了画面の次画面を扱うクラス
+    /// SetupCompleteViewModelに対してRouteNavigationAttributeに指定します。
+    /// </summary>
+    internal class SetupCompleteRouteNavigator : RouteNavigatorBase
+    {
+        internal override string GetNextViewModelName()
+        {
+            if (Equals(ActivityHistory.LastProcessListAsClone.First(vp => vp.ProcessName == "PreNextProcess")
+                .ProcessResult,
+                true))
+            {
+                return nameof(FinishRebootPCViewModel);
+            }
+            return nameof(FinishViewModel);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Selnevel.IJ.EvleBex.WPF.View.PopupViews
+{
+    using Common.View.Views;
+
+    /// <summary>
+    /// CommonEULAPopupView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class CommonEULAPopupView : DisposableViewBase
+    {
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public CommonEULAPopupView()
+        {
+            // InitializeComponent builds the controls declared in the XAML and must run first.
+            // Both dispose overrides stay empty because this view owns no resources to release.
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Disposeメソッド : Managedリソース 解放用オーバーライド
+        /// </summary>
+        protected override void DisposeManagedResources()
+        {
+        }
+
+        /// <summary>
+        /// Disposeメソッド : Unmanagedリソース 解放用オーバーライド
+        /// </summary>
+        protected override void DisposeUnmanagedResources()
+        {
+        }
+    }
+}

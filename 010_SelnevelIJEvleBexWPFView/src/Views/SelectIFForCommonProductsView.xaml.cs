@@ -1,0 +1,19 @@
+using Selnevel.IJ.Common.View.Views;
+
+
+namespace Selnevel.IJ.EvleBex.WPF.View.Views
+{
+    /// <summary>
+    /// SelectIFForCommonProductsView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class SelectIFForCommonProductsView : DirectionFocusUserControl
+    {
+        /// <summary>
+        /// Holds no logic of its own; the layout is an empty grid.
+        /// </summary>
+        public SelectIFForCommonProductsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
