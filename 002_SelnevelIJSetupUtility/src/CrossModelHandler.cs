@@ -10,10 +10,11 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
-using Selnevel.IJ.Setup.Utility.ICrossModel;
+using Selnevel.IJ.Common.Utility.ICrossModel;
 
-namespace Selnevel.IJ.Setup.Utility
+namespace Selnevel.IJ.Common.Utility
 {
     /// <summary>
     /// 他モデルとの通信を扱う
@@ -138,36 +139,20 @@ namespace Selnevel.IJ.Setup.Utility
         }
 
         /// <summary>
-        /// 対象装置の取得関数をセット
+        /// ユーザーの国コードを取得する
         /// </summary>
-        /// <param name="func">対象装置名を返す関数</param>
-        public static void SetAppAnalyzeDeviceFunc(Func<string> func)
+        /// <returns>国コード（ハンドラ未設定時は空文字）</returns>
+        public static string GetUserLocaleCountryCode()
         {
-            AppAnalyzeHandler?.SetTargetDeviceFunc(func);
+            return AppAnalyzeHandler?.GetUserLocaleCountryCode() ?? string.Empty;
         }
         #endregion
 
         #region アプリケーション使用状況データ送信
         /// <summary>
-        /// アプリケーション使用状況データ送信（画面）
+        /// Number of queued sends whose task has not finished yet.
         /// </summary>
-        /// <param name="screen">画面名</param>
-        public static void CollectAndSendGaScreen(string screen)
-        {
-            // The lambda reads AppAnalyzeHandler when the task runs, not when this method is
-            // called, so a handler installed or replaced in between is the one used.
-            _ = Task.Run(() => { AppAnalyzeHandler?.CollectAndSendScreen(screen); });
-        }
-
-        /// <summary>
-        /// アプリケーション使用状況データ送信（画面）
-        /// </summary>
-        /// <param name="screen">画面名＋画面のアクション名</param>
-        /// <param name="option">オプション</param>
-        public static void CollectAndSendGaScreen(string screen, string option)
-        {
-            _ = Task.Run(() => { AppAnalyzeHandler?.CollectAndSendScreen(screen, option); });
-        }
+        private static int appAnalyzeSendCount;
 
         /// <summary>
         /// アプリケーション使用状況データ送信（イベント）
@@ -175,17 +160,39 @@ namespace Selnevel.IJ.Setup.Utility
         /// <param name="eventType">イベントの種類</param>
         public static void CollectAndSendEvent(string eventType)
         {
-            _ = Task.Run(() => { AppAnalyzeHandler?.CollectAndSendEvent(eventType); });
+            CollectAndSendGaEvent(eventType);
         }
 
         /// <summary>
         /// アプリケーション使用状況データ送信（イベント）
         /// </summary>
-        /// <param name="eventType">イベントの種類</param>
-        /// <param name="option">オプション</param>
-        public static void CollectAndSendEvent(string eventType, string option)
+        /// <param name="eventName">イベント名</param>
+        /// <param name="eventParamDictionary">イベントパラメータ（登録済みの値より優先）</param>
+        public static void CollectAndSendGaEvent(string eventName, Dictionary<string, object> eventParamDictionary = null)
         {
-            _ = Task.Run(() => { AppAnalyzeHandler?.CollectAndSendEvent(eventType, option); });
+            // The lambda reads AppAnalyzeHandler when the task runs, not when this method is
+            // called, so a handler installed or replaced in between is the one used.
+            Interlocked.Increment(ref appAnalyzeSendCount);
+            _ = Task.Run(() =>
+            {
+                try
+                {
+                    if (eventParamDictionary == null) AppAnalyzeHandler?.CollectAndSendEvent(eventName);
+                    else AppAnalyzeHandler?.CollectAndSendEvent(eventName, eventParamDictionary);
+                }
+                finally
+                {
+                    Interlocked.Decrement(ref appAnalyzeSendCount);
+                }
+            });
+        }
+
+        /// <summary>
+        /// 送信待ちのアプリケーション使用状況データが残っているか
+        /// </summary>
+        public static bool IsAppAnalyzeSendRemains()
+        {
+            return Volatile.Read(ref appAnalyzeSendCount) > 0;
         }
         #endregion
 

@@ -7,9 +7,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Selnevel.IJ.Setup.Utility.Properties;
+using Selnevel.IJ.Common.Utility.Properties;
 
-namespace Selnevel.IJ.Setup.Utility
+namespace Selnevel.IJ.Common.Utility
 {
     public static class GeneralPurposeOperator
     {
@@ -19,12 +19,25 @@ namespace Selnevel.IJ.Setup.Utility
         /// <returns></returns>
         public static string AddStringLRM(string str)
         {
-            // Any other language ID returns str unchanged, null included; for Arabic, "ab" becomes
+            // A language ID outside the right-to-left list (Arabic while no list is set) returns str
+            // unchanged, null included; for Arabic, "ab" becomes
             // LRM + "ab" + LRM.
-            return UtilitySettings.ExeLangID != UtilityConstants.ArabicLangID
+            bool isRtl = UtilityConstants.Constants?.RTLLangIDList?.Contains(UtilitySettings.ExeLangID)
+                ?? UtilitySettings.ExeLangID == UtilityConstants.ArabicLangID;
+            return !isRtl
                     ? str
                     // ""=>"‎" LRMは画面には表示されない見えない文字
                     : UtilityConstants.LeftToRightMark + str + UtilityConstants.LeftToRightMark;
+        }
+
+        /// <summary>
+        /// UTF-8のバイト列を文字列にする（最初のNUL以降は捨てる）
+        /// </summary>
+        public static string ConvertByteToStringUtf8(byte[] bytes)
+        {
+            if (bytes == null) return string.Empty;
+            int length = Array.IndexOf(bytes, (byte)0);
+            return System.Text.Encoding.UTF8.GetString(bytes, 0, length < 0 ? bytes.Length : length);
         }
 
         /// <summary>

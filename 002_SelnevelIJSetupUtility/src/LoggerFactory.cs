@@ -2,38 +2,32 @@
  * Holds one process-wide logger and proxy factory, set by Initialize; each call replaces the
  * previous pair, and before the first call GetLogger returns null.
  */
-using Selnevel.IJ.Setup.Utility.ICrossModel;
+using Selnevel.IJ.Common.Utility.ICrossModel;
 
-namespace Selnevel.IJ.Setup.Utility
+namespace Selnevel.IJ.Common.Utility
 {
-    public class LoggerFactory
+    public static class LoggerFactory
     {
-        private static LoggerFactory loggerFactory;
-        private readonly ILogHandler logger;
-        private readonly IAutoLogProxyFactory autoLogProxyFactory;
-
-        private LoggerFactory(ILogHandler logger, IAutoLogProxyFactory autoLogProxyFactory)
-        {
-            this.logger = logger;
-            this.autoLogProxyFactory = autoLogProxyFactory;
-        }
+        private static ILogHandler logger;
+        private static IAutoLogProxyFactory autoLogProxyFactory;
 
         /// <summary>
         /// ログ出力機能の初期化
         /// </summary>
         public static void Initialize(ILogHandler logger, IAutoLogProxyFactory autoLogProxyFactory)
         {
-            loggerFactory = new LoggerFactory(logger, autoLogProxyFactory);
+            LoggerFactory.logger = logger;
+            LoggerFactory.autoLogProxyFactory = autoLogProxyFactory;
         }
 
         /// <summary>
         /// Falls back to the unwrapped instance when Initialize has not run, when the proxy factory
         /// is null, or when it returns null.
         /// </summary>
-        public static T CreateAutoLogger<T>(T originalInstance) where T : class => loggerFactory?.CreateAutoLogProxy(originalInstance) ?? originalInstance;
+        public static T CreateAutoLogger<T>(this T originalInstance) where T : class => CreateAutoLogProxy(originalInstance) ?? originalInstance;
 
-        public static ILogHandler GetLogger() => loggerFactory?.logger;
+        public static ILogHandler GetLogger() => logger;
 
-        private T CreateAutoLogProxy<T>(T originalInstance) where T : class => autoLogProxyFactory?.CreateAutoLogProxy(originalInstance, logger);
+        private static T CreateAutoLogProxy<T>(T originalInstance) where T : class => autoLogProxyFactory?.CreateAutoLogProxy(originalInstance, logger);
     }
 }

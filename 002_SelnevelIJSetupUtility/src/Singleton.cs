@@ -5,7 +5,7 @@
 using System;
 using System.Collections.Concurrent;
 
-namespace Selnevel.IJ.Setup.Utility
+namespace Selnevel.IJ.Common.Utility
 {
     public class Singleton<T>
        where T : new()

@@ -7,9 +7,9 @@
  */
 using System;
 using System.Runtime.CompilerServices;
-using Selnevel.IJ.Setup.Utility.ICrossModel;
+using Selnevel.IJ.Common.Utility.ICrossModel;
 
-namespace Selnevel.IJ.Setup.Utility
+namespace Selnevel.IJ.Common.Utility
 {
     /// <summary>
     /// ALM tag, Tag valueを保持するクラス

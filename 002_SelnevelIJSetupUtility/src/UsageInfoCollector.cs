@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Selnevel.IJ.Setup.Utility
+namespace Selnevel.IJ.Common.Utility
 {
     /// <summary>
     /// ALMにて、値を収集する機能
@@ -37,6 +37,34 @@ namespace Selnevel.IJ.Setup.Utility
 
             int index = CollectedValues.FindIndex(info => info.TagName == usageInfo.TagName);
             CollectedValues[index] = usageInfo;
+        }
+
+        /// <summary>
+        /// 収集済みのUsageInfoのValueを出す
+        /// </summary>
+        /// <returns>収集結果（未収集時はnull）</returns>
+        public static object ExtractUsageInfoValue(string propertyName)
+        {
+            if (propertyName == null)
+            {
+                throw new ArgumentNullException(nameof(propertyName));
+            }
+
+            return CollectedValues.Find(u => u.TagName == propertyName)?.Value;
+        }
+
+        /// <summary>
+        /// 収集済みのUsageInfoのValueStrを出す
+        /// </summary>
+        /// <returns>収集結果（未収集時またはnull時はinitialValue）</returns>
+        public static string ExtractUsageInfoValueStr(string propertyName, string initialValue = null)
+        {
+            if (propertyName == null)
+            {
+                throw new ArgumentNullException(nameof(propertyName));
+            }
+
+            return CollectedValues.Find(u => u.TagName == propertyName)?.ValueStr ?? initialValue;
         }
 
         internal static void ResetOnSetupStart()

@@ -1,7 +1,7 @@
 /*
  * Host-implemented ALM sender, with library path and consent setters, driven by CrossModelHandler.
  */
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface IAlmHandler
     {

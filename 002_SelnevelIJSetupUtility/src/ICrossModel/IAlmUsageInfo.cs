@@ -1,7 +1,7 @@
 /*
  * Extends IUsageInfo with a boolean IsAlmTagName check decided by the implementer.
  */
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface IAlmUsageInfo :IUsageInfo
     {

@@ -1,26 +1,28 @@
 /*
- * Host-implemented analytics sender driven by CrossModelHandler: consent and a device-name
- * function are set, then screens and events are sent, each with an optional extra string.
+ * Host-implemented analytics sender driven by CrossModelHandler: consent is set, then events are
+ * sent, each with an optional parameter dictionary.
  */
-using System;
+using System.Collections.Generic;
 
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface IAppAnalyzeHandler
     {
 		#region GA
 
+		bool IsCollectAvailable { get; }
+
+		bool IsSendingAvailable { get; }
+
 		void SetAppAnalyzeAgreement(bool isAgree);
 
-        void SetTargetDeviceFunc(Func<string> func);
-
-		void CollectAndSendScreen(string screen);
-
-		void CollectAndSendScreen(string screen, string optStr);
+        string GetUserLocaleCountryCode();
 
         void CollectAndSendEvent(string eventType);
 
-        void CollectAndSendEvent(string eventType, string optStr);
+        void CollectAndSendEvent(string eventType, Dictionary<string, object> eventParamDictionary);
+
+        bool IsActive();
 
         #endregion
     }

@@ -2,7 +2,7 @@
  * Host-supplied factory that wraps an object in a logging proxy, given the logger that
  * LoggerFactory holds.
  */
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface IAutoLogProxyFactory
     {

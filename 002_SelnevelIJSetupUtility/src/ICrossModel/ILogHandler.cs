@@ -4,7 +4,7 @@
  */
 using System.Runtime.CompilerServices;
 
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface ILogHandler
     {

@@ -1,7 +1,7 @@
 /*
  * Host-implemented packet capture that CrossModelHandler starts and stops.
  */
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface IPacketLogger
     {

@@ -1,7 +1,7 @@
 /*
  * Contract for collecting telemetry data given as either text or an integer.
  */
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface ITelemetryHandler
     {

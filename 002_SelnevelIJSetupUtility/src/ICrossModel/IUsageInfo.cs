@@ -2,7 +2,7 @@
  * Update operations on a usage value: set it directly, compute it by function, or compute it only
  * once.
  */
-namespace Selnevel.IJ.Setup.Utility.ICrossModel
+namespace Selnevel.IJ.Common.Utility.ICrossModel
 {
     public interface IUsageInfo
     {

@@ -1,7 +1,7 @@
 /*
  * Host-supplied settings that UtilitySettings reads for the executing language ID.
  */
-namespace Selnevel.IJ.Setup.Utility.Properties
+namespace Selnevel.IJ.Common.Utility.Properties
 {
     public interface IUtilitySettings
     {

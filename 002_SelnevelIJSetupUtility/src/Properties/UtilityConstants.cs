@@ -1,14 +1,17 @@
 /*
  * Holds the language ID compared against for Arabic and the invisible left-to-right mark that
- * AddStringLRM wraps around text.
+ * AddStringLRM wraps around text; the host may set Constants with its list of right-to-left
+ * language IDs.
  */
-namespace Selnevel.IJ.Setup.Utility.Properties
+namespace Selnevel.IJ.Common.Utility.Properties
 {
     /// <summary>
     /// 定数
     /// </summary>
-    internal static class UtilityConstants
+    public static class UtilityConstants
     {
+        public static IUtilityConstants Constants { get; set; }
+
         #region 言語ID
 
         internal static string ArabicLangID { get; } = "1025";   // アラビア語

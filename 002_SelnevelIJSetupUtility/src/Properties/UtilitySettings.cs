@@ -1,7 +1,7 @@
 /*
  * Exposes the host-set language ID, falling back to "1033" while Settings or its value is null.
  */
-namespace Selnevel.IJ.Setup.Utility.Properties
+namespace Selnevel.IJ.Common.Utility.Properties
 {
     public static class UtilitySettings
     {

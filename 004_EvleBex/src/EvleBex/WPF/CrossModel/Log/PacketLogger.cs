@@ -12,11 +12,11 @@ using System.Linq;
 using System.Text;
 
 #region
-using Selnevel.IJ.Setup.Utility;
-using Selnevel.IJ.Setup.Utility.ICrossModel;
+using Selnevel.IJ.Common.Utility;
+using Selnevel.IJ.Common.Utility.ICrossModel;
 #endregion
 
-namespace EvleBex.WPF.CrossModel.Log
+namespace Selnevel.IJ.Common.Logger
 {
   public class PacketLogger : IPacketLogger
   {

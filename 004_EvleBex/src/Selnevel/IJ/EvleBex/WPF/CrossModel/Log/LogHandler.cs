@@ -16,11 +16,11 @@ using System.Text;
 using System.Threading;
 
 #region
-using Selnevel.IJ.Setup.Utility;
-using Selnevel.IJ.Setup.Utility.ICrossModel;
+using Selnevel.IJ.Common.Utility;
+using Selnevel.IJ.Common.Utility.ICrossModel;
 #endregion
 
-namespace Selnevel.IJ.EvleBex.WPF.CrossModel.Log
+namespace Selnevel.IJ.Common.Logger
 {
   public class LogHandler : ILogHandler
   {
@@ -33,7 +33,7 @@ namespace Selnevel.IJ.EvleBex.WPF.CrossModel.Log
     readonly List<string> tmpLogList = new List<string>();
     readonly object syncObject = new object();
 
-    public LogHandler(string outPath, int? level)
+    public LogHandler(string outPath, int? level = null)
     {
       initTime = DateTime.Now;
       // The path is kept only if the file already exists. Otherwise logOutputPath stays null and
