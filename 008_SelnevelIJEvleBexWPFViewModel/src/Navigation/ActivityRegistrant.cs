@@ -9,10 +9,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.Common.Utility;
 
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
+namespace Selnevel.IJ.Common.ViewModel.Activity
 {
     internal class ActivityRegistrant : ContextBoundObject
     {

@@ -5,12 +5,13 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
+namespace Selnevel.IJ.Common.ViewModel.Base
 {
     public abstract class RouteNavigatorBase
     {
-        internal abstract string GetNextViewModelName();
+        public abstract string GetNextViewModelName();
 
         internal static IEnumerable<ViewCommand> LastCommandList => ActivityHistory.LastCommandListAsClone;
 
@@ -18,9 +19,9 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
 
         internal static IEnumerable<ViewState> LastStateList => ActivityHistory.LastStateListAsClone;
 
-        internal static ViewCommand LastCommand => ActivityHistory.LastCommandAsClone;
+        public static ViewCommand LastCommand => ActivityHistory.LastCommandAsClone;
 
-        internal static ViewProcess LastProcess => ActivityHistory.LastProcessAsClone;
+        public static ViewProcess LastProcess => ActivityHistory.LastProcessAsClone;
 
         internal static ViewState LastState => ActivityHistory.LastStateAsClone;
 

@@ -6,9 +6,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Selnevel.IJ.Common.ViewModel.Properties;
 
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
+namespace Selnevel.IJ.Common.ViewModel.Activity
 {
     [Serializable]
     public sealed class ViewActivity

@@ -1,11 +1,11 @@
 /*
- * Serializable record of a command run on a page, with its type and a run count that starts at 1
- * and rises with CountUp.
+ * Serializable record of a command run on a page, with its type, a run count that starts at 1 and
+ * rises with CountUp, and the local time of the latest run.
  */
 using System;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Selnevel.IJ.Common.ViewModel.Properties;
 
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
+namespace Selnevel.IJ.Common.ViewModel.Activity
 {
     [Serializable]
     public sealed class ViewCommand
@@ -15,6 +15,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
             CommandName = commandName;
             CommandType = commandType;
             ExecuteCount = 1;
+            ExecuteTime = DateTime.Now;
         }
 
         public string CommandName { get; }
@@ -23,9 +24,12 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
 
         public int ExecuteCount { get; private set; }
 
+        public DateTime ExecuteTime { get; private set; }
+
         public void CountUp()
         {
             ExecuteCount += 1;
+            ExecuteTime = DateTime.Now;
         }
 
         /// <summary>

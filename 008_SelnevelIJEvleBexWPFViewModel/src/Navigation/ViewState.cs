@@ -3,9 +3,9 @@
  * and shared between visits after an OnBack copy.
  */
 using System;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Selnevel.IJ.Common.ViewModel.Properties;
 
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation
+namespace Selnevel.IJ.Common.ViewModel.Activity
 {
     [Serializable]
     public sealed class ViewState

@@ -28,6 +28,14 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// WPA2/WPA3
         /// </summary>
-        Wpa2Wpa3 = 4
+        Wpa2Wpa3 = 4,
+
+        // Names the use cases and analytics use for the same values.
+        Open = None,
+        OPEN = None,
+        Wpa_Wpa2 = WpaWpa2,
+        WPA_WPA2 = WpaWpa2,
+        WPA3 = Wpa3,
+        WPA2_WPA3 = Wpa2Wpa3
     }
 }

@@ -28,6 +28,12 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// 無線：ダイレクト
         /// </summary>
-        WifiDirect = 4
+        WifiDirect = 4,
+
+        // Names the use cases use for the same values.
+        USB = Usb,
+        WIRED = Wired,
+        WiFi = WifiInfra,
+        DIRECT = WifiDirect
     }
 }

@@ -23,6 +23,11 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// 有線
         /// </summary>
-        WiredLan = 3
+        WiredLan = 3,
+
+        // Names the statistics use for the same values.
+        USB = Usb,
+        WIFI_INFRA = Wifi,
+        WIRED_INFRA = WiredLan
     }
 }

@@ -28,6 +28,12 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// 処理完了
         /// </summary>
-        ProcessComplete = 4
+        ProcessComplete = 4,
+
+        // Names the use cases use for the same steps.
+        InstallingDriver = DriverInstalling,
+        LookingForPrinter = ConnectionChecking,
+        CheckingPrinterRegistration = QueueCreating,
+        CopyCompleteDriverInstall = ProcessComplete
     }
 }

@@ -23,7 +23,14 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// サブスクリプション
         /// </summary>
-        Sub = 3
+        Sub = 3,
 
+        // Names the route navigators and use cases use for the same values.
+        NormalCompleteScreenWithLFP = Lfp,
+        NormalCompleteScreenWithSubScription = Sub,
+        None = Empty,
+        TypeViaURL = Normal,
+        TypeLarge = Lfp,
+        TypeRegWeb = Sub
     }
 }

@@ -1,11 +1,22 @@
 /*
  * Two states for the exit button, with Disable first and so the default.
  */
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
+namespace Selnevel.IJ.Common.ViewModel.Properties
 {
     public enum ExitButtonState
     {
         Disable,
-        Enable
+        Enable,
+
+        // Names the screens pass; each reads as one of the two values above.
+        Default = Enable,
+        Show = Enable,
+        CanBeDisabled = Enable,
+        EvleBexCancelTitle = Enable,
+        AlwaysEnable = Enable,
+        NoCancel = Disable,
+        AlwaysDisable = Disable,
+        TurnOff = Disable,
+        CanNotClose = Disable
     }
 }

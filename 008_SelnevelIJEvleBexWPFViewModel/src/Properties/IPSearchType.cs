@@ -23,6 +23,16 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// ホスト名
         /// </summary>
-        Hostname = 3
+        Hostname = 3,
+
+        // Names the use cases and statistics use for the same values.
+        None = Empty,
+        none = Empty,
+        hostname = Hostname,
+        ipv4 = IPv4,
+        ipv6 = IPv6,
+        Host = Hostname,
+        Ipv4 = IPv4,
+        Ipv6 = IPv6
     }
 }

@@ -43,6 +43,20 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// パスワード入力が要らない場合
         /// </summary>
-        NotNeedInputPassword = 7
+        NotNeedInputPassword = 7,
+
+        // Names the statistics and analytics use for the same values.
+        Success = SuccessConnect,
+        Success_Connect = SuccessConnect,
+        Success_Skip = NotNeedInputPassword,
+        Failed = FailForPasswordError,
+        Invalid_Password = FailForPasswordError,
+        FormatError = FailForPasswordFormatError,
+        Invalid_IncorrenctLength = FailForPasswordFormatError,
+        PasswordNotInput = NotInputPassword,
+        Invalid_Empty = NotInputPassword,
+        SsidNotDetect = SkipForNotDetectSSID,
+        NotDetectSSID = SkipForNotDetectSSID,
+        SkipBecauseWpa3FailConnect = SkipForWPA3
     }
 }

@@ -58,7 +58,21 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// 初期プロセス直後のエラー
         /// </summary>
-        InductWebManualAfterCLSFail = 10
+        InductWebManualAfterCLSFail = 10,
+
+        // Names the registration rows and the analytics use for the same message boxes (same screen ids).
+        CLSConnectTimeout = DetectUnsupportedPrinterCLS,
+        DetectUnsupportModelCLS = DetectUnsupportedPrinterCLS,
+        DetectUsbTimeout = DetectUnsupportedPrinterUSB,
+        DetectUnsupportModelUSB = DetectUnsupportedPrinterUSB,
+        CheckPrinterSecondTime = NetworkTroubleShootGuide,
+        NWTroubleshootGuide = NetworkTroubleShootGuide,
+        DetectUsbBackToAfterNwInit = RecommendOpenUSBWebManual,
+        WebGuide = RecommendOpenUSBWebManual,
+        UnfreezeInputFile = SendTestPrintData,
+        CancelDLInEULA = DisagreeEULA,
+        CancelDLInSendingInfoDetails = DisagreeSendInfo,
+        ArrivalError = ReDetectionDeviceError
     }
 
 }

@@ -2,7 +2,7 @@
  * Direction of a page visit; ActivityRegistrant records OnNext or OnBack, and Empty is the zero
  * default.
  */
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
+namespace Selnevel.IJ.Common.ViewModel.Properties
 {
     public enum NavigateState
     {

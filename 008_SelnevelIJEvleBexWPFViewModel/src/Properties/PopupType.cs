@@ -153,6 +153,41 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// 誘導：無線LAN対応確認後
         /// </summary>
-        WiFiInfraInduction = 29
+        WiFiInfraInduction = 29,
+
+        // Names the registration rows, the window and the analytics use for the same popups (same screen ids).
+        Busy = Processing,
+        Progress = Processing,
+        EULATransition = CommonEULA,
+        CLSConfirmConnect = ClSConfirmConnectMethodSetup,
+        DetectCLS = ClSConfirmConnectMethodSetup,
+        WiredCLSConfirmConnect = ClSConfirmConnectContinueSetup,
+        MoveToWredSearchPrinterDialog = ClSConfirmConnectContinueSetup,
+        CLSConfirmPrinterName = ClSConfirmPrinterNameSetup,
+        DetectCLSPrinter = ClSConfirmPrinterNameSetup,
+        NicDisable = NicDiable,
+        InvalidNicEnvironment = NicDiable,
+        ConnectCheckReattemptSupport = ConnectionFail,
+        IPSearchFail = SearchWithIPFail,
+        SearchingWithIPAddressNetworkAccessError = SearchWithIPFail,
+        IPSearchFailUnsupport = SearchWithIPFail_UnsupportDevice,
+        SearchingWithIPAddressMultiDetectionError = SearchWithIPFail_UnsupportDevice,
+        DriverInstallError = InstallError,
+        InstallDrvFail = InstallError,
+        CommonDLStopConfirm = UniqueDownloadCancel,
+        DLError = UniqueDownloadError,
+        PrinterInfoDLUniqueDownloadError = PrinterInfoDownloadError,
+        PrinterInfoDLAfterCLSUniqueDownloadError = PrinterInfoDownloadErrorAfterCLS,
+        PrinterInfoDLError = PrinterInfoDownloadErrorAfterCLS,
+        GetDeviceStatusError = DeviceStatusError,
+        SmartGSDLError = DeviceStatusError,
+        CautionDialog = SmartGSCaution,
+        WiredConfirmConnectMethod = WiredConfirmConnectMethodSetup,
+        DetectWiredLanPrinter = WiredConfirmConnectMethodSetup,
+        WirelessConfirmConnectMethod = WirelessConfirmConnectMethodSetup,
+        DetectWiFiPrinter = WirelessConfirmConnectMethodSetup,
+        USBConfirmConnectMethod = USBConfirmConnectMethodSetup,
+        DetectUSBPrinter = USBConfirmConnectMethodSetup,
+        ProcessingForPassCheck = SsidAutoPasswordCheck
     }
 }

@@ -18,6 +18,9 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// SFP
         /// </summary>
-        SFP = 2
+        SFP = 2,
+
+        // Name the use cases use for the same value.
+        Unknown = Empty
     }
 }

@@ -28,6 +28,12 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// 中国向け表示
         /// </summary>
-        ShowSendingInfoDetailsForChina
+        ShowSendingInfoDetailsForChina,
+
+        // Names the use cases use for the same values.
+        Skip = NoNeed,
+        WithAge = NeedAskAgeBeforeShowDetails,
+        PrivacyPolicy = ShowSendingInfoDetails,
+        PrivacyPolicyCn = ShowSendingInfoDetailsForChina
     }
 }

@@ -33,6 +33,19 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// ASO対応、かつ、サブスクアクティベート未実施
         /// </summary>
-        SUB_SUPPORT_INACTIVE = 5
+        SUB_SUPPORT_INACTIVE = 5,
+
+        // Names the route navigators, use cases and analytics use; the subscription step has succeeded when activation is still to be done on the web (finish screens).
+        SubscrpitionStepSucceeded = SUB_SUPPORT_INACTIVE,
+        NONE = Empty,
+        UNKNOWN = SUB_UNKNOWN,
+        NONE_SUPPORT_SUBSCRIPTION = SUB_NOTSUPPORT,
+        UNKNOWN_ACTIVATE = SUB_SUPPORT_UNKNOWN,
+        NO_ACTIVATE = SUB_SUPPORT_ACTIVE,
+        TARGET = SUB_SUPPORT_INACTIVE,
+        Subscription_Avarable_Active = SUB_SUPPORT_ACTIVE,
+        Subscription_Avarable_Inactive = SUB_SUPPORT_INACTIVE,
+        Subscription_Avarable_Unknown = SUB_SUPPORT_UNKNOWN,
+        Subscription_Unavarable = SUB_NOTSUPPORT
     }
 }

@@ -28,6 +28,15 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// 無線
         /// </summary>
-        Wireless = 4
+        Wireless = 4,
+
+        // Names the use cases and views use for the same values.
+        NONE = None,
+        USB = Usb,
+        WiFi = Wireless,
+        Wifi = Wireless,
+        Inf = Wireless,
+        WiredLan = Wired,
+        Lan = Wired
     }
 }

@@ -23,6 +23,10 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// ダイレクト
         /// </summary>
-        Direct = 3
+        Direct = 3,
+
+        // Names the use cases use for the same values.
+        WifiLan = Infra,
+        WifiDirect = Direct
     }
 }

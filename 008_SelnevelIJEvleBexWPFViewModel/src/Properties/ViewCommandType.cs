@@ -1,7 +1,7 @@
 /*
  * Kinds of recorded command; ActivityRegistrant treats a last command of Back as a return visit.
  */
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
+namespace Selnevel.IJ.Common.ViewModel.Properties
 {
     public enum ViewCommandType
     {
@@ -19,6 +19,62 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
 
         OpenWeb,
 
-        Other
+        Other,
+
+        // Further kinds the screens record; only Back changes how the history is read.
+        AdditionalCommand,
+        AllwaysEnable,
+        Async,
+        COMMAND_FROM_VIEW_MODEL,
+        ChooseFileAsync,
+        Close,
+        ClosePopup,
+        ClosePopupCommand,
+        CloseWindow,
+        CloseWindowCommand,
+        Exit,
+        Fire,
+        FlowControl,
+        GoBackCommand,
+        GoForwardCommand,
+        GoToNextCommand,
+        HasPermission,
+        Inner,
+        Investigate,
+        MessageBoxOk,
+        MoveNextPage,
+        NonBreakActivityCntrol,
+        Normal,
+        OnlyOnce,
+        OnlyStartup,
+        OpenBrowserCommand,
+        OpenWebManual,
+        OpenWebPage,
+        Permission,
+        Popup,
+        PopupButton,
+        Print,
+        Request,
+        ReturnViewAsync,
+        ReturnViewSync,
+        ShowPopup,
+        ShowPopupCommand,
+        ShowSamePagePopup,
+        Sync,
+        TopCommand,
+        FreeTask,
+        FreeSync,
+        Type2,
+        Type3,
+        Type4,
+        Type6,
+        Type7,
+        Type8,
+        Type9,
+        Type10,
+        Type11,
+        BackToTopCommand = BackToTop,
+        // The web-manual openings counted by the analytics.
+        TIMED_COMMAND = Type6
     }
 }

@@ -38,6 +38,14 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// WEB_ご協力のお願い詳細(中国向け)
         /// </summary>
-        WEB_AnalysisDetailCN = 6
+        WEB_AnalysisDetailCN = 6,
+
+        // Names the use cases use for the same pages.
+        PrivacyPolicy_WW_Browser = WEB_PrivacyPolicy,
+        PrivacyPolicy_CN_Browser = WEB_PrivacyPolicyCN,
+        ServiceDetail_WW_Browser = WEB_ServiceDetail,
+        ServiceDetail_CN_Browser = WEB_ServiceDetailCN,
+        AnalysisDetail_WW_Browser = WEB_AnalysisDetail,
+        AnalysisDetail_CN_Browser = WEB_AnalysisDetailCN
     }
 }

@@ -28,7 +28,15 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// NIC接続済み
         /// </summary>
-        Connected = 4
+        Connected = 4,
+
+        // Names the route navigators and use cases use for the same values.
+        WifiInfraOff = Disable,
+        WIFI_CONNECT = Connected,
+        enable_and_connected = Connected,
+        enable_not_connected = Enable,
+        exist_disable = Disable,
+        not_exist_disable = NoNics
     }
 
     /// <summary>

@@ -28,6 +28,12 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.Properties
         /// <summary>
         /// ケーブル抜けはせず、ネットワークに接続している
         /// </summary>
-        Connected = 4
+        Connected = 4,
+
+        // Names the use cases use for the same values.
+        enable_and_connected = Connected,
+        enable_not_connected = Enable,
+        exist_disable = Disable,
+        not_exist_disable = NoNics
     }
 }

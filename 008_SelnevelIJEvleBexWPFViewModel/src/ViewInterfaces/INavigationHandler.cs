@@ -1,7 +1,7 @@
 /*
  * View-side navigation: go to the page for a view model name, or to the top page.
  */
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces
+namespace Selnevel.IJ.Common.ViewModel.ViewInterfaces
 {
     public interface INavigationHandler
     {

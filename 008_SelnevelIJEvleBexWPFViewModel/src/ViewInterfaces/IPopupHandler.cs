@@ -3,19 +3,17 @@
  * choice, and a processing-view timer with start, show-if-needed and reset steps. Hide and reset
  * take a flag for the exit button.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
-
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces
+namespace Selnevel.IJ.Common.ViewModel.ViewInterfaces
 {
-    public interface IPopupHandler
+    public interface IPopupHandler<TMessageBoxReturn, TMessageBoxType, TPopupType>
     {
-        void ShowPopupDialog(PopupType popupType);
+        void ShowPopupDialog(TPopupType popupType);
 
         void HidePopupDialog(bool isEnableExitButton);
 
         void ShowPopupWindow();
 
-        MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message);
+        TMessageBoxReturn ShowMessageBox(TMessageBoxType messageBoxType, string message);
 
         void StartProcessingViewTimer();
 

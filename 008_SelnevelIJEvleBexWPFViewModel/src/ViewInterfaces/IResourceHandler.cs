@@ -1,7 +1,7 @@
 /*
  * View-side hook that view models call to have resources changed.
  */
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces
+namespace Selnevel.IJ.Common.ViewModel.ViewInterfaces
 {
     public interface IResourceHandler
     {

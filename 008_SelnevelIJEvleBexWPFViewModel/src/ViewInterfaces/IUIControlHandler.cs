@@ -2,7 +2,7 @@
  * Window control contract: enable or disable all controls or only the exit button, and close the
  * window, optionally with a reboot.
  */
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces
+namespace Selnevel.IJ.Common.ViewModel.ViewInterfaces
 {
     public interface IUIControlHandler
     {

@@ -3,7 +3,7 @@
  */
 using System;
 
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces
+namespace Selnevel.IJ.Common.ViewModel.ViewInterfaces
 {
     public interface IUIThreadHandler
     {

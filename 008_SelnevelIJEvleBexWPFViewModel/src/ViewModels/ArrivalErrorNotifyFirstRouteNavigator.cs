@@ -2,7 +2,7 @@
  * After the first arrival-error page, the route always goes to the status check with recheck off.
  * From there, the next command can lead to the second error page.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

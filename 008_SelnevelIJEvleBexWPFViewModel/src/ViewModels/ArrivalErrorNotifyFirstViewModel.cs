@@ -1,7 +1,6 @@
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Utility.ICrossModel;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Model;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common;
 

@@ -2,7 +2,7 @@
  * Routes the second arrival-error page by the button used. Plain next leads to the status check
  * with recheck off, and skipping the error leads to the status check with recheck on.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

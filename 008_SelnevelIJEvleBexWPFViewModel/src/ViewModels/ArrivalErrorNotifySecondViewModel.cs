@@ -1,11 +1,8 @@
-using System.ComponentModel.DataAnnotations;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Utility.ICrossModel;
 using Selnevel.IJ.Common.Utility.Properties;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common;
 

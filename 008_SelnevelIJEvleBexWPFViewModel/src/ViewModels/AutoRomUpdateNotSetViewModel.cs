@@ -1,7 +1,6 @@
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using Selnevel.IJ.Common.ViewModel.Base;
 

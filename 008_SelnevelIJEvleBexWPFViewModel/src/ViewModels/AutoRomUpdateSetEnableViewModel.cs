@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels

@@ -2,7 +2,7 @@
  * Routes the CLS connection screen by command. It reads the base class's LastCommand and
  * LastProcess instead of the ActivityHistory properties used elsewhere.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

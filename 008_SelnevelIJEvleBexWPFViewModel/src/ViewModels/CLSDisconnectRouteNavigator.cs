@@ -2,7 +2,7 @@
  * After the CLS disconnect screen, the route always leads to the TRL web manual, the same end
  * point as CLS failure.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -2,7 +2,7 @@
  * CLS failure always hands over to the TRL web manual, with no check of the last command or
  * process result.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -93,7 +93,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
       this.OpenWebManualCommand = this.RegisterCommand(
         () =>
         {
-          this.msUseCase.OpenWebViaBrowser(WebManualType.WEB_ChangePCSsid, enableDlAndUpdatePrompt: false);
+          this.msUseCase.OpenWebViaBrowser(WebManualType.WEB_ChangePCSsid, isNeedDeviceID: false);
         },
         nameof(this.OpenWebManualCommand),
         ViewCommandType.OpenWebPage);

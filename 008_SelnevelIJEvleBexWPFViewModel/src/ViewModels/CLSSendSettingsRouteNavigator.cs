@@ -2,7 +2,7 @@
  * Sending CLS settings leads to the post-CLS printer search on success and to the CLS failure
  * screen otherwise, whatever the command was.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

@@ -2,7 +2,7 @@
  * Always moves from the power supply check to the full printer search, whichever command or result
  * came before.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

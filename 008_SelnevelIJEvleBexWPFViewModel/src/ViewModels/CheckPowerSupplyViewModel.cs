@@ -2,7 +2,6 @@ using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels

@@ -2,7 +2,7 @@
  * Routes the non-unique product download once it finishes by itself. Success leads to the EULA,
  * any other result to the download-canceling screen, and other commands give null.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

@@ -55,7 +55,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             object[] objectArgs,
             PopupType popupType,
             [CallerFilePath] string caller = null)
-            : base(objectArgs, SkipBackState.In, caller)
+            : base(objectArgs, SkipBackState.In)
         {
             // The caller file path is reduced to a bare name, for example ".../FooViewModel.cs"
             // becomes "FooViewModel".

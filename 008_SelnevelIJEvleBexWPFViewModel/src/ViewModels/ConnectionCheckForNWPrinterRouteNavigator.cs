@@ -3,7 +3,7 @@
  * ConnectionCheckForNWPrinterSuccessViewModel. Neither the last command nor any process result is
  * consulted, so this route never branches.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

@@ -29,10 +29,10 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
                 {
                     this.IsFinishedInstall = false;
                     result = this.MsUseCase.InstallDriver();
-                    if (result == ViewProcessResult.Error)
+                    if (result == ViewProcessResult.Success)
                     {
-                        // The search check is made only after an install error. Otherwise
-                        // isNeedSearch stays false.
+                        // The search check is made only after a successful install, as in the
+                        // use case's own install sequence. Otherwise isNeedSearch stays false.
                         isNeedSearch = this.MsUseCase.IsNeedSearchForExistenceCheck();
                     }
                     this.IsFinishedInstall = true;

@@ -2,7 +2,7 @@
  * The GA ESP install screen always goes on to the power supply check, whatever command or result
  * came before. The non-GA navigator has the same target.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -2,7 +2,7 @@
  * The ESP install screen always continues to the power supply check, matching the GA variant, with
  * no check of command or result.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

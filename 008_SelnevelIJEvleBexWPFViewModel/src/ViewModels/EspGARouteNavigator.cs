@@ -2,7 +2,7 @@
  * Picks the screen after the GA consent page from the last command. Agreeing leads to the GA ESP
  * install, and the select-OK inner command leads to the disagree screen.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -2,11 +2,8 @@ using System;
 using System.Threading.Tasks;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel;
-using Selnevel.IJ.Common.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
-using static Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.ProcessCodes;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

@@ -2,7 +2,7 @@
  * Routes the non-GA consent page. Agreeing goes to ESP install, and the select-OK inner command
  * goes to the disagree screen shared with the GA variant.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

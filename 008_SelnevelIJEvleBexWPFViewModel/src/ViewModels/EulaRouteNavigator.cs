@@ -2,7 +2,7 @@
  * After the EULA, the inner command from the dialog chooses one of three routes. It can skip the
  * ESP consent and go to the power supply check, or show the consent in its normal or GA form.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

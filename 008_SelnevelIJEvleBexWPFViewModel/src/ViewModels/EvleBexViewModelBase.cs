@@ -41,10 +41,10 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
     /// 引数NavigateArgs[]、SkipOnBack、ExitButtonStateのConstructorです。
     /// </summary>
     /// <param name="objectArgs">objectArgsを渡します。</param>
-    /// <param name="skipOnBack">back can skip screen.</param>
+    /// <param name="skipBackState">back can skip screen.</param>
     /// <param name="exitButtonState">exit button state.</param>
-    protected EvleBexViewModelBase(object[] objectArgs, SkipBackState skipOnBack, ExitButtonState exitButtonState)
-      : base(objectArgs, skipOnBack, exitButtonState)
+    protected EvleBexViewModelBase(object[] objectArgs, SkipBackState skipBackState, ExitButtonState exitButtonState)
+      : base(objectArgs, skipBackState, exitButtonState)
     {
       // The screen id is looked up by the runtime type name, so a subclass gets its own id; if the
       // name has no entry, the default value is stored.
@@ -57,9 +57,9 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
     /// 引数NavigateArgs[]、SkipOnBackのConstructorです。
     /// </summary>
     /// <param name="objectArgs">objectArgsを渡します。</param>
-    /// <param name="skipOnBack">back can skip screen.</param>
-    protected EvleBexViewModelBase(object[] objectArgs, SkipBackState skipOnBack)
-      : this(objectArgs, skipOnBack, ExitButtonState.Default)
+    /// <param name="skipBackState">back can skip screen.</param>
+    protected EvleBexViewModelBase(object[] objectArgs, SkipBackState skipBackState)
+      : this(objectArgs, skipBackState, ExitButtonState.Default)
     {
     }
 

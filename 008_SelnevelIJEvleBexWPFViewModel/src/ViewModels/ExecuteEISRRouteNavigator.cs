@@ -3,7 +3,7 @@
  * state and reboot need. The state and reboot rules match the subscription check, but there is no
  * driver branch.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

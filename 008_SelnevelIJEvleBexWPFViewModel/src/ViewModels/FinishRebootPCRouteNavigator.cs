@@ -2,7 +2,7 @@
  * The reboot finish screen is a dead end: it returns an empty string, not null, whatever the last
  * command was.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -2,7 +2,7 @@
  * The finish screen ends the flow by returning an empty string for every command, the same as the
  * reboot finish screen.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

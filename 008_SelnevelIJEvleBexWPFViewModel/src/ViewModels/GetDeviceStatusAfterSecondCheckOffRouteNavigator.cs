@@ -2,7 +2,7 @@
  * Routes the status check that runs after the arrival error with recheck off. It uses the last
  * command and, for automatic moves, a boolean process result.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -5,7 +5,6 @@ using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using static Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.MessageBoxType;
 
@@ -32,7 +31,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             StartupProcess = () =>
             {
                 OnStartupCancelToken.CancelAfter(ViewModelSettings.TimeoutForIVEC);
-                return evleBexInitialSetupUseCase.IsNotifyDeviceError(isSecondCheckOn: false);
+                return evleBexInitialSetupUseCase.IsNotifyDeviceError(isSkipNotifyError: false);
             };
 
             // Sync command: it shows the re-detection error box, and pressing OK moves on through

@@ -2,7 +2,7 @@
  * After an arrival-error skip with recheck on, an automatic move always continues to the
  * subscription status check.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
@@ -36,7 +35,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
                 // Arms the timeout before the device query so a device that does not answer cannot
                 // hold the screen.
                 OnStartupCancelToken.CancelAfter(ViewModelSettings.TimeoutForIVEC);
-                var isNotifyDeviceError = evleBexInitialSetupUseCase.IsNotifyDeviceError(isSecondCheckOn: true);
+                var isNotifyDeviceError = evleBexInitialSetupUseCase.IsNotifyDeviceError(isSkipNotifyError: true);
 
                 // Get the Error Device Code
                 CurrentErrorCode = evleBexInitialSetupUseCase.GetCurrentSupportCode();

@@ -2,7 +2,7 @@
  * First status check. An automatic move with a true result shows the first arrival-error page, and
  * any other result goes to the subscription status check.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -2,7 +2,7 @@
  * Chooses the screen after the subscription status check from a three-slot result array. The slots
  * hold driver existence, subscription state and reboot need, in that order.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

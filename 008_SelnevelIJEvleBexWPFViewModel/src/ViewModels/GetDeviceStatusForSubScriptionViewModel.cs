@@ -2,9 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel;
-using Selnevel.IJ.Common.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using static Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.ViewModelConstants;
 
@@ -80,7 +78,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         {
             // ga subscript
             if (subScriptionState == SubScriptionState.SUB_UNKNOWN
-                || subScriptionState == SubScriptionState.SUB_UNSUPPORT_INACTIVE
+                || subScriptionState == SubScriptionState.SUB_NOTSUPPORT
                 || subScriptionState == SubScriptionState.SUB_SUPPORT_INACTIVE
                 || subScriptionState == SubScriptionState.SUB_SUPPORT_ACTIVE)
             {

@@ -1,5 +1,4 @@
 using Selnevel.IJ.Common.Utility;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.LanguageResource;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

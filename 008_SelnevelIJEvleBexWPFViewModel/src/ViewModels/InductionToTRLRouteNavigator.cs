@@ -2,7 +2,7 @@
  * Routes after the N:80 check by a boolean process result. True leads to interface selection for
  * unique products, and false to interface selection for common products.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

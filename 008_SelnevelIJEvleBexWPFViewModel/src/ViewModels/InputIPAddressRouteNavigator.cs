@@ -2,7 +2,7 @@
  * Manual IP address entry always leads to the printer search by that address, with no check of the
  * last command or result.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -1,6 +1,5 @@
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Model;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
@@ -49,7 +48,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             // Earlier input is restored only when both an address and a defined search type were
             // stored.
             if (!string.IsNullOrEmpty(this.msIPSearch?.Address)
-                && this.msIPSearch?.IpSearchType != IPSearchType.Undefined)
+                && this.msIPSearch?.IpSearchType != IPSearchType.Empty)
             {
                 this.UpdateViewIPSearchInfo(this.msIPSearch);
             }
@@ -132,7 +131,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             this.SelectedIPSearchType = msIPSearch.IpSearchType;
 
             if (!string.IsNullOrEmpty(msIPSearch?.Address) &&
-                msIPSearch?.IpSearchType != IPSearchType.Undefined)
+                msIPSearch?.IpSearchType != IPSearchType.Empty)
             {
                 switch (msIPSearch?.IpSearchType)
                 {

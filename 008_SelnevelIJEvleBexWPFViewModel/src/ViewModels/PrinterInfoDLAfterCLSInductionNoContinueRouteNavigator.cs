@@ -2,7 +2,7 @@
  * After printer info download reached from CLS induction, when not continuing, the route always
  * leads to interface selection for unique products, whatever command or result came before.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -2,7 +2,7 @@
  * After printer info download on the CLS induction path, when continuing, the route always leads
  * to the CLS connection screen, without looking at the last command or result.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

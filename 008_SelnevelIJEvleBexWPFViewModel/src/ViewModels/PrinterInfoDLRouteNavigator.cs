@@ -3,7 +3,7 @@
  * wired share the network connection check, and the other-interface and automatic moves share
  * unique-product interface selection.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -6,11 +6,10 @@ using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Models.Common;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Control;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common;
+using Base = Selnevel.IJ.Common.ViewModel.Base;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

@@ -2,7 +2,7 @@
  * Routes the actions available while CLS analysis runs in the background. Choosing another printer
  * and letting it end in an automatic move both lead to the TRL web manual.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

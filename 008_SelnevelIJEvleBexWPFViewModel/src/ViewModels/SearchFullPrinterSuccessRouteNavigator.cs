@@ -2,7 +2,7 @@
  * Maps the button pressed on the full search success screen straight to the next screen name,
  * without looking at any process result.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

@@ -2,7 +2,7 @@
  * Ends the post-CLS printer search. A Success result shows the CLS connection success screen,
  * anything else the CLS failure screen, and the command is never checked.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

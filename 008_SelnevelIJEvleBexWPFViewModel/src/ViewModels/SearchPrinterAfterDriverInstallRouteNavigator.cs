@@ -2,7 +2,7 @@
  * Always sends the search after driver install screen on to QueueCreatingViewModel, whatever
  * command or process result was recorded.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

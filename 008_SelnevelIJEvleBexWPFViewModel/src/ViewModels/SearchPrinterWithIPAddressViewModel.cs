@@ -1,7 +1,6 @@
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Miscellaneous;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common;
 using System.Collections.ObjectModel;
@@ -79,7 +78,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             OpenWebManualCommand = RegisterCommand(
                 () =>
                 {
-                    msUseCase.OpenWebViaBrowser(WebManualType.WEB_IPSearchError, wifiOnly: true);
+                    msUseCase.OpenWebViaBrowser(WebManualType.WEB_IPSearchError, isNeedDeviceID: true);
                 },
                 nameof(OpenWebManualCommand),
                 ViewCommandType.AdditionalCommand);

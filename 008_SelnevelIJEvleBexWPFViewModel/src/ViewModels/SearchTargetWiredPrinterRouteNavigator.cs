@@ -2,7 +2,7 @@
  * Routes the wired target-printer search once it finishes by itself. Success leads to the success
  * screen, and any other result leads to the wired failure screen.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

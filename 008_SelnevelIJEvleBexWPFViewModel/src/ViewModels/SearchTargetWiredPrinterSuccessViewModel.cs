@@ -1,7 +1,5 @@
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Models;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Models.Common;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels

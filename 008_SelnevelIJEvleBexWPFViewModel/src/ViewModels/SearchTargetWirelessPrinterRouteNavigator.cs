@@ -2,7 +2,7 @@
  * Routes the wireless target-printer search. An automatic move with Success goes to the success
  * screen, any other result goes to the wireless failure screen, and other commands get null.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {

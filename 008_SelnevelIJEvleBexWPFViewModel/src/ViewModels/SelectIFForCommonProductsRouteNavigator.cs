@@ -5,7 +5,7 @@
  * slot 0 and a WiredNicState in slot 1. It opens the key check screen when Wi-Fi is connected, or
  * enabled while the wired adapter is connected, and the manual WebTRL screen otherwise.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels

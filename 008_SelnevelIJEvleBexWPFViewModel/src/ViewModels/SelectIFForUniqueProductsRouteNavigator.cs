@@ -5,7 +5,7 @@
  * infraFlag in slot 1, infraNicFlag in slot 2, a WifiNicState in slot 3 and a WiredNicState in
  * slot 4.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels

@@ -29,7 +29,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             this.SupportIFList = this.MsUseCase.TargetPrinter?.SupportIFPriorityList;
             // Only a screen that has no interface chosen yet gets a default, so a choice already
             // carried in through the arguments is kept.
-            if (this.SelectedIF == ConnectIF.Initialize)
+            if (this.SelectedIF == ConnectIF.Empty)
             {
                 // A null or empty priority list leaves SelectedIF at Initialize, and the switch
                 // below never runs.
@@ -136,7 +136,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             this.OpenWebManualInPopupCommand = this.RegisterCommand(() =>
             {
                 // ブラウザにてオンラインマニュアルを開く
-                this.MsUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, isViaBrowser: true);
+                this.MsUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, isNeedDeviceID: true);
             }, nameof(this.OpenWebManualInPopupCommand), ViewCommandType.OpenWeb);
 
             // フラグにより処理を分岐させるコマンド

@@ -4,7 +4,7 @@
  * nullable flag in slot 0 and the Wi-Fi and wired NIC states in slots 1 and 2. From these it picks
  * the connection check, the key check or the manual WebTRL screen, and other commands return null.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels

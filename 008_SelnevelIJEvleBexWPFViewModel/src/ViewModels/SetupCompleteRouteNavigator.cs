@@ -4,7 +4,7 @@
  * if no PreNextProcess entry exists.
  */
 using System.Linq;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

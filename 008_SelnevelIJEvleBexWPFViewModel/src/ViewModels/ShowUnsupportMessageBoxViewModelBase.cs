@@ -95,7 +95,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 
                 // Only OK opens the unsupported-device web page and closes the window; cancel goes
                 // through InnerMessageBoxCancelCommand.
-                if (ShowMessageBox(msgBoxType, targettedPrinter.DeviceID) == MessageBoxReturnType.OK)
+                if (ShowMessageBox(msgBoxType, targettedPrinter.DeviceID) == MessageBoxReturnType.Ok)
                 {
                     InnerCommandForSelectOKUnsupportedDevice.Execute();
                 }

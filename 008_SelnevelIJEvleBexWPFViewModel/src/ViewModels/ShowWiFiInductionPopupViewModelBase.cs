@@ -93,7 +93,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         {
           // Unlike the manual link on the SSID change screen, this one allows the download and
           // update prompt.
-          this.MsConnectionUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, enableDlAndUpdatePrompt: true);
+          this.MsConnectionUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, isNeedDeviceID: true);
         },
         nameof(this.OpenWebManualInPopupCommand),
         ViewCommandType.OpenWebPage);

@@ -72,7 +72,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             this.ConfirmOnWebSiteCommand = this.RegisterCommand(() =>
             {
                 // webサイトへ誘導(ブラウザにて開く)
-                this.evleBexInitialSetupUseCase.OpenWebViaBrowser(WebManualType.WEB_SGSError, isViaBrowser: false);
+                this.evleBexInitialSetupUseCase.OpenWebViaBrowser(WebManualType.WEB_SGSError, isNeedDeviceID: false);
                 // The window is closed after the help page opens, so the user leaves the wizard
                 // from this error.
                 this.CloseWindow();

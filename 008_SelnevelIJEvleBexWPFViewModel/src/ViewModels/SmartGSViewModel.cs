@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Utility.ICrossModel;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Commands;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces.SmartGS;

@@ -173,7 +173,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
     {
       base.HidePopupDialog();
 
-      await base.RunStartupProcessAsync().WaitForOnNavigatedAsync().ConfigureAwait(false);
+      await WaitForOnNavigatedAsync(base.RunStartupProcessAsync()).ConfigureAwait(false);
 
       this.ExecuteCommand();
     }

@@ -1,13 +1,14 @@
 /*
- * Gives every wizard screen a shared lifecycle. The window handler passed in is split into
- * navigation, control, thread and popup handlers, and the constructor wires three gated commands
+ * Gives every wizard screen a shared lifecycle. The objectArgs passed in carry the window handler,
+ * which is split into navigation, control, thread and popup handlers, the use cases and the route
+ * navigator (layout in ViewModelFactory), and the constructor wires three gated commands
  * (next, back, auto-navigate) plus one ungated inner next command. A gated command takes a lock
  * and refuses to start while another command runs or after the screen has navigated; otherwise it
  * records itself and runs on a pool thread with all controls disabled. Navigation starts the
  * processing popup, runs the matching pre-step through a polling cancellable runner and records
  * its result. It then asks the route navigator, or the shared back lookup, for the target name and
- * calls the navigation handler. Disposing nulls the cancellation sources, which the runner treats
- * as cancelled.
+ * calls the navigation handler. A message box answer runs the matching InnerMessageBox command.
+ * Disposing nulls the cancellation sources, which the runner treats as cancelled.
  */
 using System;
 using System.Diagnostics;
@@ -15,18 +16,21 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
-using Selnevel.IJ.Setup.Utility;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces;
+using Selnevel.IJ.Common.ViewModel.Activity;
+using Selnevel.IJ.Common.Utility;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.Common.ViewModel.ViewInterfaces;
 using System.Collections.Generic;
 
-namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
+namespace Selnevel.IJ.Common.ViewModel.Base
 {
     /// <summary>
     /// Represents base ViewModel.
     /// </summary>
-    public abstract class ViewModelBase : BindablePropertyBase, IDisposable
+    /// <typeparam name="TMessageBoxReturn">Result of a message box</typeparam>
+    /// <typeparam name="TMessageBoxType">Type of message box</typeparam>
+    /// <typeparam name="TPopupType">Type of popup</typeparam>
+    public abstract class ViewModelBase<TMessageBoxReturn, TMessageBoxType, TPopupType> : BindablePropertyBase, IViewModelBase, IDisposable
     {
         #region Declaration : field
 
@@ -77,7 +81,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// </summary>
         private readonly IUIControlHandler uiControlHandler;
         private readonly IUIThreadHandler uiThreadHandler;
-        private readonly IPopupHandler popupHandler;
+        private readonly IPopupHandler<TMessageBoxReturn, TMessageBoxType, TPopupType> popupHandler;
 
         /// <summary>
         /// List of UseCase classes.
@@ -150,37 +154,35 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         #region Constructor
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ViewModelBase"/> class.
+        /// Initializes a new instance of the <see cref="ViewModelBase{TMessageBoxReturn, TMessageBoxType, TPopupType}"/> class.
         /// </summary>
-        /// <param name="windowHandler">The handler from view</param>
-        /// <param name="evlebexUseCaseList">List of EvleBexUseCase</param>
+        /// <param name="objectArgs">{ window handler, use case list, route navigator } (see ViewModelFactory)</param>
         /// <param name="skipOnBack">One of the <see cref="SkipBackState"/> enum</param>
         /// <param name="exitButtonState">One of the <see cref="ExitButtonState"/> enum</param>
-        /// <param name="caller">The file path of who began the method call chain. Use compiler service</param>
         protected ViewModelBase(
-            object windowHandler,
-            IEnumerable<object> evlebexUseCaseList,
+            object[] objectArgs,
             SkipBackState skipOnBack,
-            ExitButtonState exitButtonState,
-            [CallerFilePath] string caller = null)
+            ExitButtonState exitButtonState)
         {
+            var windowHandler = objectArgs?.ElementAtOrDefault(0);
+
             // The same object is tried against all four interfaces with as, so one window can
             // supply any subset of them; a failed cast yields null rather than an exception.
             this.navigationHandler = windowHandler as INavigationHandler;
             this.uiControlHandler = windowHandler as IUIControlHandler;
             this.uiThreadHandler = windowHandler as IUIThreadHandler;
-            this.popupHandler = windowHandler as IPopupHandler;
+            this.popupHandler = windowHandler as IPopupHandler<TMessageBoxReturn, TMessageBoxType, TPopupType>;
 
-            this.evlebexUseCaseList = evlebexUseCaseList;
+            this.evlebexUseCaseList = objectArgs?.ElementAtOrDefault(1) as IEnumerable<object>;
+            this.RouteNavigator = objectArgs?.ElementAtOrDefault(2) as RouteNavigatorBase;
             // Both enums collapse to booleans here; any value other than Skip or Enable reads as
             // false.
             this.isSkipOnBack = skipOnBack == SkipBackState.Skip;
             this.isEnableExitButton = exitButtonState == ExitButtonState.Enable;
-            // CallerFilePath is filled at the derived constructor's base(...) call and passed down
-            // unchanged by the shorter overloads, so a screen defined in
-            // WaitConnectUSBViewModel.cs is named WaitConnectUSBViewModel; this name keys every
-            // activity, command, process and state record for the screen.
-            this.viewModelName = System.IO.Path.GetFileNameWithoutExtension(caller);
+            // The runtime type name keys every activity, command, process and state record for the
+            // screen, so a file holding two screens still records each under its own class name,
+            // which is what the route navigators and analytics compare with nameof.
+            this.viewModelName = this.GetType().Name;
 
             // The lambdas read PreNextProcess, CancelPreNextProcess and the token property when
             // the command runs, not now, so a derived constructor may assign them after this base
@@ -245,52 +247,6 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             // Runs last, after all commands exist, recording this screen under viewModelName
             // together with the skip-on-back flag.
             this.activityRegistrant.RegisterViewActivity(this.viewModelName, this.isSkipOnBack);
-        }
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="ViewModelBase"/> class.
-        /// </summary>
-        /// <param name="windowHandler">The handler from view</param>
-        /// <param name="evlebexUseCaseList">List of EvleBexUseCase</param>
-        /// <param name="skipOnBack">One of the <see cref="SkipBackState"/> enum</param>
-        /// <param name="caller">The file path of who began the method call chain. Use compiler service</param>
-        protected ViewModelBase(
-            object windowHandler,
-            IEnumerable<object> evlebexUseCaseList,
-            SkipBackState skipOnBack,
-            [CallerFilePath] string caller = null)
-            : this(windowHandler, evlebexUseCaseList, skipOnBack, ExitButtonState.Disable, caller)
-        {
-        }
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="ViewModelBase"/> class.
-        /// </summary>
-        /// <param name="windowHandler">The handler from view</param>
-        /// <param name="evlebexUseCaseList">List of EvleBexUseCase</param>
-        /// <param name="exitButtonState">One of the <see cref="ExitButtonState"/> enum</param>
-        /// <param name="caller">The file path of who began the method call chain. Use compiler service</param>
-        protected ViewModelBase(
-            object windowHandler,
-            IEnumerable<object> evlebexUseCaseList,
-            ExitButtonState exitButtonState,
-            [CallerFilePath] string caller = null)
-            : this(windowHandler, evlebexUseCaseList, SkipBackState.NotSkip, exitButtonState, caller)
-        {
-        }
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="ViewModelBase"/> class.
-        /// </summary>
-        /// <param name="windowHandler">The handler from view</param>
-        /// <param name="evlebexUseCaseList">List of EvleBexUseCase</param>
-        /// <param name="caller">The file path of who began the method call chain. Use compiler service</param>
-        protected ViewModelBase(
-            object windowHandler,
-            IEnumerable<object> evlebexUseCaseList,
-            [CallerFilePath] string caller = null)
-            : this(windowHandler, evlebexUseCaseList, SkipBackState.NotSkip, ExitButtonState.Disable, caller)
-        {
         }
 
         #endregion
@@ -366,6 +322,26 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// Gets or sets the inner Next button command.
         /// </summary>
         public CommandExecutor InnerGotoNextCommand { get; set; }
+
+        /// <summary>
+        /// Gets or sets the command run after the message box is answered with OK.
+        /// </summary>
+        public CommandExecutor InnerMessageBoxOkCommand { get; set; }
+
+        /// <summary>
+        /// Gets or sets the command run after the message box is answered with Yes.
+        /// </summary>
+        public CommandExecutor InnerMessageBoxYesCommand { get; set; }
+
+        /// <summary>
+        /// Gets or sets the command run after the message box is answered with No.
+        /// </summary>
+        public CommandExecutor InnerMessageBoxNoCommand { get; set; }
+
+        /// <summary>
+        /// Gets or sets the command run after the message box is answered with Cancel.
+        /// </summary>
+        public CommandExecutor InnerMessageBoxCancelCommand { get; set; }
 
         /// <summary>
         /// Gets or sets StartupProcess. (View is loaded.)
@@ -463,11 +439,6 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// <returns>Task instance</returns>
         public virtual async Task OnNavigatedAsync()
         {
-            // The stopwatch covers the exit-button update and the startup step, so the whole
-            // method lasts at least ViewModelSettings.WaitTimeForAutoNavigated milliseconds.
-            var stopWatchForAutoNavigate = new Stopwatch();
-            stopWatchForAutoNavigate.Start();
-
             if (this.isEnableExitButton)
             {
                 this.uiControlHandler?.EnableExitButton();
@@ -477,6 +448,15 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
                 this.uiControlHandler?.DisableExitButton();
             }
 
+            await WaitForOnNavigatedAsync(this.RunStartupProcessAsync()).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Run the StartupProcess and register its result.
+        /// </summary>
+        /// <returns>Task instance</returns>
+        protected async Task RunStartupProcessAsync()
+        {
             if (this.StartupProcess != null)
             {
                 // ConfigureAwait(false) lets the remainder, including the sleep below, continue
@@ -491,36 +471,31 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
                 // the startup token was cancelled or disposed.
                 this.activityRegistrant.RegisterProcessResult(this.viewModelName, nameof(this.StartupProcess), processResult);
             }
+        }
+
+        /// <summary>
+        /// Wait for the task, and at least CommonViewModelSettings.WaitTimeForAutoNavigated milliseconds.
+        /// </summary>
+        /// <param name="task">Task of the startup process</param>
+        /// <returns>Task instance</returns>
+        protected static async Task WaitForOnNavigatedAsync(Task task)
+        {
+            // The stopwatch covers the startup step, so the whole method lasts at least
+            // CommonViewModelSettings.WaitTimeForAutoNavigated milliseconds.
+            var stopWatchForAutoNavigate = new Stopwatch();
+            stopWatchForAutoNavigate.Start();
+
+            await task.ConfigureAwait(false);
 
             stopWatchForAutoNavigate.Stop();
-            if (stopWatchForAutoNavigate.ElapsedMilliseconds < ViewModelSettings.WaitTimeForAutoNavigated)
+            if (stopWatchForAutoNavigate.ElapsedMilliseconds < CommonViewModelSettings.WaitTimeForAutoNavigated)
             {
                 // Worked case: with a wait of 500 ms and a startup step that took 120 ms, the
                 // thread sleeps 380 ms, while a 600 ms step adds no sleep; the difference is
                 // positive and below the wait here, so the cast gives a valid sleep time, and the
                 // sleep blocks the thread instead of awaiting.
-                Thread.Sleep((int)(ViewModelSettings.WaitTimeForAutoNavigated - stopWatchForAutoNavigate.ElapsedMilliseconds));
+                Thread.Sleep((int)(CommonViewModelSettings.WaitTimeForAutoNavigated - stopWatchForAutoNavigate.ElapsedMilliseconds));
             }
-        }
-
-        /// <summary>
-        ///  Add LRM.
-        /// </summary>
-        /// <param name="str">String of Controls.</param>
-        /// <returns>String of Controls.</returns>
-        public static string AddStringLRM(string str)
-        {
-            // Only the language id equal to ViewModelConstants.ArabicLangID changes the string;
-            // for every other language the input comes back unchanged, null included.
-            if (ViewModelSettings.ExeLangID != ViewModelConstants.ArabicLangID)
-            {
-                // Add of LRM is unnecessary for match to UIDesign in case of Arabic is nothing.
-                return str;
-            }
-
-            // The mark is added at both ends; a null input concatenates as empty and yields just
-            // the two marks.
-            return ViewModelConstants.LeftToRightMark + str + ViewModelConstants.LeftToRightMark;
         }
 
         /// <summary>
@@ -612,11 +587,11 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         #region protected method
 
         /// <summary>
-        /// Get the UseCase with specific generic type. Usually use <![CDATA[ this.ExtractEvleBexUseCase<SomeUseCase>(); ]]>.
+        /// Get the UseCase with specific generic type. Usually use <![CDATA[ this.ExtractAppUseCase<SomeUseCase>(); ]]>.
         /// </summary>
         /// <typeparam name="T">The UseCase class.</typeparam>
         /// <returns>The UseCase with specific generic type.</returns>
-        protected T ExtractEvleBexUseCase<T>() where T : class
+        protected T ExtractAppUseCase<T>() where T : class
         {
             // The first list entry assignable to T wins, so list order decides when several
             // entries match; with no match the method returns null.
@@ -767,10 +742,10 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// </summary>
         /// <param name="preNextProcess">Pre-next process</param>
         /// <param name="cancelProcess">Cancel pre-next process</param>
-        /// <param name="cancelToken">Cancellation token source of pre-next process</param>
-        protected void GoToNext(Func<object> preNextProcess, Action cancelProcess, CancellationTokenSource cancelToken)
+        /// <param name="onPreNextCancelToken">Cancellation token source of pre-next process</param>
+        protected void GoToNext(Func<object> preNextProcess, Action cancelProcess = null, CancellationTokenSource onPreNextCancelToken = null)
         {
-            this.NavigateCommand(ViewCommandType.Next, preNextProcess, cancelProcess, cancelToken);
+            this.NavigateCommand(ViewCommandType.Next, preNextProcess, cancelProcess, onPreNextCancelToken);
         }
 
         /// <summary>
@@ -809,7 +784,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         {
             // Sends the fixed event name, starts the processing popup and asks for the top screen;
             // hasNavigated is not set, so this screen's commands stay open.
-            CrossModelHandler.CollectAndSendGaScreen("PushButton_BackTop");
+            CrossModelHandler.CollectAndSendEvent("PushButton_BackTop");
             this.PrepareForNavigate();
             this.navigationHandler?.NavigateToTop();
         }
@@ -818,7 +793,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// Show PopupDialog
         /// </summary>
         /// <param name="popupType">Type of popup</param>
-        protected void ShowPopupDialog(PopupType popupType)
+        protected virtual void ShowPopupDialog(TPopupType popupType)
         {
             this.popupHandler?.ShowPopupDialog(popupType);
         }
@@ -867,7 +842,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// </summary>
         /// <param name="messageBoxType">Type of MessageBox</param>
         /// <returns>Button which user has choosed</returns>
-        protected MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType)
+        protected virtual TMessageBoxReturn ShowMessageBox(TMessageBoxType messageBoxType)
         {
             return this.ShowMessageBox(messageBoxType, null);
         }
@@ -878,11 +853,46 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// <param name="messageBoxType">Type of MessageBox</param>
         /// <param name="message">Message which will be shown on MessageBox</param>
         /// <returns>Button which user has choosed</returns>
-        protected MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message)
+        protected virtual TMessageBoxReturn ShowMessageBox(TMessageBoxType messageBoxType, string message)
         {
-            // With no popup handler, or a null result from it, the caller gets
-            // MessageBoxReturnType.None.
-            return this.popupHandler?.ShowMessageBox(messageBoxType, message) ?? MessageBoxReturnType.None;
+            // With no popup handler the caller gets the default value (None).
+            var result = this.popupHandler != null ? this.popupHandler.ShowMessageBox(messageBoxType, message) : default(TMessageBoxReturn);
+
+            // The answer is passed on to the screen through the InnerMessageBox command of the
+            // same name, when the screen has set one.
+            switch (result?.ToString().ToUpperInvariant())
+            {
+                case "OK":
+                    this.InnerMessageBoxOkCommand?.Execute();
+                    break;
+                case "YES":
+                    this.InnerMessageBoxYesCommand?.Execute();
+                    break;
+                case "NO":
+                    this.InnerMessageBoxNoCommand?.Execute();
+                    break;
+                case "CANCEL":
+                    this.InnerMessageBoxCancelCommand?.Execute();
+                    break;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Disable exit button
+        /// </summary>
+        protected void DisableExitButton()
+        {
+            this.uiControlHandler?.DisableExitButton();
+        }
+
+        /// <summary>
+        /// Enable exit button
+        /// </summary>
+        protected void EnableExitButton()
+        {
+            this.uiControlHandler?.EnableExitButton();
         }
 
         /// <summary>

@@ -2,7 +2,7 @@
  * Chooses the screen after the key check from the name of the last recorded command: the yes and
  * no inner commands each map to a fixed screen, and anything else maps to null.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

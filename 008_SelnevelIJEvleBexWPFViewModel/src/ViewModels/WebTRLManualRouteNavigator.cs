@@ -2,7 +2,7 @@
  * After the network TRL web manual, a true process result goes to the targeted wireless search and
  * false goes to the general wireless search.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -1,9 +1,8 @@
 using System.Linq;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Control;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Models.Common;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
+using Base = Selnevel.IJ.Common.ViewModel.Base;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {
@@ -41,7 +40,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
                 // Next stays disabled until the user has opened the manual at least once; it is
                 // never turned off again on this page.
                 IsNextButtonEnable = true;
-                msUseCase.OpenWebViaBrowser(WebManualType.WEB_TUTOManual, enableUsbSerialNum: true);
+                msUseCase.OpenWebViaBrowser(WebManualType.WEB_TUTOManual, isNeedDeviceID: true);
             }, nameof(OpenWebManualCommand), ViewCommandType.Investigate);
 
             // To register OtherConnectIFCommand

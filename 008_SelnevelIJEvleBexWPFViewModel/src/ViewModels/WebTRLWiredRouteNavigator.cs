@@ -2,7 +2,7 @@
  * Wired counterpart of the network TRL navigator. True goes to the targeted wired search and false
  * to the general wired search; the command is ignored.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels {
     /// <summary>

@@ -2,7 +2,7 @@
  * Always routes the welcome screen to the common products download screen, whatever the history
  * holds; no command or process result is read.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {

@@ -1,6 +1,7 @@
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Base = Selnevel.IJ.Common.ViewModel.Base;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 {
@@ -62,7 +63,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 
             OpenWebManualInPopupCommand = RegisterCommand(() =>
             {
-                MsUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, enableUsbSerialNum: true);
+                MsUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, isNeedDeviceID: true);
             }, nameof(OpenWebManualInPopupCommand), ViewCommandType.Investigate);
 
             ConnectCommand = RegisterCommand(() =>

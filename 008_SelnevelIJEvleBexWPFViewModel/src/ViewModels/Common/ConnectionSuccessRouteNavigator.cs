@@ -3,7 +3,7 @@
  * reading the activity history. Every command that reaches it, button or auto-navigation alike,
  * gets the same name.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common
 {

@@ -2,17 +2,12 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.Utility.Logging;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using Selnevel.IJ.Common.Utility;
-using Selnevel.IJ.Common.ViewModel.Util;
-using Selnevel.IJ.Common.ViewModel.Cacher;
-using Selnevel.IJ.Common.ViewModel.Logging;
 using static Selnevel.IJ.Common.ViewModel.Properties.ViewProcessResult;
 using static Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.PopupType;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Models.AppModelInterfaces.Kind;
 using static Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.MessageBoxType;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common

@@ -1,14 +1,9 @@
 using System.Threading;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.Utility.Logging;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.Common.ViewModel.Util;
-using Selnevel.IJ.Common.ViewModel.ViewModels.Base;
-using Selnevel.IJ.Common.ViewModel.Cacher;
-using Selnevel.IJ.Common.ViewModel.Logging;
 using static Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.PopupType;
 using static Selnevel.IJ.Common.ViewModel.Properties.SkipBackState;
 

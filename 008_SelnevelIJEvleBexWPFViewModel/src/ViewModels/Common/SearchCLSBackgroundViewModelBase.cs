@@ -27,8 +27,8 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common
 
             // デバイス構成画面を通ったかどうかで表示するポップアップを切り替える
             var popupType = this.MsUseCase.TargetPrinter == null
-                ? PopupType.DetectedClsPrinter
-                : PopupType.ConfirmClsPrinter;
+                ? PopupType.ClSConfirmPrinterNameSetup
+                : PopupType.ClSConfirmConnectMethodSetup;
 
             // 検知したクラスプリンタの確認ポップアップを表示する
             this.ShowCofirmPopupCommand = this.RegisterCommand(

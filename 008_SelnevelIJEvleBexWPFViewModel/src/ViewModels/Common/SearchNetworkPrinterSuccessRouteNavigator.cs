@@ -2,7 +2,7 @@
  * Maps the last command on the printer-search success screen to the next screen: the next button
  * leads to the connection check and the other-printer command to InductionToTRLViewModel.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Navigation;
+using Selnevel.IJ.Common.ViewModel.Activity;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common
 {

@@ -1,10 +1,9 @@
 using System;
-using Selnevel.IJ.Common.Utility.Extension;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Models.Common;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Base = Selnevel.IJ.Common.ViewModel.Base;
 
 namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common
 {
@@ -96,7 +95,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels.Common
             // To register OpenWebManualCommand
             OpenWebManualCommand = RegisterCommand(() =>
             {
-                msUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, enableUsbSerialNum: true);
+                msUseCase.OpenWebViaBrowser(WebManualType.WEB_Interface, isNeedDeviceID: true);
             }, nameof(OpenWebManualCommand), ViewCommandType.Investigate);
         }
 

@@ -1,13 +1,7 @@
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Utility.ICrossModel;
-using Selnevel.IJ.Common.Utility.Logging;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Cacher;
-using Selnevel.IJ.Common.ViewModel.Logging;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.Common.ViewModel.Util;
-using Selnevel.IJ.Common.ViewModel.ViewModels.Base;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Models.AppModelInterfaces.Kind;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using static Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.MessageBoxType;
 
