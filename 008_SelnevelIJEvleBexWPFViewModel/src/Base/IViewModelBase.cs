@@ -9,6 +9,10 @@ namespace Selnevel.IJ.Common.ViewModel.Base
     {
         bool IsPopupShow { get; set; }
 
+        bool IsEnableFocusAndDefaultInWindowContents { get; set; }
+
+        CommandExecutor DefaultQuitButtonCommand { get; }
+
         Task OnNavigatedAsync();
     }
 }

@@ -225,6 +225,12 @@ namespace Selnevel.IJ.Common.ViewModel.Base
                     nameof(this.DefaultBackButtonCommand),
                     ViewCommandType.Back);
 
+            // Ungated, so closing the window is recorded as a quit on whichever screen is shown.
+            this.DefaultQuitButtonCommand = this.RegisterInnerCommand(
+                    this.CloseWindow,
+                    nameof(this.DefaultQuitButtonCommand),
+                    ViewCommandType.Other);
+
             // Registered with the same Next type as the button; CanExecuteCommand singles it out
             // by this nameof string to make it wait instead of being dropped.
             this.AutoNavigateCommand = this.RegisterCommand(
@@ -312,6 +318,17 @@ namespace Selnevel.IJ.Common.ViewModel.Base
         /// Gets or sets the default Back button command.
         /// </summary>
         public CommandExecutor DefaultBackButtonCommand { get; set; }
+
+        /// <summary>
+        /// Gets the default Quit (window close) button command.
+        /// </summary>
+        public CommandExecutor DefaultQuitButtonCommand { get; }
+
+        bool IViewModelBase.IsEnableFocusAndDefaultInWindowContents
+        {
+            get => IsEnableFocusAndDefaultInWindowContents;
+            set => IsEnableFocusAndDefaultInWindowContents = value;
+        }
 
         /// <summary>
         /// Gets or sets the AutoNavigateCommand.

@@ -34,15 +34,15 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Converter
             {
                 return Resources.MSID_LABEL_020;
             }
-            if (ApPassAuth.Pass128.ToString() == value.ToString())
+            if (ApPassAuth.WpaWpa2.ToString() == value.ToString())
             {
                 return Resources.MSID_LABEL_021;
             }
-            if (ApPassAuth.Hex40.ToString() == value.ToString())
+            if (ApPassAuth.Wpa3.ToString() == value.ToString())
             {
                 return Resources.MSID_LABEL_045;
             }
-            if (ApPassAuth.Hex64.ToString() == value.ToString())
+            if (ApPassAuth.Wpa2Wpa3.ToString() == value.ToString())
             {
                 return Resources.MSID_LABEL_046;
             }

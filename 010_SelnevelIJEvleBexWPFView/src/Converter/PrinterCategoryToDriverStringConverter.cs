@@ -32,21 +32,21 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Converter
             // Selnevel.IJ.EvleBex.WPF.ViewModel.Properties.PrinterCategory 
             // 型との直接比較ができないため、文字列で比較を行います。
 
-            // PKDrv
-            if (PrinterCategory.PKDrv.ToString() == value.ToString())
+            // MFP
+            if (PrinterCategory.MFP.ToString() == value.ToString())
             {
-                // The PKDrv category inserts MSID_APPNAME_001 into the template passed as the
+                // The MFP category inserts MSID_APPNAME_001 into the template passed as the
                 // converter parameter.
                 return SetText(parameter.ToString(), Prop.MSID_APPNAME_001);
             }
 
-            // Generic
-            if (PrinterCategory.Generic.ToString() == value.ToString())
+            // SFP
+            if (PrinterCategory.SFP.ToString() == value.ToString())
             {
                 return SetText(parameter.ToString(), Prop.MSID_APPNAME_002);
             }
 
-            // Any category other than PKDrv or Generic yields empty text.
+            // Any category other than MFP or SFP yields empty text.
             return String.Empty;
         }
 

@@ -69,7 +69,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View.MessageBox
                 case System.Windows.MessageBoxResult.No:
                     return MessageBoxReturnType.No;
                 case System.Windows.MessageBoxResult.OK:
-                    return MessageBoxReturnType.OK;
+                    return MessageBoxReturnType.Ok;
                 case System.Windows.MessageBoxResult.Yes:
                     return MessageBoxReturnType.Yes;
                 default:

@@ -104,23 +104,23 @@ namespace Selnevel.IJ.EvleBex.WPF.View.MyUserControl
                 Mode = BindingMode.TwoWay,
                 Converter = new EnumBooleanConverter()
             };
-            // The converter parameter is the enum name as a string, for example "Wifi", which must
-            // match SelectedIF's value for the radio to show as checked.
+            // The converter parameter is the ConnectIF name as a string, for example "Wifi", which
+            // must match SelectedIF's value for the radio to show as checked.
             if (supportIF == SupportIF.Wifi)
             {
-                binding.ConverterParameter = SupportIF.Wifi.ToString();
+                binding.ConverterParameter = ConnectIF.Wifi.ToString();
                 this.radioButtonText.Text = Properties.Resources.MSID_LABEL_009;
                 this.image.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("../Resources/PNG/SelectIFWirelessInfra.png", UriKind.Relative));
             }
             else if (supportIF == SupportIF.WiredLan)
             {
-                binding.ConverterParameter = SupportIF.WiredLan.ToString();
+                binding.ConverterParameter = ConnectIF.WiredLan.ToString();
                 this.radioButtonText.Text = Properties.Resources.MSID_LABEL_010;
                 this.image.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("../Resources/PNG/SelectIFWired.png", UriKind.Relative));
             }
             else if (supportIF == SupportIF.Usb)
             {
-                binding.ConverterParameter = SupportIF.Usb.ToString();
+                binding.ConverterParameter = ConnectIF.Usb.ToString();
                 this.radioButtonText.Text = Properties.Resources.MSID_LABEL_011;
                 this.image.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("../Resources/PNG/SelectIFUSB.png", UriKind.Relative));
             }

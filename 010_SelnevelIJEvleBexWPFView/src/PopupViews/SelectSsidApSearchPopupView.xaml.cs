@@ -1,6 +1,5 @@
 using Selnevel.IJ.Common.View.Views;
 using Selnevel.IJ.EvleBex.WPF.View.Properties;
-using Selnevel.IJ.EvleBex.WPF.View.ViewModelInterface;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 using Selnevel.IJ.Common.View.Views;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.EvleBex.WPF.View.Properties;
-using Selnevel.IJ.EvleBex.WPF.View.ViewModelInterface;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces.SmartGS;
 using System;
 using System.Collections.Generic;

@@ -8,9 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Diagnostics;
-using EvleBex.Common.Consts;
-using EvleBex.CrossModel.ZKUtility;
-using EvleBex.WPF.ViewModel;
 using System.IO;
 
 namespace Selnevel.IJ.EvleBex.WPF.View.Views

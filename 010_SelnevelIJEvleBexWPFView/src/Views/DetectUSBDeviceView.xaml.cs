@@ -5,7 +5,6 @@
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Controls;
-using Selnevel.IJ.EvleBex.WPF.View.Control;
 
 namespace Selnevel.IJ.EvleBex.WPF.View.Views
 {

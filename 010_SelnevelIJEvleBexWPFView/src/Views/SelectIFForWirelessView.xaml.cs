@@ -2,7 +2,7 @@
  * Interface-choice screen for wireless connection; like the other choice screens, it derives from
  * DirectionFocusUserControl and only loads its XAML.
  */
-using Selnevel.IJ.EvleBex.WPF.ViewModel.MyUserControl;
+using Selnevel.IJ.Common.View.Views;
 using System.Windows.Controls;
 
 namespace Selnevel.IJ.EvleBex.WPF.View.Views

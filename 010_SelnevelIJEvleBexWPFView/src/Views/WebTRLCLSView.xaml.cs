@@ -2,7 +2,6 @@
  * Plays a printer-searching GIF from the Resource/IMG folder next to the running executable. When
  * the view loads, keyboard focus goes to the manual button.
  */
-using Selnevel.IJ.Setup.AppModel.Log;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;

@@ -1,75 +1,63 @@
 /*
- * Shows localized message boxes. It looks up the registered info for a message type, refreshes its
- * text for the current culture, fills the sub-message into the main text and converts the WPF
- * result into the view-model return type. Right-to-left reading is chosen once, in the static
- * constructor, so a later language change does not alter it.
+ * Shows localized message boxes. A subclass supplies the info registered for a message type, with
+ * its text refreshed for the current culture, and converts the WPF result into its own return type;
+ * this base fills the sub-message into the main text and shows the box. Right-to-left reading is
+ * chosen once, from the language ID given to the constructor.
  */
-using System.Windows;
 using System.Globalization;
-using Selnevel.IJ.EvleBex.WPF.View.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using System.Windows;
+using Selnevel.IJ.Common.View.Properties;
 
-namespace Selnevel.IJ.EvleBex.WPF.View
+namespace Selnevel.IJ.Common.View.MessageBox
 {
     /// <summary>
     /// メッセージボックスの表示に関するクラス
     /// </summary>
-    public static class EvleBexMessageBox
+    /// <typeparam name="TMessageBoxReturn">メッセージボックスの返り値の型</typeparam>
+    /// <typeparam name="TMessageBoxType">メッセージボックスの種類の型</typeparam>
+    public abstract class AppMessageBoxBase<TMessageBoxReturn, TMessageBoxType>
     {
-        static EvleBexMessageBox()
+        protected AppMessageBoxBase(string exeLangID)
         {
-            // Uses the resource culture's LCID when a culture is set, and the current app language
-            // ID otherwise. Any other language leaves Options at None.
-            var currentLangID = Properties.Resources.Culture?.LCID.ToString(CultureInfo.InvariantCulture) ?? AppSettingHandler.CurrentLangID;
-            if (currentLangID == Properties.AppConstants.ArabicLangID)
+            // A language in the right-to-left list gets RtlReading; any other language leaves
+            // Options at None.
+            if (CommonViewConstants.RTLLangIDList.Contains(exeLangID))
             {
                 Options = MessageBoxOptions.RtlReading;
             }
         }
 
-        private static MessageBoxOptions Options { get; }
+        private MessageBoxOptions Options { get; }
 
-        public static MessageBoxReturnType Show(Window owner, MessageBoxType messageBoxType, string subMessage)
+        protected TMessageBoxReturn ShowBase(TMessageBoxType messageBoxType, string subMessage, Window owner)
         {
             // 現在のカルチャ情報に整合した文言に更新する
-            var info = AppDictionaries.MessageBoxTypeInfoDictonary[messageBoxType].Update();
+            var info = CreateMessgeBoxInfo(messageBoxType);
 
             // A %s placeholder becomes {0}, so "Code %s" with "12" yields "Code 12". Any other
-            // braces in the resource text would be read as format items. An unregistered message
-            // type throws KeyNotFoundException at the lookup above.
+            // braces in the resource text would be read as format items.
             var mainMessage = info.MainMessage.Replace("%s", "{0}");
             var mainMessageFixed = string.Format(CultureInfo.CurrentCulture, mainMessage, subMessage);
 
-            var result = MessageBox.Show(owner, mainMessageFixed,
-                info.Caption, info.ButtonType, info.IconType, MessageBoxResult.None, Options);
+            // Without an owner the box is shown on its own, since an owner window needs a handle.
+            var result = owner == null
+                ? System.Windows.MessageBox.Show(mainMessageFixed,
+                    info.Caption, info.ButtonType, info.IconType, MessageBoxResult.None, Options)
+                : System.Windows.MessageBox.Show(owner, mainMessageFixed,
+                    info.Caption, info.ButtonType, info.IconType, MessageBoxResult.None, Options);
 
             // MessageBoxResultは疎結合対策でViewModelのMessageBoxReturnTypeへ変換し返却する
             return ConvertMessageBoxReturn(result);
         }
 
-        private static MessageBoxReturnType ConvertMessageBoxReturn(MessageBoxResult messageBoxResult)
-        {
-            switch (messageBoxResult)
-            {
-                case MessageBoxResult.None:
-                    return MessageBoxReturnType.None;
+        /// <summary>
+        /// メッセージボックスの情報作成する。
+        /// </summary>
+        protected abstract IMessageBoxInfo CreateMessgeBoxInfo(TMessageBoxType messageBoxType);
 
-                case MessageBoxResult.Cancel:
-                    return MessageBoxReturnType.Cancel;
-
-                case MessageBoxResult.No:
-                    return MessageBoxReturnType.No;
-
-                case MessageBoxResult.OK:
-                    return MessageBoxReturnType.OK;
-
-                case MessageBoxResult.Yes:
-                    return MessageBoxReturnType.Yes;
-
-                // Any result not listed above is reported as None.
-                default:
-                    return MessageBoxReturnType.None;
-            }
-        }
+        /// <summary>
+        /// メッセージボックスの結果を返す。
+        /// </summary>
+        protected abstract TMessageBoxReturn ConvertMessageBoxReturn(MessageBoxResult messageBoxResult);
     }
 }

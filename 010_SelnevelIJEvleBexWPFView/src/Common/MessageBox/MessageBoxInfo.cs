@@ -1,17 +1,18 @@
 /*
  * Holds one message box's button and icon types plus the resource names of its texts. Update
- * resolves those names against the View resource properties for the current culture.
+ * resolves those names against the static properties of the resource class TResource for the
+ * current culture.
  */
 using System.Reflection;
-using Selnevel.IJ.EvleBex.WPF.View.Properties;
 using System.Windows;
 
-namespace Selnevel.IJ.EvleBex.WPF.View
+namespace Selnevel.IJ.Common.View.MessageBox
 {
     /// <summary>
     /// MSetupのメッセージボックスに必要な情報を格納するクラス
     /// </summary>
-    public class MessageBoxInfo
+    /// <typeparam name="TResource">文言を持つリソースクラス</typeparam>
+    public class MessageBoxInfo<TResource> : IMessageBoxInfo
     {
         public MessageBoxInfo(string mainMessageID, string captionID, MessageBoxButton buttonType, MessageBoxImage iconType)
         {
@@ -36,7 +37,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         /// <summary>
         /// 現在のカルチャ情報に整合した文言に更新する
         /// </summary>
-        internal MessageBoxInfo Update()
+        public IMessageBoxInfo Update()
         {
             // Each text falls back to its resource name when no property matches, and a matching
             // property that is not a string yields null. The instance is changed in place and
@@ -44,16 +45,16 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             MainMessage = MainMessageID;
             Caption = CaptionID;
 
-            foreach (var prop in typeof(Resources).GetProperties())
+            foreach (var prop in typeof(TResource).GetProperties())
             {
                 if(prop.Name == MainMessageID)
                 {
-                    MainMessage = prop.GetValue(typeof(Resources)) as string;
+                    MainMessage = prop.GetValue(typeof(TResource)) as string;
                 }
 
                 if(prop.Name == CaptionID)
                 {
-                    Caption = prop.GetValue(typeof(Resources)) as string;
+                    Caption = prop.GetValue(typeof(TResource)) as string;
                 }
             }
 

@@ -10,9 +10,9 @@ using System.Drawing;
 using System.IO;
 using System.Windows;
 
-namespace Selnevel.IJ.EvleBex.WPF.View.Views
+namespace Selnevel.IJ.Common.View.Views
 {
-    public partial class ShowAnimationGifBase : DisposableViewBase
+    public partial class AnimationGIFControl : DisposableViewBase
     {
         /// <summary>
         /// PictureBox参照
@@ -23,12 +23,12 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Views
         /// </summary>
         private MemoryStream MStream { get; set; } = new MemoryStream();
 
-        public ShowAnimationGifBase()
+        public AnimationGIFControl()
         {
             InitializeComponent();
             // Disposed is looked up on the DataContext; when the view model sets it true, the
             // change handler disposes this control.
-            this.SetBinding(IsDisposeImageProperty, nameof(Disposed));
+            this.SetBinding(IsDisposeImageProperty, "Disposed");
         }
 
         /// <summary>
@@ -135,24 +135,24 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Views
             {
                 case nameof(IsShowAnimation):
                     return DependencyProperty.Register(propertyName, typeof(T),
-                                                typeof(ShowAnimationGifBase),
+                                                typeof(AnimationGIFControl),
                                                 new FrameworkPropertyMetadata(true,
                                                                               OnDependencyPropertyChanged));
                 case nameof(IsDisposeImage):
                     return DependencyProperty.Register(propertyName, typeof(T),
-                                                typeof(ShowAnimationGifBase),
+                                                typeof(AnimationGIFControl),
                                                 new FrameworkPropertyMetadata(false,
                                                                               OnDependencyPropertyChanged));
                 default:
                     return DependencyProperty.Register(propertyName, typeof(T),
-                        typeof(ShowAnimationGifBase),
+                        typeof(AnimationGIFControl),
                         new FrameworkPropertyMetadata(default(T)));
             }
         }
 
         private static void OnDependencyPropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
-            var control = obj as ShowAnimationGifBase;
+            var control = obj as AnimationGIFControl;
             if (control != null)
             {
                 // Once IsDisposeImage is true, this branch is skipped, so showing or hiding never

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Input;
 
-namespace Selnevel.IJ.EvleBex.WPF.View.Views
+namespace Selnevel.IJ.Common.View.Views
 {
     /// <summary>
     /// AreaSpecificationTextBlock.xaml の相互作用ロジック

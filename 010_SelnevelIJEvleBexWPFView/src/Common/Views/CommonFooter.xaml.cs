@@ -8,20 +8,14 @@
  * default and whether the callback is attached, and on Loaded keyboard focus goes to one button
  * picked from four internal flags.
  */
-using Selnevel.IJ.EvleBex.WPF.View.Control;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewUpdateModels;
-using Selnevel.IJ.Setup.Utility;
-using Selnevel.IJ.EvleBex.WPF.AppModel.SetupData;
-using Selnevel.IJ.EvleBex.WPF.AppModel.SetupInfo;
-using Selnevel.IJ.EvleBex.WPF.View.Support;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Support;
+using Selnevel.IJ.Common.ViewModel.Base;
 
 #pragma warning disable CS0618
-namespace Selnevel.IJ.EvleBex.WPF.View.Views
+namespace Selnevel.IJ.Common.View.Views
 {
     /// <summary>
     /// CommonFooter.xaml の相互作用ロジック
@@ -32,7 +26,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Views
         /// <summary>
         /// フォーカス設定 Mainボタン
         /// </summary>
-        internal bool IsDefaultFocusOnMain { get; set; } = true;
+        public bool IsDefaultFocusOnMain { get; set; } = true;
 
         #endregion properties
 

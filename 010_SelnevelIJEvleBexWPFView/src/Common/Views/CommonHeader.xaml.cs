@@ -5,7 +5,7 @@
 using System.Windows;
 
 
-namespace Selnevel.IJ.EvleBex.WPF.View.Views
+namespace Selnevel.IJ.Common.View.Views
 {
     /// <summary>
     /// CommonHeader.xaml の相互作用ロジック

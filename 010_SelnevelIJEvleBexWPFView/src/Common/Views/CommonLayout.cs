@@ -10,9 +10,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
-using Selnevel.IJ.EvleBex.WPF.View.Control;
 
-namespace Selnevel.IJ.EvleBex.WPF.View.Views
+namespace Selnevel.IJ.Common.View.Views
 {
     /// <summary>
     /// 解説文エリアと挿入レイアウトを持つ共通レイアウト

@@ -14,10 +14,9 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
-using Selnevel.IJ.EvleBex.WPF.View.Views;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.ViewModel.Base;
 
-namespace Selnevel.IJ.EvleBex.WPF.View.PopupViews
+namespace Selnevel.IJ.Common.View.Views
 {
     /// <summary>
     /// CommonPopupLayout

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace Selnevel.IJ.EvleBex.WPF.View.Views
+namespace Selnevel.IJ.Common.View.Views
 {
     /// <summary>
     /// Adding focus/direction action of cursor key function in a specific UserControl Class, by inheriting this calass.

@@ -7,7 +7,7 @@
 using System;
 using System.Windows.Controls;
 
-namespace Selnevel.IJ.EvleBex.WPF.View.Views
+namespace Selnevel.IJ.Common.View.Views
 {
     /// <summary>
     /// DisposableViewBase

@@ -1,68 +1,45 @@
 /*
- * Hosts the wizard's pages. Navigate finds a view model by its type name, builds the use cases it
- * needs and swaps it into PageContent, disposing the old one. Popups go into PopupContent above
- * the FocusGuard layer, which blocks the page beneath. View models call back through the handler
- * interfaces, and UI work is sent through the Dispatcher. A busy popup is driven by a shared
- * stopwatch and two flags: StartProcessingViewTimer starts it, ShowProcessingPopupIfNeeded polls
- * it, and ResetProcessingViewTimer, also called by Navigate, ends polling and hides the popup.
+ * Base of the window that hosts the wizard's pages. Navigate has the view-model factory build the
+ * view model of the given name and swaps it into the page content, disposing the old one. Popups
+ * go into the popup content above the focus guard layer, which blocks the page beneath. View models
+ * call back through the handler interfaces, and UI work is sent through the Dispatcher. A busy
+ * popup is driven by a shared stopwatch and two flags: StartProcessingViewTimer starts it,
+ * ShowProcessingPopupIfNeeded polls it, and ResetProcessingViewTimer, also called by Navigate,
+ * ends polling and hides the popup. The subclass supplies the content elements, the window style
+ * and the busy popup.
  */
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Media;
-using Selnevel.IJ.EvleBex.WPF.AppModel.ALM;
-using Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze;
-using Selnevel.IJ.EvleBex.WPF.AppModel.Factories;
-using Selnevel.IJ.EvleBex.WPF.View.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Factories;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewInterfaces;
-using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.View.Properties;
+using Selnevel.IJ.Common.ViewModel.Base;
+using Selnevel.IJ.Common.ViewModel.FactoryInterfaces;
+using Selnevel.IJ.Common.ViewModel.ViewInterfaces;
 
-namespace Selnevel.IJ.EvleBex.WPF.View
+namespace Selnevel.IJ.Common.View.Windows
 {
     /// <summary>
-    /// MainWindow.xaml の相互作用ロジック
+    /// メインウィンドウの基底クラス
     /// </summary>
-    public partial class MainWindow : Window, INavigationHandler, IResourceHandler, IPopupHandler, IUIControlHandler, IUIThreadHandler
+    public abstract class MainWindowBase : Window, INavigationHandler, IResourceHandler, IUIControlHandler, IUIThreadHandler
     {
         /// <summary>
-        /// Name of the first view model, which OnSourceInitialized navigates to; it must be set
-        /// before the window is shown, since Navigate throws on a null or blank name.
+        /// Set by CloseWindowAndReboot. Static, so the application can still read it after the
+        /// window is gone and reboot the PC.
         /// </summary>
-        public string VmNameOnCreateWindow { get; internal set; }
-        
+        public static bool IsNeedReboot { get; private set; }
+
         /// <summary>
-        /// EvleBexUseCase作るメソッドを持つファクトリクラス
+        /// ViewModelを作るファクトリ
         /// </summary>
-        public Func<IEnumerable<Type>, IEnumerable<object>> CreateEvleBexUseCaseList { get; set; } = EvleBexUseCaseFactory.CreateEvleBexUseCaseList;
-        
-        /// <summary>
-        /// EvleBexUseCaseFactoryのCleanupメソッドに該当
-        /// </summary>
-        public Action CleanupEvleBexUseCaseFactory { get; set; } = EvleBexUseCaseFactory.Cleanup;
-                
-        /// <summary>
-        /// EvleBexUseCaseFactoryのCreateViewModelメソッドを想定した。引数は同じ
-        /// </summary>
-        public Func<Type, MainWindow, IEnumerable<object>, ViewModelBase> CreateViewModel { get; set; } =
-            (type, window, list) => ViewModelFactory.CreateInstance(type, window, list);
-        
-        /// <summary>
-        /// ViewModelとそれを生成するのに必要なMSetupUseCaseの辞書
-        /// </summary>
-        public IReadOnlyDictionary<Type, IEnumerable<Type>> VmMsUseCaseDictionary { get; set; } = AppDictionaries.ViewModelEvleBexUseCaseTypeDictionary;
+        private readonly IViewModelFactory viewModelFactory;
 
         // 画面遷移準備完了までにかかる時間を格納するストップウォッチ
         private readonly Stopwatch processingViewTimer = new Stopwatch();
-
-        // ViewModelをロードする時間の上限値
-        private readonly int notifyStartTime = AppConstants.NotifyNavigateProcessingStartTime;
 
         // ViewModelから制御するのでnetx開始前にbool値をfalseにしないといけない。
         private bool isPreparingForNavigate = false;
@@ -71,22 +48,43 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         // 時間かかる時に表示したafter表示コントロールが表示中かどうか
         private bool isShowProcessingPopup = false;
 
-        // ロード時間が上限値を超える時表示し続ける表示コントロールで
-        // ポップアップ開始時間が上限値に達しても、ロード中のViewModelが画面遷移しなかった時
-        // 0初期化して、表示し続けるのを回避 ( このパラメーターがリセットされるまで表示し続ける )
-        private readonly int notifyEndMinTime;
+        // ウィンドウが閉じる処理中かどうか (閉じる処理中のウィンドウは再度閉じられない)
+        private bool isClosing = false;
 
         /// <summary>
-        /// Also chained by the other two constructors, so every window gets the same culture,
-        /// layout direction and usage logging.
+        /// 画面を表示するコンテンツ
         /// </summary>
-        public MainWindow()
+        public abstract ContentControl PageContentBase { get; set; }
+
+        /// <summary>
+        /// ポップアップを表示するコンテンツ
+        /// </summary>
+        public abstract ContentControl PopupContentBase { get; set; }
+
+        /// <summary>
+        /// ポップアップ表示中に画面の操作を抑制するレイヤー
+        /// </summary>
+        protected abstract Grid FocusGuardBase { get; set; }
+
+        /// <summary>
+        /// ViewModelをロードする時間の上限値 (ミリ秒)
+        /// </summary>
+        protected virtual int NotifyStartTime { get; set; }
+
+        /// <summary>
+        /// ロード時間が上限値を超える時表示し続ける表示コントロールの最短表示時間 (ミリ秒)
+        /// ポップアップ開始時間が上限値に達しても、ロード中のViewModelが画面遷移しなかった時
+        /// 0初期化して、表示し続けるのを回避 ( このパラメーターがリセットされるまで表示し続ける )
+        /// </summary>
+        protected virtual int NotifyEndMinTime { get; set; }
+
+        /// <summary>
+        /// Every window gets the same culture and layout direction.
+        /// </summary>
+        /// <param name="viewModelFactory">ViewModelを作るファクトリ</param>
+        protected MainWindowBase(IViewModelFactory viewModelFactory)
         {
-            InitializeComponent();
-            // The busy popup stays visible until this many milliseconds after timing began; e.g.
-            // with a start of 1000 ms and a span of 2000 ms, a reset at 1500 ms sleeps 1500 ms
-            // before hiding it.
-            notifyEndMinTime = notifyStartTime + AppConstants.NotifyNavigateProcessingTimespan;
+            this.viewModelFactory = viewModelFactory;
             // Copies the current culture with DigitSubstitution set to None, so digits are drawn
             // as stored rather than in culture-specific native shapes.
             CultureInfo.CurrentCulture = new CultureInfo(CultureInfo.CurrentCulture.Name)
@@ -94,58 +92,38 @@ namespace Selnevel.IJ.EvleBex.WPF.View
                 NumberFormat = { DigitSubstitution = DigitShapes.None }
             };
 
-            // The LCID string is null only when Resources.Culture is null; then the app-wide
-            // language setting decides, otherwise the resource culture's LCID does, both compared
-            // to ArabicLangID as invariant decimal strings.
-            if (Properties.Resources.Culture?.LCID.ToString(CultureInfo.InvariantCulture) == null)
+            // The executing language ID is compared with the right-to-left language IDs as
+            // invariant decimal strings.
+            if (CommonViewConstants.RTLLangIDList.Contains(CommonViewSettings.ExeLangID))
             {
-                if (AppSettingHandler.CurrentLangID == AppConstants.ArabicLangID)
-                {
-                    // Page and popup content inherit the window's flow direction through the
-                    // element tree.
-                    FlowDirection = FlowDirection.RightToLeft;
-                }
+                // Page and popup content inherit the window's flow direction through the
+                // element tree.
+                FlowDirection = FlowDirection.RightToLeft;
             }
-            else
-            {
-                if (Properties.Resources.Culture.LCID.ToString(CultureInfo.InvariantCulture) == AppConstants.ArabicLangID)
-                {
-                    FlowDirection = FlowDirection.RightToLeft;
-                }
-            }
-
-            // Records the window's DPI and screen size for usage logging.
-            AlmUsageInfo.CreateAndUpdate(AlmTags.FontSize, WindowStyler.GetWindowDPI(this));
-            AlmUsageInfo.CreateAndUpdate(AlmTags.ScreenSize, WindowStyler.GetScreenSize(this));
         }
 
-        //EvleBexPatch用
-        public MainWindow(string vmNameOnShow) : this()
-        {
-            // Runs after the base constructor, so OnSourceInitialized later navigates to this view
-            // model.
-            VmNameOnCreateWindow = vmNameOnShow;
-        }
-        
         /// <summary>
-        /// Unitの作るのを依存性注入できるコンストラクター
+        /// ウィンドウを表示して最初の画面に遷移する
         /// </summary>
-        /// <param name="createEvleBexUseCaseList"></param>
-        /// <param name="createViewModel"></param>
-        /// <param name="vmMsUseCaseDictionary"></param>
-        /// <param name="cleanupEvleBexUseCaseFactory"></param>
-        public MainWindow(Func<IEnumerable<Type>, IEnumerable<object>> createEvleBexUseCaseList,
-        Func<Type, MainWindow, IEnumerable<object>, ViewModelBase> createViewModel, 
-        IReadOnlyDictionary<Type, IEnumerable<Type>> vmMsUseCaseDictionary, Action cleanupEvleBexUseCaseFactory = null)
-            : this()
+        /// <returns>表示したウィンドウ</returns>
+        public MainWindowBase ShowTopView()
         {
-            // The base constructor has already run, so culture and logging set-up are kept; these
-            // assignments replace the default factories and dictionary with the given ones.
-            CreateEvleBexUseCaseList = createEvleBexUseCaseList;
-            CleanupEvleBexUseCaseFactory = cleanupEvleBexUseCaseFactory;
-            CreateViewModel = createViewModel;
-            VmMsUseCaseDictionary = vmMsUseCaseDictionary;
+            // Show creates the window handle, so the window style is set before the first page
+            // opens.
+            this.Show();
+            this.Navigate(this.viewModelFactory.TopViewModelName);
+            return this;
         }
+
+        /// <summary>
+        /// ウィンドウのスタイルを設定する (ウィンドウハンドル生成後に呼ばれる)
+        /// </summary>
+        protected abstract void SetWindowStyle();
+
+        /// <summary>
+        /// 遷移中の処理中ポップアップを表示する
+        /// </summary>
+        protected abstract void ShowProcessingPopupDialog();
 
 		#region Navigate
 
@@ -153,7 +131,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
 		/// VMからWindowを切り替えさせるメソッド
 		/// </summary>
 		/// <param name="nextViewModelName">遷移先のVM</param>
-		public void Navigate(string nextViewModelName)
+		public virtual void Navigate(string nextViewModelName)
         {
             // Blank and whitespace-only names are rejected with ArgumentNullException too, not
             // only null.
@@ -162,16 +140,9 @@ namespace Selnevel.IJ.EvleBex.WPF.View
                 throw new ArgumentNullException(nameof(nextViewModelName));
             }
             
-            // Matches by short type name, so the first key whose Name equals the argument wins; a
-            // name with no matching key makes First throw InvalidOperationException.
-            var nextViewModelType = VmMsUseCaseDictionary.First(pair => pair.Key.Name == nextViewModelName).Key;
-            var msUseCases = VmMsUseCaseDictionary[nextViewModelType];
-            // The use-case objects listed for this view model are created first and handed to the
-            // factory, so the view model receives them ready-made.
-            var msUseCaseList = CreateEvleBexUseCaseList(msUseCases);
-            var nextViewModel = CreateViewModel(nextViewModelType, this, msUseCaseList);
-            // The screen is reported to analytics before the page is actually shown.
-            CrossModelHandler.CollectAndSendGaScreen(nextViewModelName);
+            // The factory builds the view model by its type name, together with the use cases it
+            // needs, and hands it this window as its handler.
+            var nextViewModel = this.viewModelFactory.CreateViewModel(nextViewModelName, this);
             // ストップウォッチをリセットする
             ResetProcessingViewTimer(false);
 
@@ -181,12 +152,12 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             this.Dispatcher.Invoke(() =>
             {
                 // 現在の画面を破棄して次の画面に切り替える
-                (PageContent.Content as ViewModelBase)?.Dispose();
+                (PageContentBase.Content as IDisposable)?.Dispose();
                 // The old view model is disposed before the new one is set, and the popup and
                 // guard are cleared so the new page starts unblocked.
-                PageContent.Content = nextViewModel;
-                PopupContent.Content = null;
-                FocusGuard.Background = null;
+                PageContentBase.Content = nextViewModel;
+                PopupContentBase.Content = null;
+                FocusGuardBase.Background = null;
                 isShowProcessingPopup = false;
             });
             // Runs after the swap, so the new view model is already PageContent; its result is not
@@ -199,26 +170,15 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         /// </summary>
         public void NavigateToTop()
         {
-            // Cleans up the use-case factory first, then opens the first view model of the static
-            // dictionary; that name must also be a key in VmMsUseCaseDictionary, which Navigate
-            // searches.
-            this.CleanupEvleBexUseCaseFactory();
-            var toTopName = AppDictionaries.ViewModelEvleBexUseCaseTypeDictionary.First().Key.Name;
-			this.Navigate(toTopName);
+            // Cleans up the factory first, so the first view model starts with new use cases.
+            this.viewModelFactory.Cleanup();
+			this.Navigate(this.viewModelFactory.TopViewModelName);
         }
 
         #endregion
 
         public void ChangeResource()
         {
-        }
-
-        public MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message)
-        {
-            // The dialog screen is logged first; if the dispatcher operation is cancelled, the
-            // default MessageBoxReturnType is returned.
-            CrossModelHandler.CollectAndSendGaScreen(ScreenDictionaries.DlgKeyName(messageBoxType));
-            return this.RunOnUIThread(() => EvleBexMessageBox.Show(this, messageBoxType, message));
         }
 
         public void ShowPopupWindow()
@@ -233,16 +193,19 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         {
             this.Dispatcher.Invoke(() =>
             {
-                // The flag is static on ViewModelBase, so it applies to every view model, not only
-                // the current one.
-                ViewModelBase.IsEnableFocusAndDefaultInWindowContents = false;
+                // The flag is static on the view model base, so setting it through the current page
+                // applies to every view model, not only the current one.
+                if (this.PageContentBase.Content is IViewModelBase currentViewModel)
+                {
+                    currentViewModel.IsEnableFocusAndDefaultInWindowContents = false;
+                }
 
-                if (this.PopupContent.Content == null)
+                if (this.PopupContentBase.Content == null)
                 {
                     // A transparent brush makes FocusGuard, which lies above PageContent, take
                     // mouse hits and so block the page; with an open popup the guard already has
                     // its black brush and is left alone.
-                    this.FocusGuard.Background = new SolidColorBrush(Colors.Transparent);
+                    this.FocusGuardBase.Background = new SolidColorBrush(Colors.Transparent);
                 }
             });
         }
@@ -263,10 +226,14 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             {
                 // With a popup open nothing is re-enabled, so the page stays blocked until
                 // HidePopupDialog clears the guard.
-                if (PopupContent.Content == null)
+                if (PopupContentBase.Content == null)
                 {
-                    ViewModelBase.IsEnableFocusAndDefaultInWindowContents = true;
-                    this.FocusGuard.Background = null;
+                    if (this.PageContentBase.Content is IViewModelBase currentViewModel)
+                    {
+                        currentViewModel.IsEnableFocusAndDefaultInWindowContents = true;
+                    }
+
+                    this.FocusGuardBase.Background = null;
                 }
             });
         }
@@ -281,32 +248,6 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         }
 
         
-        public void ShowPopupDialog(PopupType popupType)
-        {
-            // Exit is disabled before the lookup, so it stays disabled even when the popup type
-            // has no entry and nothing is shown.
-            DisableExitButton();
-
-            this.Dispatcher.Invoke(() =>
-            {
-                if (!AppDictionaries.PopupTypeDictionary.TryGetValue(popupType, out var t)) return;
-                var dialog = Activator.CreateInstance(t) as System.Windows.Controls.UserControl;
-                // The popup shares the page's view model as its DataContext, so its bindings act
-                // on the current page.
-                dialog.DataContext = PageContent.Content;
-                PopupContent.Content = dialog;
-                // The black guard covers the page behind the popup and takes its mouse input.
-                FocusGuard.Background = new SolidColorBrush(Colors.Black);
-
-                if (PageContent.Content is ViewModelBase currentViewModel)
-                {
-                    currentViewModel.IsPopupShow = true;
-                }
-                CrossModelHandler.CollectAndSendGaScreen(ScreenDictionaries.DlgKeyName(popupType));
-            });
-        }
-
-        
         public void HidePopupDialog(bool isEnableExitButton)
         {
             // Exit is re-enabled only on request; the busy popup hidden from Navigate passes
@@ -316,18 +257,30 @@ namespace Selnevel.IJ.EvleBex.WPF.View
                 EnableExitButton();
             }
 
+            // Closeする画面をユーザーに見えないようにして
+            this.DisposeAndDeletePopup();
+
             this.Dispatcher.Invoke(() =>
             {
-                // Closeする画面をユーザーに見えないようにして
-                (PopupContent?.Content as IDisposable)?.Dispose();
-                // The popup control is disposed when it implements IDisposable, then removed and
-                // the guard cleared, which unblocks the page.
-                PopupContent.Content = null;
-                FocusGuard.Background = null;
-                if (PageContent.Content is ViewModelBase currentViewModel)
+                // The popup is gone, so clearing the guard unblocks the page.
+                FocusGuardBase.Background = null;
+                if (PageContentBase.Content is IViewModelBase currentViewModel)
                 {
                     currentViewModel.IsPopupShow = false;
                 }
+            });
+        }
+
+        /// <summary>
+        /// 表示中のポップアップを破棄して取り除く
+        /// </summary>
+        public void DisposeAndDeletePopup()
+        {
+            this.Dispatcher.Invoke(() =>
+            {
+                // The popup control is disposed when it implements IDisposable, then removed.
+                (PopupContentBase?.Content as IDisposable)?.Dispose();
+                PopupContentBase.Content = null;
             });
         }
 
@@ -351,17 +304,16 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         public void ShowProcessingPopupIfNeeded()
         {
             // Blocks the calling thread, polling every 10 ms until the timer passes
-            // notifyStartTime or ResetProcessingViewTimer clears isPreparingForNavigate; if
+            // NotifyStartTime or ResetProcessingViewTimer clears isPreparingForNavigate; if
             // preparation ends first, no popup is shown.
             while (isPreparingForNavigate)
             {
-                if (processingViewTimer.ElapsedMilliseconds > notifyStartTime)
+                if (processingViewTimer.ElapsedMilliseconds > NotifyStartTime)
                 {
                     // Set before showing so a later reset knows to hold the popup for its minimum
                     // time and then hide it.
                     isShowProcessingPopup = true;
-                    //標準で PopupType.PROCESS を使用するようにする
-                    ShowPopupDialog(PopupType.PROCESS);
+                    ShowProcessingPopupDialog();
                     return;
                 }
                 System.Threading.Thread.Sleep(10);
@@ -378,8 +330,10 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             if (isShowProcessingPopup)
             {
                 // Elapsed time is read before the stopwatch is reset; a zero or negative remainder
-                // means the minimum display time has passed.
-                var remainTimeMilliseconds = notifyEndMinTime - (int) processingViewTimer.ElapsedMilliseconds;
+                // means the minimum display time has passed. The popup stays visible until the
+                // start time plus the minimum time after timing began; e.g. with a start of 1000 ms
+                // and a minimum of 2000 ms, a reset at 1500 ms sleeps 1500 ms before hiding it.
+                var remainTimeMilliseconds = NotifyStartTime + NotifyEndMinTime - (int) processingViewTimer.ElapsedMilliseconds;
                 if (remainTimeMilliseconds > 0)
                 {
                     System.Threading.Thread.Sleep(remainTimeMilliseconds);
@@ -425,19 +379,25 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             RunOnUIThread(() =>
             {
                 // Close must run on the window's own thread, so it goes through the dispatcher.
-                this.Close();
+                if (!this.isClosing)
+                {
+                    this.Close();
+                }
             });
         }
 
         public void CloseWindowAndReboot()
         {
-            //再起動したいので、App.IsNeedRebootをtrueにする
-            App.IsNeedReboot = true;
+            //再起動したいので、IsNeedRebootをtrueにする
+            IsNeedReboot = true;
             // The flag is set before closing, so anything reading it while the window closes sees
             // it set.
             RunOnUIThread(() =>
             {
-                this.Close();
+                if (!this.isClosing)
+                {
+                    this.Close();
+                }
             });
         }
         #region ウィンドウ初期化
@@ -447,14 +407,21 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             // The window handle exists from here on, so handle-based set-up runs here before the
             // first page opens.
             base.OnSourceInitialized(e);
-            WindowStyler.SetApplicationWindowHandleToAppModelSettings(this);
-            WindowStyler.HideCaptionButton(this);
-            WindowStyler.DisableScaling(this);
-
-            // MainWindowのInitializeができた際のViewModelを起動する
-            this.Navigate(VmNameOnCreateWindow);
+            this.SetWindowStyle();
         }
 
         #endregion
+
+        /// <summary>
+        /// ウィンドウを閉じる時に表示中の画面の終了コマンドを実行する
+        /// </summary>
+        public void ExecuteExitCommand()
+        {
+            // The window closes however the close was started, so the page records it as a quit.
+            // A close request the command makes is dropped: the window is already closing, and
+            // closing it again would throw.
+            this.isClosing = true;
+            (this.PageContentBase.Content as IViewModelBase)?.DefaultQuitButtonCommand?.Execute(null);
+        }
     }
 }

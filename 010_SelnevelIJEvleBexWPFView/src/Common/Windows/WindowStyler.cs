@@ -5,21 +5,20 @@
  * native window to exist, since WindowInteropHelper returns IntPtr.Zero before that. The
  * close-button state is one static flag shared by every window.
  */
-using Selnevel.IJ.EvleBex.WPF.AppModel.Properties;
 using System;
+using System.Windows;
 using System.Windows.Interop;
-using Selnevel.IJ.EvleBex.WPF.View.Properties;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 using SD = System.Drawing;
 using SF = System.Windows.Forms;
 using System.Globalization;
 
-namespace Selnevel.IJ.EvleBex.WPF.View
+namespace Selnevel.IJ.Common.View.Windows
 {
     /// <summary>
     /// ウィンドウのスタイル制御を行うクラス
     /// </summary>
-    internal class WindowStyler
+    public class WindowStyler
     {
         /// <summary>
         /// A single static delegate, so RemoveHook receives the same instance that AddHook
@@ -61,7 +60,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         /// <summary>
         /// ウィンドウのサイズ可変制御
         /// </summary>
-        internal static void DisableScaling(MainWindow window)
+        public static void DisableScaling(Window window)
         {
             var style = ScalableWindowStyle;
             DisableSelectedWindowStyle(window, style);
@@ -70,7 +69,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         /// <summary>
         /// ウィンドウの最大化・最小化ボタンの非表示化
         /// </summary>
-        internal static void HideCaptionButton(MainWindow window)
+        public static void HideCaptionButton(Window window)
         {
             // 0x00010000 + 0x00020000 = 0x00030000, which covers both caption-button bits in one
             // mask.
@@ -81,7 +80,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         /// <summary>
         /// ウィンドウの閉じるボタン・ヘッダー部常駐ボタンを押下可能状態に変更する
         /// </summary>
-        internal static void EnableExitOperation(MainWindow window)
+        internal static void EnableExitOperation(Window window)
         {
             var enable = true;
             ChangeStatusOfExitOperation(window, enable);
@@ -90,23 +89,23 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         /// <summary>
         /// ウィンドウの閉じるボタン・ヘッダー部常駐ボタンを押下不可能状態に変更する
         /// </summary>
-        internal static void DisableExitOperation(MainWindow window)
+        internal static void DisableExitOperation(Window window)
         {
             var enable = false;
             ChangeStatusOfExitOperation(window, enable);
         }
 
-        ///　AppModelのWindow Handleパラメータへ、生成されたwindowのHandleを設定する
-        internal static void SetApplicationWindowHandleToAppModelSettings(MainWindow window)
+        ///　生成されたwindowのHandleを取得する (AppModelのWindow Handleパラメータ用)
+        public static IntPtr GetWindowHandle(Window window)
         {
-            // Stores IntPtr.Zero if the window's native window has not been created yet.
-            AppModelSettings.ApplicationWindowHandle = new WindowInteropHelper(window).Handle;
+            // Returns IntPtr.Zero if the window's native window has not been created yet.
+            return new WindowInteropHelper(window).Handle;
         }
 
         /// <summary>
         /// ウィンドウのDPIを文字列化して出力する
         /// </summary>
-        internal static string GetWindowDPI(MainWindow window)
+        public static string GetWindowDPI(Window window)
         {
             IntPtr hWnd = new WindowInteropHelper(window).Handle;
             SD.Graphics g = SD.Graphics.FromHwnd(hWnd);
@@ -123,7 +122,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
         /// <summary>
         /// スクリーンサイズを取得する
         /// </summary>
-        internal static string GetScreenSize(MainWindow window)
+        public static string GetScreenSize(Window window)
         {
             // Screen.FromRectangle picks the display with the largest overlap with the window's
             // bounds, or the nearest display when none overlaps. The result reads like
@@ -158,7 +157,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             return new IntPtr(NativeMethods.SetWindowLongPtr32(hWnd, nIndex, dwNewLong.ToInt32()));
         }
 
-        private static void DisableSelectedWindowStyle(in MainWindow window, in int value)
+        private static void DisableSelectedWindowStyle(in Window window, in int value)
         {
             var hWnd = new WindowInteropHelper(window).Handle;
             var windowStyle = GetWindowLongPtr(hWnd, WindowStyle);
@@ -177,7 +176,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View
             SetWindowLongPtr(hWnd, WindowStyle, windowStyle);
         }
 
-        private static void ChangeStatusOfExitOperation(in MainWindow window, in bool isToEnable)
+        private static void ChangeStatusOfExitOperation(in Window window, in bool isToEnable)
         {
             // 表示の状態がwindow側の状態と同じ場合
             if (isCurrentExitEnable == isToEnable)
