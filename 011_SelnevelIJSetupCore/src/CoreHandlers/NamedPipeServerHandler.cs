@@ -28,6 +28,8 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
 
             try
             {
+                try
+                {
                 PipeSecurity pipeSecurity = new PipeSecurity();
                 pipeSecurity.AddAccessRule(new PipeAccessRule(
                     new SecurityIdentifier(WellKnownSidType.WorldSid, null), PipeAccessRights.ReadWrite, AccessControlType.Allow));
@@ -48,6 +50,19 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                     CoreConstants.PipeMaxBufferSize,
                     CoreConstants.PipeMaxBufferSize,
                     pipeSecurity);
+                }
+                catch (Exception e) when (e is PlatformNotSupportedException || e is NotImplementedException)
+                {
+                    // Where pipe ACLs are not available (Mono), the pipe is opened without one.
+                    Stream = new NamedPipeServerStream(
+                        pipeName,
+                        PipeDirection.InOut,
+                        1,
+                        PipeTransmissionMode.Byte,
+                        PipeOptions.Asynchronous,
+                        CoreConstants.PipeMaxBufferSize,
+                        CoreConstants.PipeMaxBufferSize);
+                }
 
                 // ReSharper disable PossibleNullReferenceException
                 ConnectTask = (Stream as NamedPipeServerStream)?.WaitForConnectionAsync();

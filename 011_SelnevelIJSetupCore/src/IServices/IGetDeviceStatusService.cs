@@ -1,5 +1,5 @@
 using Selnevel.IJ.Setup.Core.ICoreObjects;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 using Selnevel;
 
 namespace Selnevel.IJ.Setup.Core.IServices

@@ -18,11 +18,10 @@ namespace Selnevel.IJ.Setup.Core.Services
     using System.Xml.Linq;
     using Selnevel.IJ.Setup.Core.CoreHandlers.AppHandlers;
     using Selnevel.IJ.Setup.Core.IDllWrappers;
-    using Selnevel.IJ.Setup.Core.ICoreObjects.IInstallOptions;
     using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
     using Selnevel.IJ.Setup.Core.IServices;
     using Selnevel.IJ.Setup.Core.Properties;
-    using Selnevel.IJ.Setup.Utility;
+    using Selnevel.IJ.Common.Utility;
 
     /// <summary>
     /// アプリケーション情報登録サービスクラス

@@ -14,7 +14,7 @@ using Selnevel.IJ.Setup.Core.ICoreObjects.IInstallers;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.CoreHandlers.AppHandlers;
 using Selnevel.IJ.Setup.Core.IServices;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

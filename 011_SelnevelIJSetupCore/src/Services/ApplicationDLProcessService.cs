@@ -17,7 +17,7 @@ using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.IServices;
 using Selnevel.IJ.Setup.Core.IUseCases;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -20,7 +20,7 @@ namespace Selnevel.IJ.Setup.Core.Services
     using Selnevel.IJ.Setup.Core.IDllWrappers;
     using Selnevel.IJ.Setup.Core.IServices;
     using Selnevel.IJ.Setup.Core.Properties;
-    using Selnevel.IJ.Setup.Utility;
+    using Selnevel.IJ.Common.Utility;
 
     /// <summary>
     /// Class of CablelessSetupService

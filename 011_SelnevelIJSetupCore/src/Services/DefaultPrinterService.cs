@@ -7,7 +7,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 
 namespace Selnevel.IJ.Setup.Core.Services
 {

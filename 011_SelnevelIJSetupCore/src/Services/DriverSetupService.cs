@@ -17,7 +17,7 @@ using Selnevel.IJ.Setup.Core.ICoreObjects.IInstallers;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.Properties;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 
 namespace Selnevel.IJ.Setup.Core.Services
 {

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Selnevel.IJ.Setup.Core.ICoreHandlers;
 using Selnevel.IJ.Setup.Core.CoreHandlers;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 
 namespace Selnevel.IJ.Setup.Core.Services
 {

@@ -18,7 +18,7 @@ using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.IServices;
 using Selnevel.IJ.Setup.Core.IStorages;
 using Selnevel.IJ.Setup.Core.Properties;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 
 namespace Selnevel.IJ.Setup.Core.Services
 {

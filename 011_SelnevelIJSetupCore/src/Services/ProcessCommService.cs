@@ -13,7 +13,7 @@ namespace Selnevel.IJ.Setup.Core.Services
     using Selnevel.IJ.Setup.Core.ICoreHandlers;
     using Selnevel.IJ.Setup.Core.IServices;
     using Selnevel.IJ.Setup.Core.Properties;
-    using Selnevel.IJ.Setup.Utility;
+    using Selnevel.IJ.Common.Utility;
 
     /// <summary>
     /// ProcessCommService class

@@ -25,7 +25,7 @@ namespace Selnevel.IJ.Setup.Core.Services
     using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos;
     using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData;
     using Selnevel.IJ.Setup.Core.IDllWrappers;
-    using Selnevel.IJ.Setup.Utility;
+    using Selnevel.IJ.Common.Utility;
     using Selnevel.IJ.Setup.Core.Properties;
     using Selnevel.IJ.Setup.Core.CoreHandlers.IvecHandler;
     using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos.ISmartGS;

@@ -14,9 +14,9 @@ using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.IServices;
 using Selnevel.IJ.Setup.Core.Factories;
 using Selnevel.IJ.Setup.Core.Properties;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 
-using static Selnevel.IJ.Setup.Utility.LoggerFactory;
+using static Selnevel.IJ.Common.Utility.LoggerFactory;
 
 namespace Selnevel.IJ.Setup.Core.Services
 {

@@ -16,7 +16,7 @@ using System.Threading;
 using Selnevel.IJ.Setup.Core.ICoreHandlers.IIvecHandler;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 
 namespace Selnevel.IJ.Setup.Core.CoreHandlers.IvecHandler
 {

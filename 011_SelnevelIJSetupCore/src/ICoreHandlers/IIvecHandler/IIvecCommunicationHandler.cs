@@ -4,7 +4,7 @@ using System.IO.Compression;
 using Selnevel;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.IServices;
-using Selnevel.IJ.Setup.Utility;
+using Selnevel.IJ.Common.Utility;
 using System.Linq;
 namespace Selnevel.IJ.Setup.Core.ICoreHandlers.IIvecHandler
 {
