@@ -71,12 +71,12 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel
             // together with its type.
             switch (manualType)
             {
-                case WebManualRedirectType.TestPrintFailure:
-                case WebManualRedirectType.ConnectFailure:
+                case WebManualRedirectType.WEB_LearnMorePrinter:
+                case WebManualRedirectType.WEB_LearnMorePrinterViaEISR:
                     url = CreateUrlForLearnMorePrinter(fnc, cha, deviceID, pdr, serialNumber);
                     break;
-                case WebManualRedirectType.ConnectSuccess_TestPrintSuccess:
-                case WebManualRedirectType.GoToDashBoardPage:
+                case WebManualRedirectType.WEB_DashBoard:
+                case WebManualRedirectType.WEB_DashBoardViaEISR:
                     url = CreateUrlForDashBoard(fnc, cha, deviceID, pdr);
                     break;
                 default:

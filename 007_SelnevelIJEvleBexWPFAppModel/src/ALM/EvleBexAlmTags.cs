@@ -868,9 +868,9 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
                                     // "Unknown".
                                     switch (ExtractUsageInfoValue("ConnectedSsidFrequency"))
                                     {
-                                        case WifiFrequencyBand.TwoPointFour:
+                                        case WifiFrequencyBand._24GHz:
                                             return "24";
-                                        case WifiFrequencyBand.Five:
+                                        case WifiFrequencyBand._5GHz:
                                             return "5";
                                     }
 
@@ -880,25 +880,23 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
             {EncryptScheme, () =>
                             {
                                 // Groups the detailed authentication types into three report
-                                // buckets. Open and shared keys both count as "NONE".
+                                // buckets. Open networks count as "NONE".
                                 switch (ExtractUsageInfoValue("ConnectedSsidEncrypt"))
                                 {
-                                    case ApPassAuthentication.Open:
-                                    case ApPassAuthentication.Shared:
-                                    case ApPassAuthentication.OpenShared:
+                                    case ApPassAuthentication.None:
                                         return "NONE";
-                                    case ApPassAuthentication.Wpa:
-                                    case ApPassAuthentication.WpaPSK:
-                                    case ApPassAuthentication.WpaNone:
-                                    case ApPassAuthentication.Wpa2:
-                                    case ApPassAuthentication.Wpa2PSK:
-                                    case ApPassAuthentication.WpaWpa2Psk:
+                                    case ApPassAuthentication.WpaEap:
+                                    case ApPassAuthentication.WpaPsk:
+                                    case ApPassAuthentication.WpaWpa2mixEap:
+                                    case ApPassAuthentication.Wpa2Eap:
+                                    case ApPassAuthentication.Wpa2Psk:
+                                    case ApPassAuthentication.WpaWpa2mixPsk:
                                         return "WPA_WPA2";
-                                    case ApPassAuthentication.Wpa3:
-                                    case ApPassAuthentication.Wpa3Enterprise:
-                                    case ApPassAuthentication.Wpa3Enterprise192Bits:
+                                    case ApPassAuthentication.Wpa2Wpa3mixPsk:
+                                    case ApPassAuthentication.Wpa3Eap:
+                                    case ApPassAuthentication.Wpa3192Eap:
                                     case ApPassAuthentication.Wpa3Sae:
-                                    case ApPassAuthentication.OwanePlus:
+                                    case ApPassAuthentication.Wpa2Wpa3mixEap:
                                         return "WPA3";
                                 }
 
@@ -1702,23 +1700,23 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
 
                 // The stored value must be a SubScriptionState or null for this cast.
                 var subState = (SubScriptionState?)ExtractUsageInfoValue("SubScriptionStatus");
-                if (subState == SubScriptionState.NonMember)
+                if (subState == SubScriptionState.SUB_UNKNOWN)
                 {
                     return "UnknownSubscription";
                 }
-                if (subState == SubScriptionState.NonSubPrinter)
+                if (subState == SubScriptionState.SUB_NOTSUPPORT)
                 {
                     return "NonSubscriptionModel";
                 }
-                if (subState == SubScriptionState.Registerd)
+                if (subState == SubScriptionState.SUB_SUPPORT_UNKNOWN)
                 {
                     return "UnknownActivation";
                 }
-                if (subState == SubScriptionState.Subscribe)
+                if (subState == SubScriptionState.SUB_SUPPORT_ACTIVE)
                 {
                     return "Active";
                 }
-                if (subState == SubScriptionState.Suspend)
+                if (subState == SubScriptionState.SUB_SUPPORT_INACTIVE)
                 {
                     return "Inactive";
                 }
@@ -2038,13 +2036,13 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
                             {
                                 // An encryption type that could not be detected is reported the
                                 // same as no selection.
-                                case ApPassAuth.FailToDetect:
+                                case ApPassAuth.Empty:
                                     return "NONE";
                                 case ApPassAuth.Open:
                                     return "OPEN";
                                 case ApPassAuth.Wpa_Wpa2:
                                     return "WPA_WPA2";
-                                case ApPassAuth.Wpa3_Owe:
+                                case ApPassAuth.Wpa2Wpa3:
                                     return "WPA2_WPA3";
                                 case ApPassAuth.Wpa3:
                                     return "WPA3";

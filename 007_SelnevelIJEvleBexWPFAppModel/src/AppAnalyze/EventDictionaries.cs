@@ -1,12 +1,11 @@
-using Selnevel.IJ.Common.Core.IStorage;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.EvleBex.WPF.AppModel.AppModelInterfaces;
 using Selnevel.IJ.EvleBex.WPF.AppModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
 using Selnevel.IJ.Setup.Core.Properties;
@@ -1298,12 +1297,12 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
                 switch (target)
                 {
                     // 2.4GHz
-                    case WifiFrequencyBand.Band_Type_2_4GHz:
+                    case WifiFrequencyBand._24GHz:
                         // The 2.4 GHz band is sent as "24", without the dot. Any band other than
                         // these two, or a missing value, gives an empty string.
                         return "24";
                     // 5GHz
-                    case WifiFrequencyBand.Band_Type_5GHz:
+                    case WifiFrequencyBand._5GHz:
                         return "5";
                 }
             }
@@ -1342,17 +1341,17 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
             if (nicList != null)
             {
                 // 接続済み
-                if (nicList.Exists((n) => n.NicType == NicType.WIFI && n.IsConnected))
+                if (nicList.Exists((n) => n.NicType == NicType.Wifi && n.IsConnected))
                 {
                     return "Connected";
                 }
                 // 有効だが回線切れ
-                else if (nicList.Exists((n) => n.NicType == NicType.WIFI && n.IsEnabled))
+                else if (nicList.Exists((n) => n.NicType == NicType.Wifi && n.IsEnabled))
                 {
                     return "NotConnected";
                 }
                 // 無効化されている
-                else if (nicList.Exists((n) => n.NicType == NicType.WIFI))
+                else if (nicList.Exists((n) => n.NicType == NicType.Wifi))
                 {
                     return "Disabled";
                 }
@@ -1535,17 +1534,17 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
             if (nicList != null)
             {
                 // 接続済み
-                if (nicList.Exists((n) => n.NicType == NicType.WiredLAN && n.IsConnected))
+                if (nicList.Exists((n) => n.NicType == NicType.Wired && n.IsConnected))
                 {
                     return "Connected";
                 }
                 // 有効だが回線切れ
-                else if (nicList.Exists((n) => n.NicType == NicType.WiredLAN && n.IsEnabled))
+                else if (nicList.Exists((n) => n.NicType == NicType.Wired && n.IsEnabled))
                 {
                     return "NotConnected";
                 }
                 // 無効化されている
-                else if (nicList.Exists((n) => n.NicType == NicType.WiredLAN))
+                else if (nicList.Exists((n) => n.NicType == NicType.Wired))
                 {
                     return "Disabled";
                 }
@@ -1569,24 +1568,22 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
             {
                 switch (ssidEncrypt.Value)
                 {
-                    case ApPassAuthentication.WEP:
-                    case ApPassAuthentication.OtherWEP:
-                    // WEP is grouped with open networks and sent as "NONE".
-                    case ApPassAuthentication.OpenNone:
+                    // Open networks are sent as "NONE".
+                    case ApPassAuthentication.None:
                         return "NONE";
-                    case ApPassAuthentication.WPAPSK:
-                    case ApPassAuthentication.WPA2PSK:
-                    case ApPassAuthentication.WPAWPA2PSK:
-                    case ApPassAuthentication.WPA:
-                    case ApPassAuthentication.WPA2:
-                    case ApPassAuthentication.AutomaticWPA2WPA:
+                    case ApPassAuthentication.WpaPsk:
+                    case ApPassAuthentication.Wpa2Psk:
+                    case ApPassAuthentication.WpaWpa2mixPsk:
+                    case ApPassAuthentication.WpaEap:
+                    case ApPassAuthentication.Wpa2Eap:
+                    case ApPassAuthentication.WpaWpa2mixEap:
                         return "WPA_WPA2";
-                    case ApPassAuthentication.WPA3:
-                    case ApPassAuthentication.WPA3Transition:
-                    case ApPassAuthentication.OWE:
-                    case ApPassAuthentication.WPA3enterprise:
-                    // OWE and Enhanced_Open are grouped with WPA3.
-                    case ApPassAuthentication.Enhanced_Open:
+                    case ApPassAuthentication.Wpa3Sae:
+                    case ApPassAuthentication.Wpa2Wpa3mixPsk:
+                    case ApPassAuthentication.Wpa3Eap:
+                    case ApPassAuthentication.Wpa3192Eap:
+                    // WPA2/WPA3 mixed networks are grouped with WPA3.
+                    case ApPassAuthentication.Wpa2Wpa3mixEap:
                         return "WPA3";
                 }
             }
@@ -1753,7 +1750,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
                             case nameof(SearchWirelessPrinterFailViewModel.NextButtonCommand):
                                 return PageAction_next;
                             // 最初に戻る
-                            case nameof(SearchWirelessPrinterFailViewModel.ShowBackMessageBoxCommand):
+                            case nameof(SearchWirelessPrinterFailViewModel.BackToTopCommand):
                                 return PageAction_backtop;
                             // ツールチップ表示、ポップアップボタンコマンド
                             case nameof(SearchWirelessPrinterFailViewModel.ShowMessageBoxCommand):
@@ -1919,7 +1916,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
                             case nameof(SelectIFForCommonProductsViewModel.IPSearchButtonCommand):
                                 return PageAction_nextsub;
                             // ポップアップボタンコマンド
-                            case nameof(SelectIFForCommonProductsViewModel.ConnectCommand):
+                            case nameof(SelectIFForCommonProductsViewModel.ClosePopupCommand):
                                 return string.Empty;
                             // 後で行う
                             case nameof(SelectIFForUniqueProductsViewModel.DefaultQuitButtonCommand):

@@ -7,6 +7,7 @@
  * ScreenOptDictionary is a separate, smaller table, and one of its ids carries a {0} placeholder.
  */
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels;
 using System;
 using System.Collections.Generic;
 
@@ -87,108 +88,108 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
             {
                 ["WelcomeViewModel"] = string.Empty,
 
-                [nameof(ViewModel.CommonProductsDL.CommonProductsDLViewModel)] = string.Empty,
-                [nameof(ViewModel.CommonProductsDL.CommonProductsDLCancelingViewModel)] = string.Empty,
+                [nameof(CommonProductsDLViewModel)] = string.Empty,
+                [nameof(CommonProductsDLCancelingViewModel)] = string.Empty,
 
-                [nameof(ViewModel.Eula.EulaViewModel)] = string.Empty,
-                [nameof(ViewModel.Esp.EspViewModel)] = string.Empty,
-                [nameof(ViewModel.Esp.EspGAViewModel)] = string.Empty,
-                [nameof(ViewModel.Esp.EspInstallGaViewModel)] = string.Empty,
-                [nameof(ViewModel.Esp.EspInstallViewModel)] = string.Empty,
-                [nameof(ViewModel.Esp.EspInstallDisagreeViewModel)] = string.Empty,
+                [nameof(EulaViewModel)] = string.Empty,
+                ["EspViewModel"] = string.Empty,
+                ["EspGAViewModel"] = string.Empty,
+                ["EspInstallGaViewModel"] = string.Empty,
+                [nameof(EspInstallViewModel)] = string.Empty,
+                ["EspInstallDisagreeViewModel"] = string.Empty,
 
-                [nameof(ViewModel.CheckPowerSupply.CheckPowerSupplyViewModel)] = "2-1-1_CheckPower",
+                [nameof(CheckPowerSupplyViewModel)] = "2-1-1_CheckPower",
 
-                [nameof(ViewModel.SearchFullPrinter.SearchFullPrinterViewModel)] = "2-2-1_SearchingAll",
-                [nameof(ViewModel.SearchFullPrinter.SearchFullPrinterSuccessViewModel)] = "2-3-1_SearchingAllSuccess",
+                [nameof(SearchFullPrinterViewModel)] = "2-2-1_SearchingAll",
+                [nameof(SearchFullPrinterSuccessViewModel)] = "2-3-1_SearchingAllSuccess",
 
-                [nameof(ViewModel.SearchWirelessPrinter.SearchWirelessPrinterViewModel)] = "2-2-2_SearchingWireless",
-                [nameof(ViewModel.SearchWirelessPrinter.SearchTargetWirelessPrinterViewModel)] = "2-2-4_SearchingWireless_Callback",
+                [nameof(SearchWirelessPrinterViewModel)] = "2-2-2_SearchingWireless",
+                [nameof(SearchTargetWirelessPrinterViewModel)] = "2-2-4_SearchingWireless_Callback",
 
-                [nameof(ViewModel.SearchWirelessPrinter.SearchWirelessPrinterSuccessViewModel)] = "2-3-2_SearchingWirelessSuccess",
+                [nameof(SearchWirelessPrinterSuccessViewModel)] = "2-3-2_SearchingWirelessSuccess",
 
-                [nameof(ViewModel.SearchWiredPrinter.SearchWiredPrinterViewModel)] = "2-2-3_SearchingWired",
-                [nameof(ViewModel.SearchWiredPrinter.SearchTargetWiredPrinterViewModel)] = "2-2-5_SearchingWired_Callback",
-                [nameof(ViewModel.SearchWiredPrinter.SearchWiredPrinterSuccessViewModel)] = "2-3-3_SearchingWiredSuccess",
+                [nameof(SearchWiredPrinterViewModel)] = "2-2-3_SearchingWired",
+                [nameof(SearchTargetWiredPrinterViewModel)] = "2-2-5_SearchingWired_Callback",
+                [nameof(SearchWiredPrinterSuccessViewModel)] = "2-3-3_SearchingWiredSuccess",
 
-                [nameof(ViewModel.WirelessTroubleshootFlow.InductionToTRLViewModel)] = "2-3-5_TutoGuide",
+                [nameof(InductionToTRLViewModel)] = "2-3-5_TutoGuide",
 
-                [nameof(ViewModel.WirelessTroubleshootFlow.SearchTargetWirelessPrinterSuccessViewModel)] = "2-3-11_SearchingTargetWirelessSuccess",
-                [nameof(ViewModel.WirelessTroubleshootFlow.SearchTargetWiredPrinterSuccessViewModel)] = "2-3-12_SearchingTargetWiredSuccess",
+                [nameof(SearchTargetWirelessPrinterSuccessViewModel)] = "2-3-11_SearchingTargetWirelessSuccess",
+                [nameof(SearchTargetWiredPrinterSuccessViewModel)] = "2-3-12_SearchingTargetWiredSuccess",
 
-                [nameof(ViewModel.SearchWirelessPrinter.SearchWirelessPrinterFailViewModel)] = "2-4-1_SearchingWirelessFail",
-                [nameof(ViewModel.SearchWiredPrinter.SearchWiredPrinterFailViewModel)] = "2-4-2_SearchingWiredFail",
+                [nameof(SearchWirelessPrinterFailViewModel)] = "2-4-1_SearchingWirelessFail",
+                [nameof(SearchWiredPrinterFailViewModel)] = "2-4-2_SearchingWiredFail",
 
-                [nameof(ViewModel.SelectIFForUniqueProducts.SelectIFForUniqueProductsViewModel)] = "2-5-1_SelectIFModel",
-                [nameof(ViewModel.SelectIFForCommonProducts.SelectIFForCommonProductsViewModel)] = "2-5-2_SelectIF",
-                [nameof(ViewModel.SelectIFForWireless.SelectIFForWirelessViewModel)] = "2-5-3_SelectIFWireless",
-                [nameof(ViewModel.WaitConnectUSB.WaitConnectUSBViewModel)] = "2-6-1_USBConnect",
-                [nameof(ViewModel.DetectUSBDevice.DetectUSBDeviceViewModel)] = "2-6-2_USBDetect",
+                [nameof(SelectIFForUniqueProductsViewModel)] = "2-5-1_SelectIFModel",
+                [nameof(SelectIFForCommonProductsViewModel)] = "2-5-2_SelectIF",
+                [nameof(SelectIFForWirelessViewModel)] = "2-5-3_SelectIFWireless",
+                [nameof(WaitConnectUSBViewModel)] = "2-6-1_USBConnect",
+                [nameof(DetectUSBDeviceViewModel)] = "2-6-2_USBDetect",
 
-                [nameof(ViewModel.CLS.CLSConnectionViewModel)] = "2-7-1_CLSStart",
-                [nameof(ViewModel.CLS.CLSSendSettingsViewModel)] = string.Empty,
-                [nameof(ViewModel.CLS.SearchPrinterAfterCLSViewModel)] = string.Empty,
-                [nameof(ViewModel.CLS.CLSDisconnectViewModel)] = string.Empty,
+                [nameof(CLSConnectionViewModel)] = "2-7-1_CLSStart",
+                [nameof(CLSSendSettingsViewModel)] = string.Empty,
+                [nameof(SearchPrinterAfterCLSViewModel)] = string.Empty,
+                [nameof(CLSDisconnectViewModel)] = string.Empty,
 
-                [nameof(ViewModel.CLSConnectionSuccess.CLSConnectionSuccessViewModel)] = "2-7-8_CLSSuccess",
+                [nameof(CLSConnectionSuccessViewModel)] = "2-7-8_CLSSuccess",
                 ["CLSFailViewModel"] = "2-7-9_CLSFail",
 
-                [nameof(ViewModel.WCKeyCheck.WCKeyCheckViewModel)] = "2-8-1_WCKey",
-                [nameof(ViewModel.WCKeyPushInstruction.WCKeyPushInstructionViewModel)] = "2-8-2_WCKeyPush",
+                [nameof(WCKeyCheckViewModel)] = "2-8-1_WCKey",
+                [nameof(WCKeyPushInstructionViewModel)] = "2-8-2_WCKeyPush",
 
-                [nameof(ViewModel.WebTRLCLS.WebTRLCLSViewModel)] = "2-8-3_TutoCLS",
-                [nameof(ViewModel.WebTRLManual.WebTRLManualViewModel)] = "2-8-4_TutoManualAfterCLS",
-                [nameof(ViewModel.WebTRLManual.WebTRLManualWithBackButtonViewModel)] = "2-8-5_TutoManual",
-                [nameof(ViewModel.WebTRLWired.WebTRLWiredViewModel)] = "2-8-6_TutoWired",
+                [nameof(WebTRLCLSViewModel)] = "2-8-3_TutoCLS",
+                [nameof(WebTRLManualViewModel)] = "2-8-4_TutoManualAfterCLS",
+                [nameof(WebTRLManualWithBackButtonViewModel)] = "2-8-5_TutoManual",
+                [nameof(WebTRLWiredViewModel)] = "2-8-6_TutoWired",
 
-                [nameof(ViewModel.InputIPAddress.InputIPAddressViewModel)] = "2-9-1_InputIP",
-                [nameof(ViewModel.SearchPrinterWithIPAddress.SearchPrinterWithIPAddressViewModel)] = "2-9-2_SearchingIP",
-                [nameof(ViewModel.SearchPrinterWithIPAddressSuccess.SearchPrinterWithIPAddressSuccessViewModel)] = "2-9-5_SearchingIPSuccess",
+                [nameof(InputIPAddressViewModel)] = "2-9-1_InputIP",
+                [nameof(SearchPrinterWithIPAddressViewModel)] = "2-9-2_SearchingIP",
+                [nameof(SearchPrinterWithIPAddressSuccessViewModel)] = "2-9-5_SearchingIPSuccess",
 
-                [nameof(ViewModel.ConnectionCheckForNWPrinter.ConnectionCheckForNWPrinterViewModel)] = "2-10-1_CheckingConnectNW",
-                [nameof(ViewModel.ConnectionCheckForUSBPrinter.ConnectionCheckForUSBPrinterViewModel)] = "2-10-2_CheckingConnectUSB",
-                [nameof(ViewModel.ConnectionCheckForNWPrinterSuccess.ConnectionCheckForNWPrinterSuccessViewModel)] = "2-10-3_ConnectSuccess",
+                [nameof(ConnectionCheckForNWPrinterViewModel)] = "2-10-1_CheckingConnectNW",
+                [nameof(ConnectionCheckForUSBPrinterViewModel)] = "2-10-2_CheckingConnectUSB",
+                [nameof(ConnectionCheckForNWPrinterSuccessViewModel)] = "2-10-3_ConnectSuccess",
 
-                [nameof(ViewModel.UniqueProductsDL.UniqueProductsDLViewModel)] = "3-1-1_DLModel",
-                [nameof(ViewModel.UniqueProductsDLCanceling.UniqueProductsDLCancelingViewModel)] = string.Empty,
+                [nameof(UniqueProductsDLViewModel)] = "3-1-1_DLModel",
+                [nameof(UniqueProductsDLCancelingViewModel)] = string.Empty,
 
-                [nameof(ViewModel.DriverInstall.DriverInstallViewModel)] = "3-2-1_InstallDrv",
+                [nameof(DriverInstallViewModel)] = "3-2-1_InstallDrv",
 
-                [nameof(ViewModel.SearchPrinterAfterDriverInstall.SearchPrinterAfterDriverInstallViewModel)] = "3-3-1_SearchingNW",
-                [nameof(ViewModel.QueueCreating.QueueCreatingViewModel)] = "3-3-2_CreatingQueue",
+                [nameof(SearchPrinterAfterDriverInstallViewModel)] = "3-3-1_SearchingNW",
+                [nameof(QueueCreatingViewModel)] = "3-3-2_CreatingQueue",
 
-                [nameof(ViewModel.SmartGSDownload.SmartGSDownloadViewModel)] = "3-4-1_GettingStatusDL",
+                [nameof(SmartGSDownloadViewModel)] = "3-4-1_GettingStatusDL",
 
-                [nameof(ViewModel.SmartGSStarter.SmartGSStarterViewModel)] = "3-4-5_SGSStart",
-                [nameof(ViewModel.SmartGSStarter.SmartGSViewModel)] = string.Empty,
+                [nameof(SmartGSStarterViewModel)] = "3-4-5_SGSStart",
+                [nameof(SmartGSViewModel)] = string.Empty,
 
-                [nameof(ViewModel.GetDeviceStatusFirst.GetDeviceStatusFirstViewModel)] = "3-5-1_GettingStatus",
-                [nameof(ViewModel.GetDeviceStatusAfterSecondCheckOff.GetDeviceStatusAfterSecondCheckOffViewModel)] = string.Empty,
-                [nameof(ViewModel.GetDeviceStatusAfterSecondCheckOn.GetDeviceStatusAfterSecondCheckOnViewModel)] = string.Empty,
+                [nameof(GetDeviceStatusFirstViewModel)] = "3-5-1_GettingStatus",
+                [nameof(GetDeviceStatusAfterSecondCheckOffViewModel)] = string.Empty,
+                [nameof(GetDeviceStatusAfterSecondCheckOnViewModel)] = string.Empty,
 
-                [nameof(ViewModel.ArrivalErrorNotifyFirst.ArrivalErrorNotifyFirstViewModel)] = "3-5-2_DetectError1",
-                [nameof(ViewModel.ArrivalErrorNotifySecond.ArrivalErrorNotifySecondViewModel)] = "3-5-4_DetectError2",
-                [nameof(ViewModel.GetDeviceStatusForAutoRomUpdate.GetDeviceStatusForAutoRomUpdateViewModel)] = "3-5-6_GettingStatus",
+                [nameof(ArrivalErrorNotifyFirstViewModel)] = "3-5-2_DetectError1",
+                [nameof(ArrivalErrorNotifySecondViewModel)] = "3-5-4_DetectError2",
+                [nameof(GetDeviceStatusForAutoRomUpdateViewModel)] = "3-5-6_GettingStatus",
 
-                [nameof(ViewModel.AutoRomUpdateNotSet.AutoRomUpdateNotSetViewModel)] = "3-5-7_AutoROMUpdateCheck",
-                [nameof(ViewModel.AutoRomUpdateSetEnable.AutoRomUpdateSetEnableViewModel)] = "3-5-8_AutoROMUpdateAgree",
-                [nameof(ViewModel.AutoRomUpdateSetDisable.AutoRomUpdateSetDisableViewModel)] = "3-5-9_AutoROMUpdateDisagree",
+                [nameof(AutoRomUpdateNotSetViewModel)] = "3-5-7_AutoROMUpdateCheck",
+                [nameof(AutoRomUpdateSetEnableViewModel)] = "3-5-8_AutoROMUpdateAgree",
+                [nameof(AutoRomUpdateSetDisableViewModel)] = "3-5-9_AutoROMUpdateDisagree",
 
-                [nameof(ViewModel.HeadAlignmentGuide.HeadAlignmentGuideViewModel)] = "3-5-10_PrintHeadAlignmentRecommended",
+                [nameof(HeadAlignmentGuideViewModel)] = "3-5-10_PrintHeadAlignmentRecommended",
 
-                [nameof(ViewModel.GetDeviceStatusForSubScription.GetDeviceStatusForSubScriptionViewModel)] = "3-6-3_GetSubActivationStatus",
-                [nameof(ViewModel.InstallEISR.InstallEISRViewModel)] = "3-6-1_InstallEIR",
-                [nameof(ViewModel.ExecuteEISR.ExecuteEISRViewModel)] = "3-6-2_ExecuteEIR",
+                [nameof(GetDeviceStatusForSubScriptionViewModel)] = "3-6-3_GetSubActivationStatus",
+                [nameof(InstallEISRViewModel)] = "3-6-1_InstallEIR",
+                [nameof(ExecuteEISRViewModel)] = "3-6-2_ExecuteEIR",
 
-                [nameof(ViewModel.Finish.FinishViewModel)] = "3-8-1_GoToWeb",
-                [nameof(ViewModel.Finish.FinishRebootPCViewModel)] = "3-8-2_Finish",
-                [nameof(ViewModel.PrinterInfoDL.PrinterInfoDLViewModel)] = "2-5-5_DLModelInfo",
-                [nameof(ViewModel.PrinterInfoDLAfterCLSInduction.PrinterInfoDLAfterCLSInductionViewModel)] = "2-5-6_DLModelInfo_AfterCLS",
-                [nameof(ViewModel.PrinterInfoDLAfterCLSInduction.PrinterInfoDLAfterCLSInductionNoContinueViewModel)] = "2-5-6_DLModelInfo_AfterCLS",
+                [nameof(FinishViewModel)] = "3-8-1_GoToWeb",
+                [nameof(FinishRebootPCViewModel)] = "3-8-2_Finish",
+                [nameof(PrinterInfoDLViewModel)] = "2-5-5_DLModelInfo",
+                [nameof(PrinterInfoDLAfterCLSInductionViewModel)] = "2-5-6_DLModelInfo_AfterCLS",
+                [nameof(PrinterInfoDLAfterCLSInductionNoContinueViewModel)] = "2-5-6_DLModelInfo_AfterCLS",
 
-                [nameof(ViewModel.InstallEISRDecision.InstallEISRDecisionViewModel)] = "3-6-4_CheckEIR",
+                [nameof(InstallEISRDecisionViewModel)] = "3-6-4_CheckEIR",
 
-                [nameof(ViewModel.GetDeviceCapability.GetDeviceCapabilityViewModel)] = "3-10-1_GetPrinterCapability",
+                [nameof(GetDeviceCapabilityViewModel)] = "3-10-1_GetPrinterCapability",
 
                 //// Screen on Popup
                 [ScreenDictionaries.DlgKeyName(PopupType.DetectCLS)] = "2-3-4_DetectCLS",
@@ -196,10 +197,10 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
                 [ScreenDictionaries.DlgKeyName(PopupType.MoveToWredSearchPrinterDialog)] = "2-3-13_ContinueCLS",
                 [ScreenDictionaries.DlgKeyName(PopupType.InvalidNicEnvironment)] = "2-5-4_NICInvalidError",
                 [ScreenDictionaries.DlgKeyName(PopupType.ConnectCheckReattemptSupport)] = "2-10-4_ConnectFail",
-                [ScreenDictionaries.DlgKeyName(PopupType.SearchPrinterAfterDriverInstallFailDialog)] = "3-3-3_SearchingError",
-                [ScreenDictionaries.DlgKeyName(PopupType.SelectCLSsSsidErrOnInitialize)] = "2-7-2_CLSSelectSSID",
-                [ScreenDictionaries.DlgKeyName(PopupType.SelectCLSsSsidErrAtWriteWifiSettingsFileIO)] = "2-7-2_CLSSelectSSID",
-                [ScreenDictionaries.DlgKeyName(PopupType.SelectCLSsSsidErrAtSendSetting)] = "2-7-2_CLSSelectSSID",
+                ["PopupType.SearchPrinterAfterDriverInstallFailDialog"] = "3-3-3_SearchingError",
+                ["PopupType.SelectCLSsSsidErrOnInitialize"] = "2-7-2_CLSSelectSSID",
+                ["PopupType.SelectCLSsSsidErrAtWriteWifiSettingsFileIO"] = "2-7-2_CLSSelectSSID",
+                ["PopupType.SelectCLSsSsidErrAtSendSetting"] = "2-7-2_CLSSelectSSID",
                 [ScreenDictionaries.DlgKeyName(PopupType.SearchingWithIPAddressNetworkAccessError)] = "2-9-3_SearchingIPFail1",
                 [ScreenDictionaries.DlgKeyName(PopupType.SearchingWithIPAddressMultiDetectionError)] = "2-9-4_SearchingIPFail2",
                 [ScreenDictionaries.DlgKeyName(PopupType.DLError)] = "3-1-4_DLError",
@@ -233,7 +234,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
             // constant's value matches only if the two strings coincide.
             ScreenOptDictionary = new Dictionary<string, string>
             {
-                [nameof(ViewModel.Main.SetupCompleteViewModel)] = "3-7-1_SetupComplete{0}",
+                [nameof(SetupCompleteViewModel)] = "3-7-1_SetupComplete{0}",
                 [nameof(ViewModelAppAnalyzeConstants.Screen_SGSStatus)] = ViewModelAppAnalyzeConstants.Screen_SGSStatus,
             };
         }

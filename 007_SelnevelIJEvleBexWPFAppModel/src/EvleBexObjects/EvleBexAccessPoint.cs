@@ -120,22 +120,20 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexObjects
             // including new ones, falls to None.
             switch (authentication)
             {
-                case ApPassAuthentication.ApPassAuthenticationWEP:
-                    return ApPassAuth.WEP;
-                case ApPassAuthentication.ApPassAuthenticationWPAPSK:
-                case ApPassAuthentication.ApPassAuthenticationWPA2PSK:
-                case ApPassAuthentication.ApPassAuthenticationWPAMIXEDPSK:
-                case ApPassAuthentication.ApPassAuthenticationWPA2NONCE2_WPA2PSK:
-                case ApPassAuthentication.ApPassAuthenticationWPANONCE2_WPAPSK:
-                case ApPassAuthentication.ApPassAuthenticationWPANONCE2_WPA2MIXEDPSK:
-                    return ApPassAuth.PSK;
-                case ApPassAuthentication.ApPassAuthenticationWPA1EAP:
-                case ApPassAuthentication.ApPassAuthenticationWPA2EAP:
-                case ApPassAuthentication.ApPassAuthenticationWPAMIXEDEAP:
-                    return ApPassAuth.EAP;
-                case ApPassAuthentication.ApPassAuthenticationWPANONCE2_WPAEAP:
-                case ApPassAuthentication.ApPassAuthenticationWPAWPA2NONCE2:
-                    return ApPassAuth.NONCE;
+                case ApPassAuthentication.WpaEap:
+                case ApPassAuthentication.WpaPsk:
+                case ApPassAuthentication.Wpa2Eap:
+                case ApPassAuthentication.Wpa2Psk:
+                case ApPassAuthentication.WpaWpa2mixEap:
+                case ApPassAuthentication.WpaWpa2mixPsk:
+                    return ApPassAuth.WpaWpa2;
+                case ApPassAuthentication.Wpa3Eap:
+                case ApPassAuthentication.Wpa3192Eap:
+                case ApPassAuthentication.Wpa3Sae:
+                    return ApPassAuth.Wpa3;
+                case ApPassAuthentication.Wpa2Wpa3mixEap:
+                case ApPassAuthentication.Wpa2Wpa3mixPsk:
+                    return ApPassAuth.Wpa2Wpa3;
                 default:
                     return ApPassAuth.None;
             }

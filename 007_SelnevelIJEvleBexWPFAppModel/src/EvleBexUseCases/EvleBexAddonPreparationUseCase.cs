@@ -248,7 +248,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
             }
 
             var url = EvleBexWebManualProcessor.CreateWebManualUrl(
-                WebManualType.PrinterWeb, printer.DeviceID);
+                WebManualType.WEB_DesktopShortcut, printer.DeviceID);
 
             var shortcutNameFormat = AppModelResources.DesktopShortString;
             var shortcutName = string.Empty;
@@ -267,7 +267,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
         /// </summary>
         public void CreateStartmenuOfManual()
         {
-            var shortcutType = WebManualType.ManualMac;
+            var shortcutType = WebManualType.WEB_StartMenuManual;
             var folderNameFormat = AppModelResources.StartMenuManualFolderString;
             var fileNameFormat = AppModelResources.StartMenuWebManualString;
 
@@ -279,7 +279,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
         /// </summary>
         public void CreateStartmenuOfLearnPrinterManual()
         {
-            var shortcutType = WebManualType.AboutPrinter;
+            var shortcutType = WebManualType.WEB_StartMenuLearnMorePrinter;
             var folderNameFormat = AppModelResources.StartMenuManualFolderString;
             var fileNameFormat = AppModelResources.StartMenuLearnMorePrinterString;
 
@@ -291,7 +291,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
         /// </summary>
         public void CreateStartmenuOfAppDownload()
         {
-            var shortcutType = WebManualType.AppDownload;
+            var shortcutType = WebManualType.WEB_StartMenuAppDL;
             // The folder name is fixed rather than taken from resources. Having no "%s", it is
             // used as it stands.
             var folderNameFormat = "Selnevel Utilities";
@@ -545,7 +545,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
                 .ListAllAsReadOnly().FirstOrDefault();
             if (printer == null)
             {
-                return WebManualRedirectType.Url;
+                return WebManualRedirectType.Empty;
             }
 
             // GotoWebType is only set by SetEndTypeToTargetPrinter. If it was never set, it
@@ -560,22 +560,22 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
             {
                 if (endScreenType.Equals(EndScreenType.TypeRegWeb))
                 {
-                    return WebManualRedirectType.EmfirBySerialRegWeb;
+                    return WebManualRedirectType.WEB_DashBoardViaEISR;
                 }
                 else
                 {
-                    return WebManualRedirectType.EmfirBySerialTypeLarge;
+                    return WebManualRedirectType.WEB_LearnMorePrinterViaEISR;
                 }
             }
             else
             {
                 if (endScreenType.Equals(EndScreenType.TypeRegWeb))
                 {
-                    return WebManualRedirectType.UrlTypeRegWeb;
+                    return WebManualRedirectType.WEB_DashBoard;
                 }
                 else
                 {
-                    return WebManualRedirectType.UrlTypeLarge;
+                    return WebManualRedirectType.WEB_LearnMorePrinter;
                 }
             }
         }
@@ -593,12 +593,12 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
             {
                 default:
                     break;
-                case WebManualRedirectType.UrlTypeLarge:
-                case WebManualRedirectType.UrlTypeRegWeb:
+                case WebManualRedirectType.WEB_LearnMorePrinter:
+                case WebManualRedirectType.WEB_DashBoard:
                     this.addonPreparationUseCase.OpenEndWebsite(url);
                     break;
-                case WebManualRedirectType.EmfirBySerialTypeLarge:
-                case WebManualRedirectType.EmfirBySerialRegWeb:
+                case WebManualRedirectType.WEB_LearnMorePrinterViaEISR:
+                case WebManualRedirectType.WEB_DashBoardViaEISR:
                     // The EIR-routed types ignore the generated URL. The browser is opened through
                     // EIR with freshly built execute info, so it does nothing when that info
                     // cannot be built.

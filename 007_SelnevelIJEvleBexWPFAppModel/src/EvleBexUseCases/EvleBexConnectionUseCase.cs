@@ -636,6 +636,24 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
         }
 
         /// <summary>
+        /// 該当プリンター(無線LAN)検索
+        /// </summary>
+        /// <returns>処理結果</returns>
+        public ViewProcessResult SearchTargetWifiLanPrinter()
+        {
+            return ConvertToViewProcessResult(SearchTargetNWPrinter(connectionUseCase.SearchTargetWifiLanPrinter));
+        }
+
+        /// <summary>
+        /// 該当プリンター(有線LAN)検索
+        /// </summary>
+        /// <returns>処理結果</returns>
+        public ViewProcessResult SearchTargetWiredLanPrinter()
+        {
+            return ConvertToViewProcessResult(SearchTargetNWPrinter(connectionUseCase.SearchTargetWiredLanPrinter));
+        }
+
+        /// <summary>
         /// CLS後にターゲットプリンターを検出する
         /// </summary>
         /// <returns>結果</returns>
@@ -1450,9 +1468,9 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
                 case CLSInductionResult.SUCCESS:
                     return AppCLSInductionResult.SUCCESS;
                 case CLSInductionResult.NOTICE:
-                    return AppCLSInductionResult.NOTICE;
+                    return AppCLSInductionResult.NotExecutable;
                 case CLSInductionResult.RECOMMEND:
-                    return AppCLSInductionResult.RECOMMEND;
+                    return AppCLSInductionResult.NotExecutable;
                 // Results with no matching value, including failures of the check itself, are
                 // reported as a setup data error.
                 default:

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Selnevel.IJ.Common.AppModel.Base;
+using Selnevel.IJ.Common.AppModel.Properties;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Properties;

@@ -1,4 +1,5 @@
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using System;
 using System.Collections.Generic;
 
 namespace Selnevel.IJ.EvleBex.WPF.AppModel.Properties
@@ -29,6 +30,22 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.Properties
         /// SmartGuideXML
         /// </summary>
         SMARTGS,
+        /// <summary>
+        /// latest (AppDictionaries name)
+        /// </summary>
+        LATEST_XML = LATEST,
+        /// <summary>
+        /// SendDetails (AppDictionaries name)
+        /// </summary>
+        SEND_DETAILS = SENDDETAILS,
+        /// <summary>
+        /// for download app.xml (AppDictionaries name)
+        /// </summary>
+        APP_XML = APPXML,
+        /// <summary>
+        /// for download app (AppDictionaries name)
+        /// </summary>
+        APP_MODULE = APPMODULE,
     }
 
     /// <summary>
@@ -77,6 +94,22 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.Properties
         /// Efc file extension dictionary(save path specification)
         /// </summary>
         IReadOnlyDictionary<WebManualRedirectType, string> CHAParamDictionary { get; }
+        /// <summary>
+        /// Application use case type to the use case type it wraps
+        /// </summary>
+        IReadOnlyDictionary<Type, Type> UseCaseTypeDictionary { get; }
+        /// <summary>
+        /// Use case type to the service types it uses
+        /// </summary>
+        IReadOnlyDictionary<Type, IEnumerable<Type>> UseCaseServiceTypeDictionary { get; }
+        /// <summary>
+        /// Service type to the DllWrapper types it uses
+        /// </summary>
+        IReadOnlyDictionary<Type, IEnumerable<Type>> ServiceDllWrapperTypeDictionary { get; }
+        /// <summary>
+        /// DllWrapper type to its constructor arguments
+        /// </summary>
+        IReadOnlyDictionary<Type, IEnumerable<object>> DllWrapperArgsDictionary { get; }
     }
 
     /// <summary>

@@ -1,67 +1,27 @@
 /*
- * Restricts UsageInfo to tag names found in AlmTags.AllAlmTagNameList. The constructor throws
- * ArgumentException for any other name, and the static factories turn that into null. Callers such
- * as CreateAndUpdate therefore skip unknown tags without an error.
+ * Restricts UsageInfo to tag names found in the ALM tag name list the application passes in. The
+ * constructor throws ArgumentException for any other name, and the derived class's static
+ * factories turn that into null. Callers such as CreateAndUpdate therefore skip unknown tags
+ * without an error.
  */
-using Selnevel.IJ.Setup.Utility;
-using Selnevel.IJ.Setup.Utility.ICrossModel;
+using Selnevel.IJ.Common.Utility;
+using Selnevel.IJ.Common.Utility.ICrossModel;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
-namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
+namespace Selnevel.IJ.Common.AppModel.Base
 {
 	/// <summary>
 	/// ALM収集データ用のUsageInfoクラス
 	/// 基底クラスと違い、TagNameはALMタグ名として定義されたもののみしか受け付けない
 	/// </summary>
-	public class AlmUsageInfo : UsageInfo, IAlmUsageInfo
+	public class AlmUsageInfoBase : UsageInfo, IAlmUsageInfo
 	{
 		/// <summary>
-		/// ALMタグ名と値を指定して、値を生成・更新する
-		/// 指定したALMタグ名が無効な場合は、インスタンスを作成しない
-		/// 使用イメージ　AlmUsageInfo.CreateAndUpdate(ALMTags.ClickPowerButton, true);
+		/// ALMタグ名として定義されたものの一覧
 		/// </summary>
-		/// <param name="almTagName">ALMタグ名として定義されたもの</param>
-		/// <param name="almValue">指定したALMタグに設定する値</param>
-		public static void CreateAndUpdate(string almTagName, object almValue)
-		{
-			var inst = CreateInstance(almTagName);
-			// With an unknown tag, nothing is created or updated and no error is raised.
-			inst?.UpdateByValue(almValue);
-		}
-
-		/// <summary>
-		/// ALMタグ名と値を更新する関数を指定して、値を生成・更新する
-		/// 指定したALMタグ名が無効な場合は、インスタンスを作成しない
-		/// </summary>
-		/// <param name="almTagName">ALMタグ名として定義されたもの</param>
-		/// <param name="updateFunc">値を更新する関数</param>
-		/// <returns>生成したAlmUsageInfo</returns>
-		public static AlmUsageInfo CreateInstance(string almTagName, Func<object, object> updateFunc)
-		{
-			// Catches any ArgumentException raised during construction, including derived ones,
-			// not only the one from the tag check.
-			try
-			{
-				return new AlmUsageInfo(almTagName, updateFunc);
-			}
-			catch (ArgumentException)
-			{
-				return null;
-			}
-		}
-
-		/// <summary>
-		/// ALMタグ名を指定して、値を更新しない状態でインスタンスを生成する
-		/// 指定したALMタグ名が無効な場合は、インスタンスを作成しない
-		/// </summary>
-		/// <param name="almTagName">ALMタグ名として定義されたもの</param>
-		/// <returns>生成したAlmUsageInfo</returns>
-		public static AlmUsageInfo CreateInstance(string almTagName)
-		{
-			// Same as the two-argument form, with no update function.
-			return CreateInstance(almTagName, null);
-		}
+		private readonly IReadOnlyList<string> allAlmTagNameList;
 
 		/// <summary>
 		/// 基底クラスUsageInfoの指定方法と同等
@@ -70,8 +30,10 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
 		/// </summary>
 		/// <param name="almTagName">ALMタグ名として定義されたもの</param>
 		/// <param name="updateFunc">値を更新する関数</param>
-		public AlmUsageInfo(string almTagName, Func<object, object> updateFunc) : base(almTagName, null, updateFunc)
+		/// <param name="allAlmTagNameList">ALMタグ名として定義されたものの一覧</param>
+		public AlmUsageInfoBase(string almTagName, Func<object, object> updateFunc, IReadOnlyList<string> allAlmTagNameList) : base(almTagName, null, updateFunc)
 		{
+			this.allAlmTagNameList = allAlmTagNameList;
 			// The base constructor has already run, so this check happens after base
 			// initialization.
 			if (!IsAlmTagName())
@@ -81,11 +43,11 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
 		}
 
 		/// <summary>
-		/// 設定されているTagNameがAlmTags.AllAlmTagNameListに含まれているかどうか
+		/// 設定されているTagNameがALMタグ名の一覧に含まれているかどうか
 		/// </summary>
 		public bool IsAlmTagName()
 		{
-			return AlmTags.AllAlmTagNameList.Contains(this.TagName);
+			return this.allAlmTagNameList.Contains(this.TagName);
 		}
 
 		public override string ToString()

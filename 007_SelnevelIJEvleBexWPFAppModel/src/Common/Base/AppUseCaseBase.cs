@@ -5,18 +5,18 @@
 using Selnevel.IJ.Setup.Core.IUseCases;
 using System;
 
-namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
+namespace Selnevel.IJ.Common.AppModel.Base
 {
-	public abstract class EvleBexUseCaseBase : ContextBoundObject
+	public abstract class AppUseCaseBase : ContextBoundObject
 	{
 		private bool isTerminated = false;
 
-		protected EvleBexUseCaseBase(object useCase)
+		protected AppUseCaseBase(object useCase)
 		{
 			this.UseCase = useCase;
 		}
 
-		~EvleBexUseCaseBase()
+		~AppUseCaseBase()
 		{
 			if (!isTerminated)
 			{

@@ -24,7 +24,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexObjects.SmartGS {
                 return;
             }
             // Core enums are mapped to view model enums here so the view never depends on the core
-            // types; unmapped values become Unknown.
+            // types; unmapped values become Empty / NonActionButton.
             this.PositionType = this.ConvertButtonPosition(buttonData.ButtonPositionType);
             this.ActionType = this.ConvertButtonAction(buttonData.ButtonActionType);
             this.Title = buttonData.Title;
@@ -66,21 +66,21 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexObjects.SmartGS {
         private SmartGSButtonPosition ConvertButtonPosition(
             Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonPosition buttonPositionType) {
 
-            // SingleButton maps to Center because a lone button is laid out in the middle.
+            // A lone (single) button takes the Next position, as the positive one does.
             switch (buttonPositionType) {
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonPosition.SingleButton:
-                    return SmartGSButtonPosition.Center;
+                    return SmartGSButtonPosition.Next;
 
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonPosition.NegativeButton:
-                    return SmartGSButtonPosition.Nagative;
+                    return SmartGSButtonPosition.Cancel;
 
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonPosition.PositiveButton:
-                    return SmartGSButtonPosition.Positive;
+                    return SmartGSButtonPosition.Next;
 
-                // Any position added to the core enum later falls through to Unknown until a case
+                // Any position added to the core enum later falls through to Empty until a case
                 // is added here.
                 default:
-                    return SmartGSButtonPosition.Unknown;
+                    return SmartGSButtonPosition.Empty;
             }
         }
 
@@ -94,10 +94,10 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexObjects.SmartGS {
 
             switch (actionType) {
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Start:
-                    return SmartGSButtonType.Start;
+                    return SmartGSButtonType.SendData;
 
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Cancel:
-                    return SmartGSButtonType.Cancel;
+                    return SmartGSButtonType.SendData;
 
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Next:
                     return SmartGSButtonType.Next;
@@ -105,21 +105,20 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexObjects.SmartGS {
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Back:
                     return SmartGSButtonType.Back;
 
-                // The core Refresh action is shown as Retry in the view model; the names differ
-                // but the meaning is kept.
+                // Start, Cancel and Refresh (retry) send the button's SendData to the printer.
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Refresh:
-                    return SmartGSButtonType.Retry;
+                    return SmartGSButtonType.SendData;
 
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Exit:
-                    return SmartGSButtonType.Exit;
+                    return SmartGSButtonType.ShowWebManualForConnectionError;
 
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Caution:
-                    return SmartGSButtonType.Caution;
+                    return SmartGSButtonType.CloseDialog;
 
-                // Unmapped actions become Unknown instead of throwing, so one unexpected button
+                // Unmapped actions get no action instead of throwing, so one unexpected button
                 // does not break the whole screen.
                 default:
-                    return SmartGSButtonType.Unknown;
+                    return SmartGSButtonType.NonActionButton;
             }
         }
         #endregion
