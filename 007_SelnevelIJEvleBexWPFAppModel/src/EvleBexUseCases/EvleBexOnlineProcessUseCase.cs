@@ -9,7 +9,6 @@ using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.Setup.Core.ICoreHandlers;
 using Selnevel.IJ.Setup.Core.IUseCases;
 using Selnevel.IJ.Setup.Core.Properties;
-using Selnevel.IJ.Setup.Service.ServiceInterfaces;
 using Selnevel.IJ.EvleBex.WPF.AppModel.CoreHandlers;
 using Selnevel.IJ.EvleBex.WPF.AppModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.AppModelInterfaces;

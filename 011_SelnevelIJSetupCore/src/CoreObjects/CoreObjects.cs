@@ -71,6 +71,16 @@ namespace Selnevel.IJ.Setup.Core.CoreObjects
     }
 
     /// <summary>
+    /// プロキシ認証情報
+    /// </summary>
+    public class ProxyInfo : IProxyInfo
+    {
+        public string Identification { get; set; }
+
+        public string Password { get; set; }
+    }
+
+    /// <summary>
     /// アプリケーションのダウンロード情報
     /// </summary>
     public class AppDownloadInfo : IAppDownloadInfo

@@ -163,6 +163,9 @@ namespace Selnevel.IJ.Setup.Core.IServices
 
         bool ConnectApForPasswordCheck(IAccessPoint accessPoint, string apPassword);
 
+        /// <summary>CLSを実行したNICをAPに接続し、DHCPでアドレスを得る</summary>
+        bool ConnectPCToAp(IAccessPoint accessPoint, string apPassword, bool isTemporaryProfile);
+
         bool CheckPasswordFormat(ApPassAuthentication authentication, string apPassword);
 
         bool CheckClsModeMacAddressMatch(IInfraPrinter printer);

@@ -137,6 +137,15 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// <summary>プリンターとスキャナーの設定画面</summary>
         public const string PrintersScannersScheme = "ms-settings:printers";
 
+        /// <summary>位置情報の設定画面</summary>
+        public const string LocationSettingsScheme = "ms-settings:privacy-location";
+
+        /// <summary>位置情報の利用許可を保持するサブキー (HKEY_CURRENT_USER 以下、値 "Value" が "Deny" なら禁止)</summary>
+        public const string LocationConsentStoreSubKey = @"Software\Microsoft\Windows\CurrentVersion\CapabilityAccessManager\ConsentStore\location";
+
+        /// <summary>インストールしたEIRの実行ファイルのパスを保持するレジストリ値 (READREG_EIR)</summary>
+        public const string EIRExePathEntry = "EXEPATH";
+
         /// <summary>SmartGSコンテンツ内の言語別文字列XMLの相対パス({0}:言語ID)</summary>
         public const string StringXMLRelativePathBase = "{0}/Contents.xml";
 

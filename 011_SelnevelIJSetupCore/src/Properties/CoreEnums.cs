@@ -273,5 +273,6 @@ namespace Selnevel.IJ.Setup.Core.Properties
     public enum ReadOnlyRegistrySubKey
     {
         READREG_ESP,
+        READREG_EIR,
     }
 }

@@ -707,6 +707,34 @@ namespace Selnevel.IJ.Setup.Core.Services
         }
 
         /// <summary>
+        /// Connect the NIC used for CLS to an AP and get an IPv4 address via DHCP
+        /// </summary>
+        /// <param name="accessPoint">AP target</param>
+        /// <param name="apPassword">AP password (null: the saved profile is used)</param>
+        /// <param name="isTemporaryProfile">true: the profile is not kept by the OS</param>
+        /// <returns>True: Succeeded in AP connection and DHCP</returns>
+        public bool ConnectPCToAp(IAccessPoint accessPoint, string apPassword, bool isTemporaryProfile)
+        {
+            if (accessPoint == null)
+            {
+                throw new ArgumentNullException(nameof(accessPoint));
+            }
+
+            if (this.cnwidifWrapper == null || this.ExecuteClsNic == null)
+            {
+                return false;
+            }
+
+            var nicIndex = this.ExecuteClsNic.NicIndex;
+            if (this.cnwidifWrapper.ConnectAp(nicIndex, accessPoint.Ssid, null, apPassword, isTemporaryProfile) != CnwidifError.CNWIDIF_ERROR_CODE_SUCCESS)
+            {
+                return false;
+            }
+
+            return this.cnwidifWrapper.DhcpV4LeaseObtain(nicIndex) == CnwidifError.CNWIDIF_ERROR_CODE_SUCCESS;
+        }
+
+        /// <summary>
         /// Check password input by user
         /// </summary>
         /// <param name="authentication">authentication type of destination ap</param>

@@ -36,6 +36,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers.AppHandlers
         private static readonly Dictionary<ReadOnlyRegistrySubKey, string> OtherAppSubKeys = new Dictionary<ReadOnlyRegistrySubKey, string>
         {
             { ReadOnlyRegistrySubKey.READREG_ESP, CompanyKey + @"\ESP" },
+            { ReadOnlyRegistrySubKey.READREG_EIR, CompanyKey + @"\EIR" },
         };
 
         /// <summary>

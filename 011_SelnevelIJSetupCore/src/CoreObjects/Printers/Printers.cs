@@ -32,6 +32,12 @@ namespace Selnevel.IJ.Setup.Core.CoreObjects.Printers
 
         public string GotoWebType { get; set; }
 
+        public bool? IsSupportAppSmartGS { get; set; }
+
+        public bool? IsSupportSubscription { get; set; }
+
+        public bool? IsSupportAutoRomUpdate { get; set; }
+
         /// <summary>MACアドレス (持たない種類は空)</summary>
         protected virtual string MacAddressForCompare => string.Empty;
 

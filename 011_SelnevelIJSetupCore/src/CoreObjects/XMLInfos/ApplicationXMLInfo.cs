@@ -4,7 +4,7 @@
  *     <RecordInfo>
  *       <TargetInfo><TargetModel>all</TargetModel><TargetModel>...</TargetModel></TargetInfo>
  *       <CoverOSInfo><SupportedOSInfo>...same as Latest XML...</SupportedOSInfo></CoverOSInfo>
- *       <DownloadInfo><ID>full</ID><URL>...</URL></DownloadInfo>
+ *       <DownloadInfo><ID>full</ID><URL>...</URL><Version>1.2.0</Version></DownloadInfo>
  *     </RecordInfo>
  *   </ApplicationInfo>
  * A record without TargetInfo gets one empty target, so the caller's TargetInfoList[0] holds. A
@@ -56,7 +56,7 @@ namespace Selnevel.IJ.Setup.Core.CoreObjects.XMLInfos
                     TargetInfoList = targets,
                     CoverOSInfoList = record.Children("CoverOSInfo").SelectMany(SupportedOSInfo.CreateList).ToList(),
                     DownloadInfoList = record.Children("DownloadInfo")
-                        .Select(d => (IDownloadInfo)new DownloadInfo { ID = d.Value("ID"), URL = d.Value("URL") })
+                        .Select(d => (IDownloadInfo)new DownloadInfo { ID = d.Value("ID"), URL = d.Value("URL"), Version = d.Value("Version") })
                         .ToList(),
                 });
             }
@@ -84,6 +84,8 @@ namespace Selnevel.IJ.Setup.Core.CoreObjects.XMLInfos
             public string ID { get; set; }
 
             public string URL { get; set; }
+
+            public string Version { get; set; }
         }
     }
 }

@@ -21,6 +21,15 @@ namespace Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters
         /// <summary>終了画面の種類 (Latest のステップ1008)</summary>
         string GotoWebType { get; set; }
 
+        /// <summary>SmartGSに対応しているか (不明はnull)</summary>
+        bool? IsSupportAppSmartGS { get; set; }
+
+        /// <summary>サブスクリプションサービスの対象か (不明はnull)</summary>
+        bool? IsSupportSubscription { get; set; }
+
+        /// <summary>ROM自動更新に対応しているか (不明はnull)</summary>
+        bool? IsSupportAutoRomUpdate { get; set; }
+
         /// <summary>同じプリンタか</summary>
         bool IsSamePrinter(IPrinter printer);
     }

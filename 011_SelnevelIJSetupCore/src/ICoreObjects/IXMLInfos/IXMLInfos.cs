@@ -98,6 +98,9 @@ namespace Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos
         string ID { get; }
 
         string URL { get; }
+
+        /// <summary>ダウンロードするモジュールのバージョン ("x.y[.z]")</summary>
+        string Version { get; }
     }
 
     /// <summary>情報送信の詳細(プライバシー)XMLの内容</summary>
@@ -114,6 +117,12 @@ namespace Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos
         string PrivacyPolisy_WW { get; }
 
         string PrivacyPolisy_CN { get; }
+
+        /// <summary>送信情報の同意のバージョン (数値)</summary>
+        string Version { get; }
+
+        /// <summary>送信情報の同意の前に年齢を確認する国 (ISO 3166 2文字)</summary>
+        List<string> AskAgeCountryList { get; }
     }
 
     /// <summary>SmartGS コンテンツXMLの内容</summary>
