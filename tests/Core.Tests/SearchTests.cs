@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Selnevel.IJ.Setup.Core.ICoreObjects;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
+using Selnevel.IJ.Setup.Core.Properties;
+using Selnevel.IJ.Setup.Core.Services;
+using Selnevel.IJ.Setup.Net.Cnwidss;
+using Selnevel.IJ.Setup.Stubs;
+using Xunit;
+
+namespace Core.Tests
+{
+    public class SearchTests
+    {
+        public SearchTests() => CoreWorld.Use();
+
+        [Fact]
+        public void UsbSearchReportsOnlyPrintersWhoseDeviceIdOffersTheSetupCommandSet()
+        {
+            var found = new List<IPrinter>();
+            var service = new UsbSearchService(new object[] { new CnwiiusWrapper(), new Cnmpu3Wrapper(), new CnwwapiWrapper() }) { SearchCallBackAction = found.Add };
+
+            Assert.True(service.SearchUsbPrinters());
+
+            var printer = Assert.IsAssignableFrom<IUsbPrinter>(Assert.Single(found));
+            Assert.Equal(new[] { "XK100 series", "AA0000001", "USB001" }, new[] { printer.DeviceID, printer.SerialNumber, printer.PortName });
+        }
+
+        [Fact]
+        public void SnmpLanSearchKeepsWifiPrintersAndFindsAPrinterByItsAddress()
+        {
+            var found = new List<IPrinter>();
+            var service = new SnmpLanSearchService(new object[] { new CnwidsdWrapper() }) { SearchCallBackAction = p => { lock (found) found.Add(p); } };
+
+            Assert.True(service.SearchWifiInfraPrintersAsync().Result);
+
+            Assert.Equal("XK200 series", Assert.IsAssignableFrom<IWifiInfraPrinter>(Assert.Single(found)).DeviceID);
+            var wired = Assert.IsAssignableFrom<IWiredInfraPrinter>(service.SearchInfraPrinterByIp(IPAddress.Parse("127.0.0.23")));
+            Assert.Equal("02:00:00:00:02:03", wired.MacAddress);
+        }
+
+        [Fact]
+        public void CablelessSetupHandsTheHomeNetworkToThePrinterWhichThenJoinsTheLan()
+        {
+            var nics = new List<INic>();
+            var aps = new List<IAccessPoint>();
+            var clsPrinters = new List<IPrinter>();
+            var apsSeenByPrinter = new List<IAccessPoint>();
+            var service = new CablelessSetupService(new object[] { new CnwidifWrapper(), new CnwidssWrapper(), new CnwwapiWrapper() })
+            {
+                GetNicInfoCallBackAction = nics.Add,
+                SearchApCallBackAction = aps.Add,
+                SearchClsCallBackAction = clsPrinters.Add,
+                SearchApByPrinterCallBackAction = apsSeenByPrinter.Add,
+            };
+
+            Assert.True(service.SearchClsAndAps());
+            var cls = Assert.IsAssignableFrom<IClsPrinter>(Assert.Single(clsPrinters));
+            var home = aps.Single(a => a.Ssid == "HomeNet");
+            Assert.True(home.IsConnected);
+            Assert.NotNull(home.Profile);
+
+            Assert.True(service.InitializeCls(nics.Single(n => n.NicType == NicType.Wifi), home, cls));
+            Assert.True(service.ConnectClsPrinter());
+            Assert.Equal("127.0.0.41", cls.IPv4AddressStr);
+            Assert.True(service.ClsConnectionCheck());
+            Assert.Equal(SupportFrequencyBand._24GHz, service.FrequencyOfPrinter);
+            Assert.Equal(CLSApSearchResult.NotSupportFrequency, service.DesignatedAPSearch(aps.Single(a => a.Ssid == "HomeNet-5G")));
+            Assert.Equal(CLSApSearchResult.Success, service.DesignatedAPSearch(home));
+            var seen = Assert.Single(apsSeenByPrinter);
+            Assert.Equal(ApPassAuthentication.WpaWpa2mixPsk, seen.Authentication);
+
+            Assert.Equal(CLSProcessResult.SendApInfoSuccess, service.SendInfraInfoToPrinter(home, seen));
+            Assert.Equal(CLSDisconnectResult.ReconnectApSuccess, service.DisconnectClsAndReconnectAp());
+            Assert.False(service.ClsConnectionCheck());
+
+            var joined = new SnmpLanSearchService(new object[] { new CnwidsdWrapper() }).SearchInfraPrinterByIp(IPAddress.Parse("127.0.0.24"));
+            Assert.True(service.CheckClsModeMacAddressMatch(Assert.IsAssignableFrom<IWifiInfraPrinter>(joined)));
+        }
+
+        [Fact]
+        public void ConnectingToTheHomeNetworkWithAWrongPasswordFailsButReturnsToThePrinter()
+        {
+            var nics = new List<INic>();
+            var clsPrinters = new List<IPrinter>();
+            var aps = new List<IAccessPoint>();
+            var service = new CablelessSetupService(new object[] { new CnwidifWrapper(), new CnwidssWrapper(), new CnwwapiWrapper() })
+            {
+                GetNicInfoCallBackAction = nics.Add,
+                SearchApCallBackAction = aps.Add,
+                SearchClsCallBackAction = clsPrinters.Add,
+            };
+            service.SearchClsAndAps();
+            service.InitializeCls(nics.Single(n => n.NicType == NicType.Wifi), aps.Single(a => a.Ssid == "HomeNet"), (IClsPrinter)clsPrinters.Single());
+            service.ConnectClsPrinter();
+
+            Assert.False(service.ConnectApForPasswordCheck(aps.Single(a => a.Ssid == "HomeNet"), "wrongpass1"));
+            Assert.True(service.ClsConnectionCheck());
+            Assert.True(service.ConnectApForPasswordCheck(aps.Single(a => a.Ssid == "HomeNet"), "homepass123"));
+        }
+
+        [Fact]
+        public void NicStateComesFromTheWirelessAndWiredAdapters()
+        {
+            var service = new CablelessSetupService(new object[] { new CnwidifWrapper(), new CnwidssWrapper(), new CnwwapiWrapper() }) { GetNicInfoCallBackAction = _ => { } };
+
+            var nics = service.GetAllNics().ToList();
+
+            var wifi = nics.Single(n => n.NicType == NicType.Wifi);
+            Assert.True(wifi.IsConnectedWlan);
+            Assert.Equal("HomeNet", wifi.ConnectSsid);
+            var wired = nics.Single(n => n.NicType == NicType.Wired);
+            Assert.True(wired.IsConnected && !wired.IsConnectedWlan);
+        }
+    }
+}
