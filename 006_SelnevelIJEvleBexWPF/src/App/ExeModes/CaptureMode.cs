@@ -10,8 +10,6 @@ using Selnevel.IJ.EvleBex.WPF.Debug.Properties;
 using Selnevel.IJ.EvleBex.WPF.View;
 using Selnevel.IJ.EvleBex.WPF.App.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels;
-using Selnevel.IJ.EvleBex.WPF.AppModel.ViewModels;
-using Selnevel.IJ.EvleBex.WPF.AppModel.Definitions;
 using V = Selnevel.IJ.EvleBex.WPF.View.Properties.Resources;
 
 namespace Selnevel.IJ.EvleBex.WPF.App.ExeModes

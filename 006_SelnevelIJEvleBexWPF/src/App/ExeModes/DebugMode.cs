@@ -12,10 +12,9 @@ using System.Windows;
 
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Logger;
-using Selnevel.IJ.Common.AppModel.View;
+using Selnevel.IJ.Common.AppModel.Base;
 using Selnevel.IJ.Common.ViewModel.Factories;
 using Selnevel.IJ.Common.View.Windows;
-using Selnevel.IJ.EvleBex.WPF.AppModel.Definitions;
 using Selnevel.IJ.EvleBex.WPF.AppModel.Factories;
 using Selnevel.IJ.EvleBex.WPF.App.Properties;
 using Selnevel.IJ.EvleBex.WPF.Debug.Factories;
@@ -62,9 +61,12 @@ namespace Selnevel.IJ.EvleBex.WPF.App.ExeModes
 
             // Unlike the normal window, the view models get their use cases from
             // DebugEvleBexUseCaseFactory, which is fed the same four type dictionaries.
-            var window = new MainWindow(new ViewModelFactory(AppDictionaries.ViewModelRouteNavigatorTypeDictionary,
+            var vmFactory = new ViewModelFactory(AppDictionaries.ViewModelRouteNavigatorTypeDictionary,
                                                                     AppDictionaries.ViewModelEvleBexUseCaseTypeDictionary,
-                                                                    useCaseFacrory));
+                                                                    useCaseFacrory);
+            // As in the normal mode, the factory's Cleanup runs when the application closes.
+            AppCloseProcessor.RegistProcess(() => vmFactory.Cleanup());
+            var window = new MainWindow(vmFactory);
             window.ShowTopView();
 
             // タイトルの設定

@@ -21,6 +21,7 @@ using Selnevel.IJ.Common.App.AutoLog;
 using Selnevel.IJ.EvleBex.WPF.App.Properties;
 using Selnevel.IJ.EvleBex.WPF.AppModel.CoreHandlers;
 using Selnevel.IJ.EvleBex.WPF.AppModel.ALM;
+using ICrossModel = Selnevel.IJ.Common.Utility.ICrossModel;
 
 namespace Selnevel.IJ.EvleBex.WPF.App.ExeModes
 {

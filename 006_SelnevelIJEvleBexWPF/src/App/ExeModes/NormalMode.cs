@@ -11,7 +11,6 @@ using Selnevel.IJ.Common.AppModel.Base;
 using Selnevel.IJ.Common.View.Windows;
 using Selnevel.IJ.Common.ViewModel.Factories;
 using Selnevel.IJ.EvleBex.WPF.AppModel.ALM;
-using Selnevel.IJ.EvleBex.WPF.AppModel.Definitions;
 using Selnevel.IJ.EvleBex.WPF.AppModel.Factories;
 using Selnevel.IJ.EvleBex.WPF.AppModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.View.Windows;

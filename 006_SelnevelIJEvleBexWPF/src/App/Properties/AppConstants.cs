@@ -97,6 +97,13 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
         public string Eventname_driver_install_usb { get; } = "driver_install_usb";
         public string Eventname_driver_install_error { get; } = "driver_install_error";
         public string Eventname_sub_activation_status { get; } = "sub_activation_status";
+        public string Eventname_download_failed { get; } = "download_failed";
+        public string Eventname_cls_ap_search_by_printer { get; } = "cls_ap_search_by_printer";
+        public string Eventname_cls_get_password_from_profile { get; } = "cls_get_password_from_profile";
+        public string Eventname_printer_search_result { get; } = "printer_search_result";
+
+        public string EventParam_result { get; } = "result";
+        public string EventParam_detail { get; } = "detail";
         #endregion EventName
 
         public List<string> RTLLangIDList { get; } = new List<string> { "1025" };
@@ -346,6 +353,11 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
             "TS2600series",
             "TS2400series"
         };
+
+        // The app lists are kept with the other app-code tables in AppDictionaries.
+        public IReadOnlyList<string> RequiredAppList { get; } = new AppDictionaries().RequiredAppList;
+
+        public IReadOnlyList<string> IgnoreAppList { get; } = new AppDictionaries().IgnoreAppList;
 
         public string COMMON_LATEST_XML_URL { get; } = @"http://downloads.example/rmds/ij/ijs/cd/commonapplist_1/msu/win/0/cd_comp.xml";
 

@@ -500,98 +500,125 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
         public IReadOnlyDictionary<ViewProp.WebManualType, string> CTNParamDictionary { get; }
             = new Dictionary<ViewProp.WebManualType, string>
             {
-                [ViewProp.WebManualType.MTSU_NTR] = "NTR%2Fntr_t_01_r.html",
-                [ViewProp.WebManualType.MTSU_NWCONF] = "NetworkConfig%2Fnwssid.html",
-                [ViewProp.WebManualType.MTSU_NWCONF2] = "NetworkConfig%2Fnwssidpass.html",
+                [ViewProp.WebManualType.WEB_NWTrouble] = "NTR%2Fntr_t_01_r.html",
+                [ViewProp.WebManualType.WEB_ChangePCSsid] = "NetworkConfig%2Fnwssid.html",
+                [ViewProp.WebManualType.WEB_UnknownPassword] = "NetworkConfig%2Fnwssidpass.html",
             };
 
         /// <summary>
-        /// FNC parameter for 22 manual types. Each value is the enum member's name written out, so
-        /// renaming an enum member leaves these strings unchanged. MTSU_NTR, MTSU_NWCONF and
-        /// MTSU_NWCONF2 also have entries in CTNParamDictionary.
+        /// FNC parameter for 22 manual types. Each value is the manual's FNC name written out, so
+        /// renaming an enum member leaves these strings unchanged. WEB_NWTrouble, WEB_ChangePCSsid
+        /// and WEB_UnknownPassword also have entries in CTNParamDictionary.
         /// </summary>
         public IReadOnlyDictionary<ViewProp.WebManualType, string> FNCParamDictionary { get; }
             = new Dictionary<ViewProp.WebManualType, string>
             {
-                [ViewProp.WebManualType.MTSU_IFHELP] = "MTSU_IFHELP",
-                [ViewProp.WebManualType.MTSU_USB] = "MTSU_USB",
-                [ViewProp.WebManualType.MTSU_TRL_CABLELESS] = "MTSU_TRL_CABLELESS",
-                [ViewProp.WebManualType.MTSU_TRL_WLAN] = "MTSU_TRL_WLAN",
-                [ViewProp.WebManualType.MTSU_TRL_WIRED] = "MTSU_TRL_WIRED",
-                [ViewProp.WebManualType.MTSU_RUI_PASS] = "MTSU_RUI_PASS",
-                [ViewProp.WebManualType.MTSU_IPADDR] = "MTSU_IPADDR",
-                [ViewProp.WebManualType.MTSU_IPADDR_ERR] = "MTSU_IPADDR_ERR",
-                [ViewProp.WebManualType.MTSU_NTR] = "MTSU_NTR",
-                [ViewProp.WebManualType.MTSU_UF2_DESKTOP] = "MTSU_UF2_DESKTOP",
-                [ViewProp.WebManualType.MTSU_MANUAL_STARTMENU] = "MTSU_MANUAL_STARTMENU",
-                [ViewProp.WebManualType.MTSU_UF2_MENU] = "MTSU_UF2_MENU",
-                [ViewProp.WebManualType.MTSU_START_APP] = "MTSU_START_APP",
-                [ViewProp.WebManualType.MTSU_OPTOUT] = "MTSU_OPTOUT",
-                [ViewProp.WebManualType.MTSU_UNSUPPORTED] = "MTSU_UNSUPPORTED",
-                [ViewProp.WebManualType.MTSU_SGS_FAILED_WGS] = "MTSU_SGS_FAILED_WGS",
-                [ViewProp.WebManualType.MTSU_POWER] = "MTSU_POWER",
-                [ViewProp.WebManualType.MTSU_NWCONF] = "MTSU_NWCONF",
-                [ViewProp.WebManualType.MTSU_NWCONF2] = "MTSU_NWCONF2",
-                [ViewProp.WebManualType.MTSU_SGS_FAILED_ERR] = "MTSU_SGS_FAILED_ERR",
-                [ViewProp.WebManualType.MTSU_ERR] = "MTSU_ERR",
-                [ViewProp.WebManualType.MTSU_CLS_FAILED_WGS] = "MTSU_CLS_FAILED_WGS",
+                [ViewProp.WebManualType.WEB_Interface] = "MTSU_IFHELP",
+                [ViewProp.WebManualType.WEB_USBConnection] = "MTSU_USB",
+                [ViewProp.WebManualType.WEB_TUTOCls] = "MTSU_TRL_CABLELESS",
+                [ViewProp.WebManualType.WEB_TUTOManual] = "MTSU_TRL_WLAN",
+                [ViewProp.WebManualType.WEB_TUTOWired] = "MTSU_TRL_WIRED",
+                [ViewProp.WebManualType.WEB_SerialNumber] = "MTSU_RUI_PASS",
+                [ViewProp.WebManualType.WEB_IPSearch] = "MTSU_IPADDR",
+                [ViewProp.WebManualType.WEB_IPSearchError] = "MTSU_IPADDR_ERR",
+                [ViewProp.WebManualType.WEB_NWTrouble] = "MTSU_NTR",
+                [ViewProp.WebManualType.WEB_DesktopShortcut] = "MTSU_UF2_DESKTOP",
+                [ViewProp.WebManualType.WEB_StartMenuManual] = "MTSU_MANUAL_STARTMENU",
+                [ViewProp.WebManualType.WEB_StartMenuLearnMorePrinter] = "MTSU_UF2_MENU",
+                [ViewProp.WebManualType.WEB_StartMenuAppDL] = "MTSU_START_APP",
+                [ViewProp.WebManualType.WEB_GAOptout] = "MTSU_OPTOUT",
+                [ViewProp.WebManualType.WEB_UnsupportedDevice] = "MTSU_UNSUPPORTED",
+                [ViewProp.WebManualType.WEB_SGSError] = "MTSU_SGS_FAILED_WGS",
+                [ViewProp.WebManualType.WEB_CheckPower] = "MTSU_POWER",
+                [ViewProp.WebManualType.WEB_ChangePCSsid] = "MTSU_NWCONF",
+                [ViewProp.WebManualType.WEB_UnknownPassword] = "MTSU_NWCONF2",
+                [ViewProp.WebManualType.WEB_SGSPrinterError] = "MTSU_SGS_FAILED_ERR",
+                [ViewProp.WebManualType.WEB_InitialSetupError] = "MTSU_ERR",
+                [ViewProp.WebManualType.WEB_WebGSAfterCLSFail] = "MTSU_CLS_FAILED_WGS",
             };
 
         /// <summary>
         /// Manual types listed for the CTV parameter: 18 of the 22 types in FNCParamDictionary.
-        /// MTSU_START_APP, MTSU_NWCONF, MTSU_NWCONF2 and MTSU_CLS_FAILED_WGS are not in it.
+        /// WEB_StartMenuAppDL, WEB_ChangePCSsid, WEB_UnknownPassword and WEB_WebGSAfterCLSFail are
+        /// not in it.
         /// Membership is a linear Contains over the list.
         /// </summary>
         public IReadOnlyList<ViewProp.WebManualType> SetCTVParamLists { get; }
             = new List<ViewProp.WebManualType>
             {
-                ViewProp.WebManualType.MTSU_IFHELP,
-                ViewProp.WebManualType.MTSU_USB,
-                ViewProp.WebManualType.MTSU_TRL_CABLELESS,
-                ViewProp.WebManualType.MTSU_TRL_WLAN,
-                ViewProp.WebManualType.MTSU_TRL_WIRED,
-                ViewProp.WebManualType.MTSU_RUI_PASS,
-                ViewProp.WebManualType.MTSU_IPADDR,
-                ViewProp.WebManualType.MTSU_IPADDR_ERR,
-                ViewProp.WebManualType.MTSU_NTR,
-                ViewProp.WebManualType.MTSU_UF2_DESKTOP,
-                ViewProp.WebManualType.MTSU_MANUAL_STARTMENU,
-                ViewProp.WebManualType.MTSU_UF2_MENU,
-                ViewProp.WebManualType.MTSU_OPTOUT,
-                ViewProp.WebManualType.MTSU_UNSUPPORTED,
-                ViewProp.WebManualType.MTSU_SGS_FAILED_WGS,
-                ViewProp.WebManualType.MTSU_POWER,
-                ViewProp.WebManualType.MTSU_SGS_FAILED_ERR,
-                ViewProp.WebManualType.MTSU_ERR,
+                ViewProp.WebManualType.WEB_Interface,
+                ViewProp.WebManualType.WEB_USBConnection,
+                ViewProp.WebManualType.WEB_TUTOCls,
+                ViewProp.WebManualType.WEB_TUTOManual,
+                ViewProp.WebManualType.WEB_TUTOWired,
+                ViewProp.WebManualType.WEB_SerialNumber,
+                ViewProp.WebManualType.WEB_IPSearch,
+                ViewProp.WebManualType.WEB_IPSearchError,
+                ViewProp.WebManualType.WEB_NWTrouble,
+                ViewProp.WebManualType.WEB_DesktopShortcut,
+                ViewProp.WebManualType.WEB_StartMenuManual,
+                ViewProp.WebManualType.WEB_StartMenuLearnMorePrinter,
+                ViewProp.WebManualType.WEB_GAOptout,
+                ViewProp.WebManualType.WEB_UnsupportedDevice,
+                ViewProp.WebManualType.WEB_SGSError,
+                ViewProp.WebManualType.WEB_CheckPower,
+                ViewProp.WebManualType.WEB_SGSPrinterError,
+                ViewProp.WebManualType.WEB_InitialSetupError,
             };
 
         /// <summary>
-        /// Redirect kind to FNC value. Both error kinds give MTSU_WM and both success kinds give
-        /// DBOARD, so this table alone cannot tell an exit-point case from a plain one;
-        /// CHAParamDictionary keeps them apart. The member ExitPointErrror is spelled as the enum
-        /// declares it.
+        /// Redirect kind to FNC value. Both learn-more kinds give MTSU_WM and both dashboard kinds
+        /// give DBOARD, so this table alone cannot tell an EISR case from a plain one;
+        /// CHAParamDictionary keeps them apart.
         /// </summary>
         public IReadOnlyDictionary<ViewProp.WebManualRedirectType, string> FNCRedirectParamDictionary { get; }
             = new Dictionary<ViewProp.WebManualRedirectType, string>
             {
-                [ViewProp.WebManualRedirectType.Error] = "MTSU_WM",
-                [ViewProp.WebManualRedirectType.ExitPointErrror] = "MTSU_WM",
-                [ViewProp.WebManualRedirectType.Success] = "DBOARD",
-                [ViewProp.WebManualRedirectType.ExitPointSucceed] = "DBOARD",
+                [ViewProp.WebManualRedirectType.WEB_LearnMorePrinter] = "MTSU_WM",
+                [ViewProp.WebManualRedirectType.WEB_LearnMorePrinterViaEISR] = "MTSU_WM",
+                [ViewProp.WebManualRedirectType.WEB_DashBoard] = "DBOARD",
+                [ViewProp.WebManualRedirectType.WEB_DashBoardViaEISR] = "DBOARD",
             };
 
         /// <summary>
         /// Redirect kind to CHA value. Unlike the FNC table, each of the four kinds gets its own
-        /// string, e.g. Error gives UF2_EXIT_ONLINE and ExitPointSucceed gives MS_EISR.
+        /// string, e.g. WEB_LearnMorePrinter gives UF2_EXIT_ONLINE and WEB_DashBoardViaEISR gives
+        /// MS_EISR.
         /// </summary>
         public IReadOnlyDictionary<ViewProp.WebManualRedirectType, string> CHAParamDictionary { get; }
         = new Dictionary<ViewProp.WebManualRedirectType, string>
         {
-            [ViewProp.WebManualRedirectType.Error] = "UF2_EXIT_ONLINE",
-            [ViewProp.WebManualRedirectType.ExitPointErrror] = "UF2_EXIT_EISR",
-            [ViewProp.WebManualRedirectType.Success] = "MS_EXIT",
-            [ViewProp.WebManualRedirectType.ExitPointSucceed] = "MS_EISR",
+            [ViewProp.WebManualRedirectType.WEB_LearnMorePrinter] = "UF2_EXIT_ONLINE",
+            [ViewProp.WebManualRedirectType.WEB_LearnMorePrinterViaEISR] = "UF2_EXIT_EISR",
+            [ViewProp.WebManualRedirectType.WEB_DashBoard] = "MS_EXIT",
+            [ViewProp.WebManualRedirectType.WEB_DashBoardViaEISR] = "MS_EISR",
         };
+
+        /// <summary>
+        /// App use case type to the core use case type it wraps; the factories build the use cases
+        /// from this and the three tables below. The core's types are entered in a later step.
+        /// </summary>
+        public IReadOnlyDictionary<Type, Type> UseCaseTypeDictionary { get; }
+            = new Dictionary<Type, Type>();
+
+        /// <summary>
+        /// Core use case type to the service types passed to its constructor.
+        /// </summary>
+        public IReadOnlyDictionary<Type, IEnumerable<Type>> UseCaseServiceTypeDictionary { get; }
+            = new Dictionary<Type, IEnumerable<Type>>();
+
+        /// <summary>
+        /// Service type to the DLL wrapper types passed to its constructor.
+        /// </summary>
+        public IReadOnlyDictionary<Type, IEnumerable<Type>> ServiceDllWrapperTypeDictionary { get; }
+            = new Dictionary<Type, IEnumerable<Type>>();
+
+        /// <summary>
+        /// DLL wrapper type to its constructor arguments; a wrapper not listed is built without
+        /// arguments.
+        /// </summary>
+        public IReadOnlyDictionary<Type, IEnumerable<object>> DllWrapperArgsDictionary { get; }
+            = new Dictionary<Type, IEnumerable<object>>();
 
         /// <summary>
         /// Allowed values of the residence parameter, checked by its predicate with an exact,
@@ -688,6 +715,7 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
             new object[] { "2-7-1", typeof(CLSConnectionViewModel),                         new [] { typeof(EvleBexConnectionUseCase) }, typeof(CLSConnectionRouteNavigator) },
             new object[] { "2-7-5", typeof(CLSSendSettingsViewModel),                       new [] { typeof(EvleBexConnectionUseCase) }, typeof(CLSSendSettingsRouteNavigator) },
             new object[] { "2-7-6", typeof(SearchPrinterAfterCLSViewModel),                 new [] { typeof(EvleBexConnectionUseCase) }, typeof(SearchPrinterAfterCLSRouteNavigator) },
+            new object[] { "2-7-6", typeof(SearchPrinterAfterCLSWithPrinterRebootViewModel), new [] { typeof(EvleBexConnectionUseCase) }, typeof(SearchPrinterAfterCLSWithPrinterRebootRouteNavigator) },
             new object[] { "2-7-7", typeof(CLSDisconnectViewModel),                         new [] { typeof(EvleBexConnectionUseCase) }, typeof(CLSDisconnectRouteNavigator) },
             new object[] { "2-7-8", typeof(CLSConnectionSuccessViewModel),                  new [] { typeof(EvleBexConnectionUseCase) }, typeof(ConnectionSuccessRouteNavigator) },
             new object[] { "2-7-9", typeof(CLSFailViewModel),                               new [] { typeof(EvleBexConnectionUseCase) }, typeof(CLSFailRouteNavigator) },
@@ -698,6 +726,7 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
             new object[] { "2-7-18", typeof(CLSFailAfterReturnPCSsidViewModel),             new [] { typeof(EvleBexConnectionUseCase) }, typeof(CLSFailRouteNavigator) },
             new object[] { "2-7-19", typeof(CLSSendSettingsViaSelectSsidViewModel),         new [] { typeof(EvleBexConnectionUseCase) }, typeof(CLSSendSettingsViaSelectSsidRouteNavigator) },
             new object[] { "2-7-20", typeof(SearchPrinterAfterCLSViaSelectSsidViewModel),   new [] { typeof(EvleBexConnectionUseCase) }, typeof(SearchPrinterAfterCLSViaSelectSsidRouteNavigator) },
+            new object[] { "2-7-20", typeof(SearchPrinterAfterCLSViaSelectSsidWithPrinterRebootViewModel), new [] { typeof(EvleBexConnectionUseCase) }, typeof(SearchPrinterAfterCLSViaSelectSsidWithPrinterRebootRouteNavigator) },
             new object[] { "2-8-2", typeof(WCKeyPushInstructionViewModel),                  new [] { typeof(EvleBexConnectionUseCase) }, typeof(SearchCLSBackgroundRouteNavigator) },
             new object[] { "2-8-3", typeof(WebTRLCLSViewModel),                             new [] { typeof(EvleBexConnectionUseCase) }, typeof(SearchCLSBackgroundRouteNavigator) },
             new object[] { "2-8-4", typeof(WebTRLManualViewModel),                          new [] { typeof(EvleBexConnectionUseCase) }, typeof(WebTRLManualRouteNavigator) },
@@ -750,9 +779,11 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
         /// Rows of three cells: [0] screen ID, [1] PopupType, [2] popup view type. Each PopupType
         /// must be unique, while a view type or screen ID may repeat. For example, the three
         /// SelectSsid popups share 2-7-21, and CLSConfirmConnectPopupView backs both the wireless
-        /// and wired confirm popups. Busy and SmartGSCaution have string.Empty as their ID.
+        /// and wired confirm popups. Busy and SmartGSCaution have string.Empty as their ID. Built
+        /// on each read, like the message box rows, so the type initialiser loads no view (WPF)
+        /// type and the start-up option tables above can be read without WPF.
         /// </summary>
-        private static readonly IEnumerable<object[]> DataLinkedToPopup = new List<object[]>
+        private static IEnumerable<object[]> DataLinkedToPopup => new List<object[]>
         {
             new object[] { string.Empty, ViewProp.PopupType.Busy,                               typeof(ProcessingPopupView) },
             new object[] { "1-3-3", ViewProp.PopupType.EULATransition, typeof(CommonEULAPopupView) },
@@ -792,7 +823,7 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
         /// DetectUsbTimeout share the same keys and buttons but keep separate screen IDs, so both
         /// enum values are needed.
         /// </summary>
-        private static readonly IEnumerable<object[]> DataLinkedToMessageBox = new List<object[]>
+        private static IEnumerable<object[]> DataLinkedToMessageBox => new List<object[]>
         {
             new object[] { "2-11-1", ViewProp.MessageBoxType.CLSConnectTimeout, new MessageBoxInfo<ViewResources>("MSID_MSG_111", "MSID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None) },
             new object[] { "2-11-2", ViewProp.MessageBoxType.DetectUsbTimeout, new MessageBoxInfo<ViewResources>("MSID_MSG_111", "MSID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None) },
@@ -801,9 +832,9 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
             new object[] { "3-7-2", ViewProp.MessageBoxType.UnfreezeInputFile, new MessageBoxInfo<ViewResources>("MSID_MSG_101", "MSID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None) },
             new object[] { "1-3-2", ViewProp.MessageBoxType.CancelDLInEULA, new MessageBoxInfo<ViewResources>("MSID_MSG_019", "MSID_MYAPPNAME", MessageBoxButton.YesNo, MessageBoxImage.None) },
             new object[] { "1-4-2", ViewProp.MessageBoxType.CancelDLInSendingInfoDetails, new MessageBoxInfo<ViewResources>("MSID_LEGAL_017", "MSID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None) },
-            new object[] { "1-4-5", ViewProp.MessageBoxType.CancelDLInSendingInfoDetailsForCN, new MessageBoxInfo<ViewResources>("MSID_LEGAL_018", "MSID_MYAPPNAME", MessageBoxButton.YesNo, MessageBoxImage.None) },
+            new object[] { "1-4-5", ViewProp.MessageBoxType.AskAgeForSendingInformation, new MessageBoxInfo<ViewResources>("MSID_LEGAL_018", "MSID_MYAPPNAME", MessageBoxButton.YesNo, MessageBoxImage.None) },
             new object[] { "3-5-3", ViewProp.MessageBoxType.ArrivalError, new MessageBoxInfo<ViewResources>("MSID_MSG_094", "MSID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None) },
-            new object[] { "2-7-30", ViewProp.MessageBoxType.CheckUninstallClsDriver, new MessageBoxInfo<ViewResources>("MSID_MSG_168", "MSID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None) },
+            new object[] { "2-7-30", ViewProp.MessageBoxType.InductWebManualAfterCLSFail, new MessageBoxInfo<ViewResources>("MSID_MSG_168", "MSID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None) },
         };
     }
 }

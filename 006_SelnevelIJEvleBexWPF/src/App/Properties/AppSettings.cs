@@ -9,7 +9,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Selnevel.IJ.Common.App;
-using Selnevel.IJ.Common.Utility.Extensions;
 using Selnevel.IJ.EvleBex.WPF.AppModel;
 using Selnevel.IJ.EvleBex.WPF.AppModel.Properties;
 using System;
@@ -58,6 +57,11 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
         /// PCSモード時にプリンタ検索の際に参照する固定待機時間. (ミリ秒)
         /// </summary>
         public int TimeoutForPrinterSearchAfterCLS { get; set; } = 120000;
+
+        /// <summary>
+        /// PCSモード時、プリンタ再起動を伴う場合にプリンタ検索の際に参照する固定待機時間. (ミリ秒)
+        /// </summary>
+        public int TimeoutForPrinterSearchAfterCLSWithRebootPrinter { get; set; } = 150000;
 
         /// <summary>
         /// PCSモード,又は、HF用アクセスポイント使用時にプリンタ検索の際に参照する固定待機時間. (ミリ秒)
@@ -133,7 +137,7 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
         /// <summary>
         /// EIRへ送信するログインアカウント
         /// </summary>
-        public AccountType LoginUserAccount { get; set; } = AccountType.LocalUser;
+        public AccountType LoginUserAccount { get; set; } = AccountType.Empty;
 
         /// <summary>
         /// AppAnalyze通信終了待機時間
@@ -150,7 +154,7 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
 
         /// <summary>
         /// A null parameter list is tolerated by the null-conditional lookups below; in that case
-        /// the account keeps LocalUser.
+        /// the account keeps Empty.
         /// </summary>
         public AppSettings(IEnumerable<ExeModes.EvleBexExeParam> exeParams)
         {
@@ -162,7 +166,7 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
             AccountType account;
             // ExtractParamValue never returns null, so TryGetValue cannot throw
             // ArgumentNullException when the parameter is missing. A value with no matching entry
-            // keeps the LocalUser default.
+            // keeps the Empty default.
             if (AppDictionaries.LoginUserAccountDictionary.TryGetValue(ExtractParamValue(exeParams, ExeParamName.LoginUserAccount), out account))
             {
                 LoginUserAccount = account;

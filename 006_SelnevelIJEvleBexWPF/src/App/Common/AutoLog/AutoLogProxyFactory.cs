@@ -4,9 +4,9 @@
  */
 using System;
 using System.Runtime.Remoting.Messaging;
-using Selnevel.IJ.Setup.Utility.ICrossModel;
+using Selnevel.IJ.Common.Utility.ICrossModel;
 
-namespace Selnevel.IJ.EvleBex.WPF.View.Log {
+namespace Selnevel.IJ.Common.App.AutoLog {
     internal class AutoLogProxyFactory : IAutoLogProxyFactory {
         public T CreateAutoLogProxy<T>(T originalInstance, ILogHandler logger) where T : class {
             // A null instance yields null rather than a proxy.
