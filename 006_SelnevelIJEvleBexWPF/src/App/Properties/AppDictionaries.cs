@@ -15,6 +15,15 @@ using Selnevel.IJ.EvleBex.WPF.Route;
 using Selnevel.IJ.EvleBex.WPF.View.PopupViews;
 using Selnevel.IJ.EvleBex.WPF.View.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels;
+using Selnevel.IJ.Setup.Core.Services;
+using Selnevel.IJ.Setup.Net.Cnwidss;
+using Selnevel.IJ.Setup.Stubs;
+using Selnevel.IJ.Setup.UseCase.AddonPreparation;
+using Selnevel.IJ.Setup.UseCase.Connection;
+using Selnevel.IJ.Setup.UseCase.DriverSetup;
+using Selnevel.IJ.Setup.UseCase.InitialSetup;
+using Selnevel.IJ.Setup.UseCase.MyPreparation;
+using Selnevel.IJ.Setup.UseCase.OnlineProcess;
 using Prop = Selnevel.IJ.EvleBex.WPF.AppModel.Properties;
 using ViewProp = Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using ViewResources = Selnevel.IJ.EvleBex.WPF.View.Properties.Resources;
@@ -596,26 +605,64 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
 
         /// <summary>
         /// App use case type to the core use case type it wraps; the factories build the use cases
-        /// from this and the three tables below. The core's types are entered in a later step.
+        /// from this and the three tables below.
         /// </summary>
         public IReadOnlyDictionary<Type, Type> UseCaseTypeDictionary { get; }
-            = new Dictionary<Type, Type>();
+            = new Dictionary<Type, Type>
+            {
+                [typeof(EvleBexConnectionUseCase)]          = typeof(ConnectionUseCase),
+                [typeof(EvleBexDriverSetupUseCase)]         = typeof(DriverSetupUseCase),
+                [typeof(EvleBexInitialSetupUseCase)]        = typeof(InitialSetupUseCase),
+                [typeof(EvleBexOnlineProcessUseCase)]       = typeof(OnlineProcessUseCase),
+                [typeof(EvleBexAddonPreparationUseCase)]    = typeof(AddonPreparationUseCase),
+                [typeof(EvleBexMyPreparationUseCase)]       = typeof(MyPreparationUseCase),
+            };
 
         /// <summary>
-        /// Core use case type to the service types passed to its constructor.
+        /// Core use case type to the service types passed to its constructor. Nothing chooses the
+        /// ...ForUserAuthority services by account, so the plain test print and web manual
+        /// services are listed.
         /// </summary>
         public IReadOnlyDictionary<Type, IEnumerable<Type>> UseCaseServiceTypeDictionary { get; }
-            = new Dictionary<Type, IEnumerable<Type>>();
+            = new Dictionary<Type, IEnumerable<Type>>
+            {
+                [typeof(OnlineProcessUseCase)]      = new[] { typeof(LatestProcessService), typeof(ApplicationDLProcessService) },
+                [typeof(ConnectionUseCase)]         = new[] { typeof(CablelessSetupService), typeof(SnmpLanSearchService), typeof(UsbSearchService), typeof(WebManualService) },
+                [typeof(DriverSetupUseCase)]        = new[] { typeof(DriverSetupService), typeof(DefaultPrinterService), typeof(TestPrintService), typeof(AppInfoRegisterService), typeof(SnmpLanSearchService) },
+                [typeof(InitialSetupUseCase)]       = new[] { typeof(SmartGSDLProcessService), typeof(SmartGSService), typeof(PrinterCommunicationService), typeof(GetDeviceStatusService), typeof(WebManualService) },
+                [typeof(AddonPreparationUseCase)]   = new[] { typeof(AppInstallService), typeof(AppExecuteService), typeof(AppInfoRegisterService), typeof(WebManualService) },
+                [typeof(MyPreparationUseCase)]      = new[] { typeof(AppInfoRegisterService), typeof(AppInstallService), typeof(WebManualService) },
+            };
 
         /// <summary>
-        /// Service type to the DLL wrapper types passed to its constructor.
+        /// Service type to the DLL wrapper types passed to its constructor. The wrappers of the
+        /// printer and network libraries are their stand-ins (Selnevel.IJ.Setup.Stubs); cnwidss is
+        /// the managed wrapper over its native library.
         /// </summary>
         public IReadOnlyDictionary<Type, IEnumerable<Type>> ServiceDllWrapperTypeDictionary { get; }
-            = new Dictionary<Type, IEnumerable<Type>>();
+            = new Dictionary<Type, IEnumerable<Type>>
+            {
+                [typeof(AppExecuteService)]                 = new[] { typeof(CnwwapiWrapper), typeof(SetupHelperWrapper) },
+                [typeof(AppInfoRegisterService)]            = new[] { typeof(CnwwapiWrapper), typeof(CnwidssWrapper) },
+                [typeof(AppInstallService)]                 = new[] { typeof(CnwwapiWrapper) },
+                [typeof(ApplicationDLProcessService)]       = new[] { typeof(CnwhdlWrapper) },
+                [typeof(CablelessSetupService)]             = new[] { typeof(CnwidifWrapper), typeof(CnwidssWrapper), typeof(CnwwapiWrapper) },
+                [typeof(DefaultPrinterService)]             = new[] { typeof(CnwwapiWrapper) },
+                [typeof(DriverSetupService)]                = new[] { typeof(CnwiimmWrapper) },
+                [typeof(GetDeviceStatusService)]            = new[] { typeof(Cnmpu2Wrapper), typeof(Cnmpu3Wrapper), typeof(CnclxmlWrapper) },
+                [typeof(LatestProcessService)]              = new[] { typeof(CnwhdlWrapper), typeof(CnwwapiWrapper) },
+                [typeof(PrinterCommunicationService)]       = new[] { typeof(Cnmpu2Wrapper), typeof(Cnmpu3Wrapper), typeof(CnclxmlWrapper) },
+                [typeof(SmartGSDLProcessService)]           = new[] { typeof(CnwhdlWrapper) },
+                [typeof(SmartGSService)]                    = new[] { typeof(Cnmpu2Wrapper), typeof(Cnmpu3Wrapper), typeof(CnclxmlWrapper) },
+                [typeof(SnmpLanSearchService)]              = new[] { typeof(CnwidsdWrapper) },
+                [typeof(TestPrintService)]                  = new[] { typeof(CnwwapiWrapper) },
+                [typeof(UsbSearchService)]                  = new[] { typeof(CnwiiusWrapper), typeof(Cnmpu3Wrapper), typeof(CnwwapiWrapper) },
+                [typeof(WebManualService)]                  = new[] { typeof(CnwwapiWrapper) },
+            };
 
         /// <summary>
         /// DLL wrapper type to its constructor arguments; a wrapper not listed is built without
-        /// arguments.
+        /// arguments, and every wrapper above is.
         /// </summary>
         public IReadOnlyDictionary<Type, IEnumerable<object>> DllWrapperArgsDictionary { get; }
             = new Dictionary<Type, IEnumerable<object>>();

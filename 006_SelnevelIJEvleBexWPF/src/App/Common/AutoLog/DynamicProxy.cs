@@ -33,7 +33,7 @@ namespace Selnevel.IJ.Common.App.AutoLog {
             var args = methodCall.Args;
             IMethodReturnMessage methodReturn;
             try {
-                var result = methodCall.MethodBase.Invoke(decorated, args);
+                var result = ImplementationOf(methodCall.MethodBase).Invoke(decorated, args);
                 methodReturn = new ReturnMessage(result, args, args.Length, methodCall.LogicalCallContext, methodCall);
             } catch (TargetInvocationException e) {
                 methodReturn = new ReturnMessage(e.InnerException, methodCall);
@@ -43,6 +43,21 @@ namespace Selnevel.IJ.Common.App.AutoLog {
 
             AfterExecute?.Invoke(this, methodReturn);
             return methodReturn;
+        }
+
+        /// <summary>
+        /// The wrapped class's own method for an interface method, so the call does not go through
+        /// the interface by reflection (which Mono refuses on a ContextBoundObject).
+        /// </summary>
+        private MethodBase ImplementationOf(MethodBase method) {
+            var interfaceType = method.DeclaringType;
+            if (!interfaceType.IsInterface) {
+                return method;
+            }
+            var generic = method.IsGenericMethod ? ((MethodInfo)method).GetGenericMethodDefinition() : method;
+            var map = decorated.GetType().GetInterfaceMap(interfaceType);
+            var target = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, generic)];
+            return method.IsGenericMethod ? target.MakeGenericMethod(method.GetGenericArguments()) : target;
         }
     }
 }

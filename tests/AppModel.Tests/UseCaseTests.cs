@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using Selnevel.IJ.Common.Core.Storage;
+using Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
+using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
+using Selnevel.IJ.Setup.Core.CoreObjects.XMLInfos;
+using Selnevel.IJ.Setup.Core.ICoreObjects;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos;
+using Xunit;
+
+namespace AppModel.Tests
+{
+    /// <summary>
+    /// Each app use case, built by the program's factory from its tables, reaches its core use case
+    /// and the stand-ins' world.
+    /// </summary>
+    public class UseCaseTests : AppWorld
+    {
+        [Fact]
+        public void PrinterFoundByAddressOnTheScreensIsStoredAsTheCorePrinter()
+        {
+            var connection = this.UseCase<EvleBexConnectionUseCase>();
+            connection.IPSearchInfo.UpdateIPSearchInfo("127.0.0.22", IPSearchType.ipv4);
+
+            Assert.Equal(ViewProcessResult.Success, connection.SearchTargetPrinterByIpAddress(connection.IPSearchInfo));
+            connection.TargetPrinter = connection.DetectedAllPrinters.Single();
+            connection.SaveStorageIPSearchPrinterForStep3();
+
+            var stored = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly().Single();
+            Assert.Equal("127.0.0.22", Assert.IsAssignableFrom<IWifiInfraPrinter>(stored).IPAddressStr);
+            Assert.Equal("XK200 series", stored.DeviceID);
+        }
+
+        [Fact]
+        public void UsbPrinterChosenOnTheScreensGetsItsQueue()
+        {
+            this.ChooseUsbPrinter();
+            var package = Path.Combine(this.Folder, "MD__");
+            Directory.CreateDirectory(Path.Combine(package, "DrvSetup", Environment.Is64BitProcess ? "LIB64" : "LIB"));
+            File.WriteAllText(Path.Combine(package, "DrvSetup", Environment.Is64BitProcess ? "LIB64/cnwiimm6.dll" : "LIB/cnwiimm.dll"), string.Empty);
+            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo { AppID = "MD__", AppFileFullPath = package, AppVer = "1.0" });
+            var driverSetup = this.UseCase<EvleBexDriverSetupUseCase>();
+
+            Assert.Equal(ViewProcessResult.Success, driverSetup.InstallDriver());
+            Assert.False(driverSetup.IsNeedSearchForExistenceCheck());
+            Assert.Equal(ViewProcessResult.Success, driverSetup.AfterInstallDriver());
+            driverSetup.SendTestPrint();
+
+            Assert.Equal("USB", driverSetup.PrinterInterface);
+            Assert.Single(Directory.GetFiles(Path.Combine(this.Folder, "state", "spool", "XK100 series")));
+        }
+
+        [Fact]
+        public void CommonDownloadGoesThroughTheSystemProxyAndUnpacksTheApplication()
+        {
+            using (var proxy = new ProxyServer())
+            {
+                var os = "<SupportedOSInfo><Architecture>" + (Environment.Is64BitOperatingSystem ? 1 : 0) + "</Architecture><OsVer>1.0</OsVer><SpVer>0</SpVer></SupportedOSInfo>";
+                proxy.Files["/rmds/ij/ijs/cd/commonapplist_1/msu/win/0/cd_comp.xml"] = Encoding.UTF8.GetBytes("<LatestInfo><AppInfoList><AppInfo><AppID>EXSP</AppID><AppCoverLang><AppInfoByLang><LangID>EN</LangID>"
+                    + "<AppUrl>http://downloads.example/app/EXSP.xml</AppUrl><AppCoverOS>" + os + "</AppCoverOS></AppInfoByLang></AppCoverLang></AppInfo></AppInfoList></LatestInfo>");
+                proxy.Files["/app/EXSP.xml"] = Encoding.UTF8.GetBytes("<ApplicationInfo><RecordInfo><TargetInfo><TargetModel>all</TargetModel></TargetInfo><CoverOSInfo>" + os + "</CoverOSInfo>"
+                    + "<DownloadInfo><ID>full</ID><URL>http://downloads.example/app/EXSP.zip</URL><Version>6.6.0</Version></DownloadInfo></RecordInfo></ApplicationInfo>");
+                proxy.Files["/app/EXSP.zip"] = Zip("EXSP/setup.exe");
+                var onlineProcess = this.UseCase<EvleBexOnlineProcessUseCase>();
+
+                Assert.Equal(ViewProcessResult.Success, onlineProcess.ExecuteCommonLatestDLProcess());
+
+                var esp = StorageFactory.GetSharedInstanceAsReadOnly<IAppDLFilePathInfo>().ListAllAsReadOnly().Single();
+                Assert.Equal("6.6.0", esp.AppVer);
+                Assert.True(File.Exists(Path.Combine(esp.AppFileFullPath, "setup.exe")));
+                Assert.Equal((ulong)proxy.Files["/app/EXSP.zip"].Length, onlineProcess.TotalDownloadSize);
+                Assert.False(onlineProcess.IsProcessing);
+            }
+        }
+
+        [Fact]
+        public void StoredUsbPrinterAnswersOverIvec()
+        {
+            this.ChooseUsbPrinter();
+            var initialSetup = this.UseCase<EvleBexInitialSetupUseCase>();
+
+            Assert.True(initialSetup.GetPrinterCapability());
+            Assert.True(initialSetup.IsSupportSubScription());
+            Assert.Equal("PDR100", initialSetup.GetPDR());
+            Assert.True(initialSetup.IsDoSmartGS());
+        }
+
+        [Fact]
+        public void UserUnderTheAskedAgeOfTheirCountryGivesNoAnalysisConsent()
+        {
+            Environment.SetEnvironmentVariable("GAAPI_REGION", "DE");
+            var sendDetails = Path.Combine(this.Folder, "SendDetails.xml");
+            File.WriteAllText(sendDetails, "<SendDetails><Version>3</Version><AskAgeCountryList><Country>DE</Country></AskAgeCountryList></SendDetails>");
+            StorageFactory.GetSharedInstance<ISendDetailsXMLInfo>().Add(new SendDetailsXMLInfo(sendDetails));
+            var myPreparation = this.UseCase<EvleBexMyPreparationUseCase>();
+
+            Assert.Equal(SendingInfoDetailsType.WithAge, myPreparation.GetShowSendingInformationDetailsType());
+            myPreparation.SaveAskAgeResultForSendingInformation(false);
+            myPreparation.SaveSendingInformationAgreement(true, true);
+
+            var sendDataInfo = StorageFactory.GetSharedInstanceAsReadOnly<ISendDataInfo>().ListAllAsReadOnly().Single();
+            Assert.True(sendDataInfo.IsAgreeService);
+            Assert.False(sendDataInfo.IsAgreeAnalysis);
+        }
+
+        [Fact]
+        public void DesktopShortcutOpensTheManualOfTheStoredPrinter()
+        {
+            this.ChooseUsbPrinter();
+
+            this.UseCase<EvleBexAddonPreparationUseCase>().CreateDesktopShortcut();
+
+            var shortcut = Directory.GetFiles(Path.Combine(this.Folder, "desktop")).Single();
+            Assert.Contains("XK100 series", Path.GetFileName(shortcut));
+            Assert.Contains("FNC=MTSU_UF2_DESKTOP&OSV=W&CTV=1.0&LNG=EN&DEV=XK100+series", File.ReadAllText(shortcut));
+        }
+
+        private static byte[] Zip(string entryName)
+        {
+            using (var stream = new MemoryStream())
+            {
+                using (var archive = new ZipArchive(stream, ZipArchiveMode.Create))
+                {
+                    archive.CreateEntry(entryName);
+                }
+
+                return stream.ToArray();
+            }
+        }
+    }
+}
