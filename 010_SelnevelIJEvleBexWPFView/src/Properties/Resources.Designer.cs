@@ -197,7 +197,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Properties {
         }
 
         /// <summary>
-        ///   If you do not agree to send the information, the setup ends. Do you want to end the setup? に類似しているローカライズされた文字列を検索します。
+        ///   Are you old enough to agree to sending information by yourself? に類似しているローカライズされた文字列を検索します。
         /// </summary>
         public static string MSID_LEGAL_018 {
             get {
@@ -395,7 +395,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Properties {
         }
 
         /// <summary>
-        ///   The driver of the printer used for the cable-less setup will be uninstalled. Do you want to continue? に類似しているローカライズされた文字列を検索します。
+        ///   The cable-less setup failed. Do you want to open the online manual and end the setup? に類似しているローカライズされた文字列を検索します。
         /// </summary>
         public static string MSID_MSG_168 {
             get {
