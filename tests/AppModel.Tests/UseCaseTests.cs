@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases;
 using Selnevel.IJ.Common.ViewModel.Properties;
@@ -36,6 +37,24 @@ namespace AppModel.Tests
             var stored = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly().Single();
             Assert.Equal("127.0.0.22", Assert.IsAssignableFrom<IWifiInfraPrinter>(stored).IPAddressStr);
             Assert.Equal("XK200 series", stored.DeviceID);
+        }
+
+        [Fact]
+        public void CableLessSetupWithNoNetworkChosenPutsThePrinterOnTheHomeNetwork()
+        {
+            var connection = this.UseCase<EvleBexConnectionUseCase>();
+            Assert.Equal(ViewProcessResult.Success, connection.SearchAllPrintersAndAps(new CancellationTokenSource()));
+            connection.TargetPrinter = connection.DetectedAllPrinters.Single(p => p.IsDetectedAsClsPrinter);
+            Assert.Equal(AppCLSInductionResult.Executable, connection.IsInductionToCLSBeforeSelectIF());
+            Assert.Equal(ViewProcessResult.Success, connection.ConnectAndApSearchByPrinter());
+            Assert.True(connection.HasDetectedTargetApByPrinter);
+            Assert.Null(connection.ApSelectedForCls);
+
+            Assert.Equal(ViewProcessResult.Success, connection.SendApInfoToPrinter());
+            Assert.Equal(ViewProcessResult.Success, connection.SearchTargetWifiLanPrinterAfterCLS());
+
+            var stored = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly().Single();
+            Assert.Equal("127.0.0.24", Assert.IsAssignableFrom<IInfraPrinter>(stored).IPAddressStr);
         }
 
         [Fact]

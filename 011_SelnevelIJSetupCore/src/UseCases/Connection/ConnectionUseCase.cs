@@ -286,10 +286,11 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
         }
 
         /// <summary>
-        /// APの設定をプリンタに送る。全AP検索で見えなかったSSIDはプリンタに個別に検索させる
+        /// APの設定をプリンタに送る (APの指定がなければCLS前にPCが接続していたAP)。全AP検索で見えなかったSSIDはプリンタに個別に検索させる
         /// </summary>
         public CLSProcessResult SendApInfoToPrinter(IAccessPoint accessPoint)
         {
+            accessPoint = accessPoint ?? this.apConnectedBeforeCls;
             this.apSelectedForCls = accessPoint;
             if (accessPoint == null)
             {
