@@ -47,6 +47,17 @@ namespace UseCase.Tests
         }
 
         [Fact]
+        public void NetworkFromThePrintersListPassesTheAutomaticPasswordCheckWithTheSavedKey()
+        {
+            this.useCase.SearchAllPrintersAndAps(new CancellationTokenSource());
+            var clsPrinter = this.useCase.DetectedAllPrinters.OfType<IClsPrinter>().Single();
+            this.useCase.CheckExecutableAutoCLS(out INic nic, out IAccessPoint homeAp);
+            Assert.Equal(CLSProcessResult.Success, this.useCase.ConnectAndApSearchByPrinter(nic, homeAp, clsPrinter));
+
+            Assert.True(this.useCase.ConnectApForAutoPasswordCheck(this.useCase.ApsDetectedByPrinter.Single(ap => ap.Ssid == "HomeNet"), out string password));
+        }
+
+        [Fact]
         public void SearchCancelledBeforeAnyAnswerIsCancelled()
         {
             var cancelToken = new CancellationTokenSource();

@@ -53,9 +53,9 @@ namespace Selnevel.IJ.Setup.Core.Factories
         }
 
         /// <summary>
-        /// プリンタが検出したAPを作成する
+        /// プリンタが検出したAPを作成する (profile: PCに保存された同じSSIDのプロファイル)
         /// </summary>
-        public static IAccessPoint CreateAccessPoint(ICnwidssSetupApSearchResultInfo apSearchResultInfo)
+        public static IAccessPoint CreateAccessPoint(ICnwidssSetupApSearchResultInfo apSearchResultInfo, ICnwidssSetupProfileInfo profile)
         {
             if (apSearchResultInfo == null)
             {
@@ -72,6 +72,7 @@ namespace Selnevel.IJ.Setup.Core.Factories
                 Channel = apSearchResultInfo.Dot11Channel,
                 Frequency = ToFrequency(apSearchResultInfo.Dot11Channel),
                 SignalLevel = apSearchResultInfo.Dot11SignalLevel,
+                Profile = profile,
             };
         }
 

@@ -1216,11 +1216,13 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return false;
             }
 
+            // As in the PC's own scan, each entry gets the first saved profile with its SSID.
+            this.cnwidssWrapper.EnumProfileInfo(out var profileList);
             foreach (var info in resultInfoList)
             {
                 // Each entry is converted and passed to SearchApByPrinterCallBackAction, which
                 // must be assigned before either search method runs.
-                var ap = AccessPointFactory.CreateAccessPoint(info);
+                var ap = AccessPointFactory.CreateAccessPoint(info, profileList?.FirstOrDefault(p => p.Dot11Ssid == info.Dot11Ssid));
                 this.SearchApByPrinterCallBackAction.Invoke(ap);
             }
 
