@@ -15,6 +15,8 @@
  *       </Status>
  *     </StatusDetail>
  *   </SmartGSContents>
+ * A button's type is a ButtonType name; type="Select" confirms a list scene (the chosen item is sent)
+ * and type="Manual" opens the printer-error manual.
  * Image paths are relative to the contents folder and are returned as full paths. A scene replies
  * automatically with a fixed value when it has an autoReplyParam attribute.
  */

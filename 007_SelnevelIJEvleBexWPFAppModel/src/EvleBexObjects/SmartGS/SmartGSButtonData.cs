@@ -115,6 +115,14 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexObjects.SmartGS {
                 case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Caution:
                     return SmartGSButtonType.CloseDialog;
 
+                // A list scene's confirming button sends the chosen item; the manual button opens
+                // the printer-error manual.
+                case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Select:
+                    return SmartGSButtonType.SendSelectedData;
+
+                case Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData.ButtonType.Manual:
+                    return SmartGSButtonType.ShowWebManual;
+
                 // Unmapped actions get no action instead of throwing, so one unexpected button
                 // does not break the whole screen.
                 default:

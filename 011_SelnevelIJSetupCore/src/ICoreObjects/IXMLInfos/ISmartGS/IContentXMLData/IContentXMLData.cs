@@ -12,6 +12,12 @@ namespace Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData
         Exit,
         Refresh,
         Caution,
+
+        /// <summary>リストで選んだ項目をプリンタに送る (リスト画面の確定ボタン)</summary>
+        Select,
+
+        /// <summary>プリンタエラーのWEBマニュアルを開く</summary>
+        Manual,
     }
 
     /// <summary>ボタンの位置</summary>
