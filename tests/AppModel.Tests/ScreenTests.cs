@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -6,6 +7,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Factories;
 using Selnevel.IJ.Common.ViewModel.Properties;
@@ -14,13 +16,15 @@ using Selnevel.IJ.EvleBex.WPF.App.Properties;
 using Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels;
+using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
 using Xunit;
 
 namespace AppModel.Tests
 {
     /// <summary>
     /// Screens as the program builds them (its screen table and use-case factory), shown in a
-    /// window that does nothing, over the app model and the stand-ins' world.
+    /// window that records the popups they show, over the app model and the stand-ins' world.
     /// </summary>
     public class ScreenTests : AppWorld
     {
@@ -65,6 +69,20 @@ namespace AppModel.Tests
             }
         }
 
+        [Fact]
+        public async Task DriverInstallThatFailsShowsTheInstallErrorPopup()
+        {
+            this.ChooseUsbPrinter();
+            var package = Path.Combine(this.Folder, "MD__");
+            Directory.CreateDirectory(package);
+            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo { AppID = "MD__", AppFileFullPath = package, AppVer = "1.0" });
+
+            await this.Show<DriverInstallViewModel>().OnNavigatedAsync();
+
+            Assert.True(this.window.Popups.TryTake(out var popup, 10000));
+            Assert.Equal(PopupType.InstallError, popup);
+        }
+
         private T Show<T>() where T : IViewModelBase
         {
             var factory = new ViewModelFactory(AppDictionaries.ViewModelRouteNavigatorTypeDictionary, AppDictionaries.ViewModelEvleBexUseCaseTypeDictionary, this.Factory);
@@ -101,6 +119,8 @@ namespace AppModel.Tests
 
         private sealed class Window : INavigationHandler, IUIControlHandler, IUIThreadHandler, IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>
         {
+            public readonly BlockingCollection<PopupType> Popups = new BlockingCollection<PopupType>();
+
             public void Navigate(string viewModelName) { }
             public void NavigateToTop() { }
             public void DisableAllControls() { }
@@ -111,7 +131,7 @@ namespace AppModel.Tests
             public void CloseWindowAndReboot() { }
             public void RunOnUIThread(Action action) => action();
             public T RunOnUIThread<T>(Func<T> func) => func();
-            public void ShowPopupDialog(PopupType popupType) { }
+            public void ShowPopupDialog(PopupType popupType) => this.Popups.Add(popupType);
             public void HidePopupDialog(bool isEnableExitButton) { }
             public void ShowPopupWindow() { }
             public MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message) => MessageBoxReturnType.Ok;

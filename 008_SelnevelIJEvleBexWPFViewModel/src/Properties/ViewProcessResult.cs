@@ -13,8 +13,6 @@ namespace Selnevel.IJ.Common.ViewModel.Properties
 
         Canceled,
 
-        PopupAndRetry,
-
         Maybe,
 
         TimeOut,
@@ -42,6 +40,9 @@ namespace Selnevel.IJ.Common.ViewModel.Properties
         ERROR = Failed,
         CrossModelNGInterrupt = Failed,
         FailedInView = Failed,
+        // The driver install screens show their error popup for PopupAndRetry; the driver setup use
+        // case reports a failed install or queue creation as Failure.
+        PopupAndRetry = Failed,
         Cancelled = Canceled,
         BeCancelled = Canceled,
         NotNeed = Canceled,
