@@ -9,7 +9,7 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Views
     public partial class SelectIFForCommonProductsView : DirectionFocusUserControl
     {
         /// <summary>
-        /// Holds no logic of its own; the layout is an empty grid.
+        /// Holds no logic of its own; the interface choice and buttons are bound in the XAML.
         /// </summary>
         public SelectIFForCommonProductsView()
         {
