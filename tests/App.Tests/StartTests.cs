@@ -1,9 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using EvleBex.WPF.CrossModel.Alm;
 using Selnevel.IJ.Common.App;
+using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.EvleBex.WPF.App;
 using Selnevel.IJ.EvleBex.WPF.App.ExeModes;
 using Selnevel.IJ.EvleBex.WPF.App.Properties;
+using Selnevel.IJ.EvleBex.WPF.Debug.ALM;
 using Xunit;
 
 namespace App.Tests
@@ -70,6 +77,56 @@ namespace App.Tests
             Assert.Equal(Selnevel.IJ.EvleBex.WPF.AppModel.Properties.AccountType.Admin, settings.LoginUserAccount);
             Assert.Equal("asia", settings.ExeResidence);
             Assert.Equal("4.8", settings.DotNetVersion);
+        }
+
+        [Fact]
+        public void AlmSampleModeWritesItsSampleThroughTheAlmLibraryAtItsWindowsPath()
+        {
+            // Mono checks the mode's Windows path of the ALM library as a file name in the working
+            // folder: the library is installed under that name (moved there, as MONO_IOMAP would
+            // turn the backslashes of a new file into folders), and the kernel32 stand-in loads
+            // the ALM stand-in for that path.
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "almsample-" + Guid.NewGuid().ToString("N"))).FullName;
+            var workingFolder = Environment.CurrentDirectory;
+            var culture = CultureInfo.CurrentCulture;
+            var mode = new WindowlessAlmSampleMode();
+            try
+            {
+                // The user's locale (this machine has none), which the sample records.
+                CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+                Environment.CurrentDirectory = folder;
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libijplm.so"), "IJPLML64.DLL");
+                File.Move("IJPLML64.DLL", @"C:\Program Files (x86)\Selnevel\IJPLM\IJPLML64.DLL");
+                mode.Run(CommonApp.GetParams(new[] { "/LANGID:1041" }));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = workingFolder;
+                CultureInfo.CurrentCulture = culture;
+                Directory.Delete(folder, true);
+            }
+
+            var sample = File.ReadAllText(mode.Record);
+            Assert.StartsWith("<Application Name=\"EvleBex_AfterV100\">", sample);
+            Assert.Contains("<SelectedLangID>JA</SelectedLangID>", sample);
+            File.Delete(mode.Record);
+        }
+
+        /// <summary>
+        /// AlmSampleMode's steps without its console and WPF calls (Mono cannot load WPF): ALM with
+        /// the sample tag table, then the mode's own sample writing.
+        /// </summary>
+        private sealed class WindowlessAlmSampleMode : AlmSampleMode
+        {
+            internal string Record { get; private set; }
+
+            protected override void Run(List<EvleBexExeParam> exeParamList)
+            {
+                InitializeALM(exeParamList, DebugEvleBexAlmTags.AlmTagActionDictionary);
+                this.Record = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SelnevelIJPLM", ((AlmHandler)CrossModelHandler.AlmHandler).AlmFileName + ".ALM");
+                File.Delete(this.Record);
+                typeof(AlmSampleMode).GetMethod("MakeAlmSample", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            }
         }
     }
 }

@@ -8,6 +8,7 @@ using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.EvleBex.WPF.App;
 using Selnevel.IJ.EvleBex.WPF.App.ExeModes;
 using Selnevel.IJ.EvleBex.WPF.App.Properties;
+using Selnevel.IJ.EvleBex.WPF.AppModel;
 using Selnevel.IJ.EvleBex.WPF.AppModel.ALM;
 using Selnevel.IJ.EvleBex.WPF.AppModel.CoreHandlers;
 using Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases;
@@ -19,10 +20,10 @@ using Xunit;
 namespace AppModel.Tests
 {
     /// <summary>
-    /// The program started once as NormalMode starts it (constants, settings and tables of every
-    /// layer, statistics, analytics), without its window. Each test gets a copy of the
-    /// stand-ins' world, an empty state folder and shared storage, and the use-case factory that
-    /// NormalMode builds from the program's tables.
+    /// The program started once as Main and NormalMode start it (close steps, constants, settings
+    /// and tables of every layer, statistics, analytics), without its window. Each test gets a copy
+    /// of the stand-ins' world, an empty state folder and shared storage, and the use-case factory
+    /// that NormalMode builds from the program's tables.
     /// </summary>
     public abstract class AppWorld : IDisposable
     {
@@ -36,6 +37,7 @@ namespace AppModel.Tests
                 AppDictionaries.ExeModeTypeDictionary,
                 AppDictionaries.ExeParamDictionary,
                 AppDictionaries.ExeParamNameValueConditionDictionary);
+            EvleBexCloseProcesses.RegisterCloseProcess();
             new WindowlessMode().Run(commonApp.GetParams(new[] { "/LANGID:1033" }));
         }
 

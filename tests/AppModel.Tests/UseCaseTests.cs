@@ -1,9 +1,14 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using EvleBex.WPF.CrossModel.Alm;
+using Selnevel.IJ.Common.App.AutoLog;
+using Selnevel.IJ.Common.AppModel.Base;
 using Selnevel.IJ.Common.Core.Storage;
+using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.Properties;
@@ -11,6 +16,7 @@ using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
 using Selnevel.IJ.Setup.Core.CoreObjects.XMLInfos;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IInstallers;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos;
 using Xunit;
@@ -41,14 +47,8 @@ namespace AppModel.Tests
         [Fact]
         public void UsbPrinterChosenOnTheScreensGetsItsQueue()
         {
-            this.ChooseUsbPrinter();
-            var package = Path.Combine(this.Folder, "MD__");
-            Directory.CreateDirectory(Path.Combine(package, "DrvSetup", Environment.Is64BitProcess ? "LIB64" : "LIB"));
-            File.WriteAllText(Path.Combine(package, "DrvSetup", Environment.Is64BitProcess ? "LIB64/cnwiimm6.dll" : "LIB/cnwiimm.dll"), string.Empty);
-            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo { AppID = "MD__", AppFileFullPath = package, AppVer = "1.0" });
-            var driverSetup = this.UseCase<EvleBexDriverSetupUseCase>();
+            var driverSetup = this.InstallUsbDriver();
 
-            Assert.Equal(ViewProcessResult.Success, driverSetup.InstallDriver());
             Assert.False(driverSetup.IsNeedSearchForExistenceCheck());
             Assert.Equal(ViewProcessResult.Success, driverSetup.AfterInstallDriver());
             driverSetup.SendTestPrint();
@@ -67,7 +67,7 @@ namespace AppModel.Tests
                     + "<AppUrl>http://downloads.example/app/EXSP.xml</AppUrl><AppCoverOS>" + os + "</AppCoverOS></AppInfoByLang></AppCoverLang></AppInfo></AppInfoList></LatestInfo>");
                 proxy.Files["/app/EXSP.xml"] = Encoding.UTF8.GetBytes("<ApplicationInfo><RecordInfo><TargetInfo><TargetModel>all</TargetModel></TargetInfo><CoverOSInfo>" + os + "</CoverOSInfo>"
                     + "<DownloadInfo><ID>full</ID><URL>http://downloads.example/app/EXSP.zip</URL><Version>6.6.0</Version></DownloadInfo></RecordInfo></ApplicationInfo>");
-                proxy.Files["/app/EXSP.zip"] = Zip("EXSP/setup.exe");
+                proxy.Files["/app/EXSP.zip"] = Package("EXSP", "setup.exe");
                 var onlineProcess = this.UseCase<EvleBexOnlineProcessUseCase>();
 
                 Assert.Equal(ViewProcessResult.Success, onlineProcess.ExecuteCommonLatestDLProcess());
@@ -122,17 +122,89 @@ namespace AppModel.Tests
             Assert.Contains("FNC=MTSU_UF2_DESKTOP&OSV=W&CTV=1.0&LNG=EN&DEV=XK100+series", File.ReadAllText(shortcut));
         }
 
-        private static byte[] Zip(string entryName)
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void EspInstalledAfterTheConsentLeavesTheAlmRecordAtCloseOnlyWhenAgreed(bool agreed)
+        {
+            this.Unpack("EXSP", "setup.exe", "6.6.0");
+            var myPreparation = this.UseCase<EvleBexMyPreparationUseCase>();
+            myPreparation.SaveSendingInformationAgreement(agreed, agreed);
+
+            Assert.Equal(ViewProcessResult.Success, myPreparation.InstallESP());
+            Assert.True(StorageFactory.GetSharedInstanceAsReadOnly<IInstaller>().ListAllAsReadOnly().Single().IsSuccess);
+            var record = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SelnevelIJPLM", ((AlmHandler)CrossModelHandler.AlmHandler).AlmFileName + ".ALM");
+            File.Delete(record);
+            // Mono runs 003's non-virtual call on the ALM library wrapper (IL call, from
+            // ijplmLib?.LoadIJPLMLib()) on the auto-log proxy itself rather than through it, so the
+            // close steps run without the proxy factory, as before the logger is set up.
+            var logger = LoggerFactory.GetLogger();
+            LoggerFactory.Initialize(logger, null);
+            AppCloseProcessor.Execute();
+            LoggerFactory.Initialize(logger, new AutoLogProxyFactory());
+
+            Assert.Equal(agreed, File.Exists(record));
+            if (agreed)
+            {
+                var text = File.ReadAllText(record);
+                Assert.Contains("<SelectedLangID>EN</SelectedLangID>", text);
+                Assert.Contains("<InstallDate>" + DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), text);
+                File.Delete(record);
+            }
+        }
+
+        [Fact]
+        public void EirInstalledFromItsPackageRunsSilentlyForTheSetUpPrinter()
+        {
+            this.InstallUsbDriver();
+            var latest = Path.Combine(this.Folder, "latest.xml");
+            File.WriteAllText(latest, "<LatestInfo><DeviceInfo><PrinterDriverName>XK100 series</PrinterDriverName></DeviceInfo></LatestInfo>");
+            StorageFactory.GetSharedInstance<ILatestXMLInfo>().Add(new LatestXMLInfo(latest));
+            this.Unpack("EIR_", "Setup.exe", "1.0");
+            var addonPreparation = this.UseCase<EvleBexAddonPreparationUseCase>();
+
+            Assert.Equal(ViewProcessResult.Normal, addonPreparation.InstallEIR());
+            Assert.True(addonPreparation.IsNeedEIRExecute());
+            Assert.Equal(ViewProcessResult.Normal, addonPreparation.ExecuteEIR_SilentMode());
+        }
+
+        /// <summary>
+        /// A download package as the download server delivers it: the installer stand-in under the
+        /// installer's name, with the ALM library stand-in beside it.
+        /// </summary>
+        private static byte[] Package(string appID, string installerName)
         {
             using (var stream = new MemoryStream())
             {
                 using (var archive = new ZipArchive(stream, ZipArchiveMode.Create))
                 {
-                    archive.CreateEntry(entryName);
+                    archive.CreateEntryFromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Selnevel.IJ.Setup.Stubs.Installer.exe"), appID + "/" + installerName);
+                    archive.CreateEntryFromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libijplm.so"), appID + "/libijplm.so");
                 }
 
                 return stream.ToArray();
             }
+        }
+
+        /// <summary>The package of an application, downloaded and unpacked as the download services store it.</summary>
+        private void Unpack(string appID, string installerName, string version)
+        {
+            new ZipArchive(new MemoryStream(Package(appID, installerName))).ExtractToDirectory(this.Folder);
+            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo { AppID = appID, AppFileFullPath = Path.Combine(this.Folder, appID), AppVer = version });
+        }
+
+        /// <summary>The driver of the USB printer chosen on the screens, installed from its package.</summary>
+        private EvleBexDriverSetupUseCase InstallUsbDriver()
+        {
+            this.ChooseUsbPrinter();
+            var package = Path.Combine(this.Folder, "MD__");
+            Directory.CreateDirectory(Path.Combine(package, "DrvSetup", Environment.Is64BitProcess ? "LIB64" : "LIB"));
+            File.WriteAllText(Path.Combine(package, "DrvSetup", Environment.Is64BitProcess ? "LIB64/cnwiimm6.dll" : "LIB/cnwiimm.dll"), string.Empty);
+            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo { AppID = "MD__", AppFileFullPath = package, AppVer = "1.0" });
+            var driverSetup = this.UseCase<EvleBexDriverSetupUseCase>();
+
+            Assert.Equal(ViewProcessResult.Success, driverSetup.InstallDriver());
+            return driverSetup;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace CrossModel.Tests
 {
     public class AlmTests
     {
-        // The ALM library stand-in (stubs/ijplm_alm.c), copied next to the test assembly.
+        // The ALM library stand-in (stubs/ijplm_alm.c), which the ALM part copies next to the test assembly.
         static readonly string AlmLib = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libijplm.so");
 
         static Dictionary<string, Func<string>> Tags() =>
