@@ -33,13 +33,13 @@ namespace Selnevel.IJ.EvleBex.WPF.Route
             // 自動連続遷移
             if (ActivityHistory.LastCommandAsClone.CommandName == CommandNames.AutoNavigate)
             {
-                // The null-conditional only guards a missing process; a null result still throws
-                // on the Equals call below.
+                // The null-conditional only guards a missing process; a null result is handled
+                // by the static Equals call below.
                 object processResult = ActivityHistory.LastProcessAsClone?.ProcessResult;
 
                 // Any result other than AllSucceed, including other ViewProcessResult values,
                 // routes to the canceling screen.
-                if (processResult.Equals(ViewProcessResult.AllSucceed))
+                if (object.Equals(processResult, ViewProcessResult.AllSucceed))
                 {
                     // データ参照成功
                     return @"EulaViewModel";
