@@ -43,6 +43,11 @@ namespace Selnevel.IJ.Common.Utility
         /// </summary>
         public static IPacketLogger PacketLogger { get; private set; }
 
+        /// <summary>
+        /// The last capture start, which StopPacketCapture waits for
+        /// </summary>
+        private static Task packetCaptureStartTask = Task.CompletedTask;
+
         #region A.L.M
 
         #region 初期化
@@ -259,7 +264,7 @@ namespace Selnevel.IJ.Common.Utility
         {
             // CaptureStart runs on a pool thread and this method returns before capture has begun,
             // whereas StopPacketCapture calls CaptureStop on the calling thread.
-            _ = Task.Run(() => { PacketLogger?.CaptureStart(); });
+            packetCaptureStartTask = Task.Run(() => { PacketLogger?.CaptureStart(); });
         }
 
         /// <summary>
@@ -267,6 +272,7 @@ namespace Selnevel.IJ.Common.Utility
         /// </summary>
         public static void StopPacketCapture()
         {
+            packetCaptureStartTask.ContinueWith(_ => { }).Wait();
             PacketLogger?.CaptureStop();
         }
         #endregion
