@@ -29,7 +29,12 @@ namespace EvleBex.WPF.CrossModel.Alm
         /// <summary>
         /// 監視実行を制御するフラグ。
         /// </summary>
-        private bool isMonitoring = true;
+        private volatile bool isMonitoring = true;
+
+        /// <summary>
+        /// 監視処理と最終収集を排他するためのロック。
+        /// </summary>
+        private readonly object monitorLock = new object();
 
         #endregion Of Property
 
@@ -90,10 +95,14 @@ namespace EvleBex.WPF.CrossModel.Alm
         public override void CollectAndSendAlm()
         {
             // Clearing the flag first stops the background loop from rewriting the clone while the
-            // final record is produced. The flag is not volatile, so the loop may not see the
-            // change at once.
-            this.isMonitoring = false;
-            var almXml = this.CollectAlmAndOutputLog();
+            // final record is produced. The loop checks the flag under the same lock, so no
+            // collection runs alongside this one.
+            XElement almXml;
+            lock (this.monitorLock)
+            {
+                this.isMonitoring = false;
+                almXml = this.CollectAlmAndOutputLog();
+            }
 
             // NONE matches no branch, so nothing is sent and no file is moved.
             if (this.almMode == Properties.AlmConstants.ALMMODE_DEFAULT)
@@ -219,9 +228,12 @@ namespace EvleBex.WPF.CrossModel.Alm
                 // clone is missing it re-collects, re-runs every tag getter and rewrites the file.
                 string ijplmLibAlmLogFileName = Path.Combine(this.logFileDirectoryPath, this.AlmFileName + ".xml");
 
-                if (!File.Exists(ijplmLibAlmLogFileName))
+                lock (this.monitorLock)
                 {
-                    _ = this.CollectAlmAndOutputLog();
+                    if (this.isMonitoring && !File.Exists(ijplmLibAlmLogFileName))
+                    {
+                        _ = this.CollectAlmAndOutputLog();
+                    }
                 }
             }
 
