@@ -86,9 +86,17 @@ namespace EvleBex.WPF.CrossModel.Alm
                 return true;
             }
 
-            // The handle is written straight into the field, so a failed load leaves it zero and
-            // Free does nothing.
-            return IjplmLibMethod.LoadIjplmLib(this.dllPath, out this.hLib);
+            // The handle is written straight into the field; if loading throws after it is stored,
+            // the library is freed and the handle reset to zero.
+            try
+            {
+                return IjplmLibMethod.LoadIjplmLib(this.dllPath, out this.hLib);
+            }
+            catch
+            {
+                this.FreeIJPLMLib();
+                throw;
+            }
         }
 
         /// <summary>
