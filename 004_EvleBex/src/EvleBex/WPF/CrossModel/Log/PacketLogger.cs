@@ -104,6 +104,7 @@ namespace Selnevel.IJ.Common.Logger
       // "-D" makes the tool print its numbered adapter list, read below through the redirected
       // output.
       startInfo.Arguments = "-D";
+      process?.Dispose();
       process = Process.Start(startInfo);
 
       string stdline;
@@ -133,6 +134,7 @@ namespace Selnevel.IJ.Common.Logger
     void TsharkCaptureStart(ProcessStartInfo startInfo, int index)
     {
       startInfo.Arguments = CreateTsharkArgs(index);
+      process?.Dispose();
       process = Process.Start(startInfo);
     }
 
