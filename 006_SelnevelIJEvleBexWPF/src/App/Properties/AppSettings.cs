@@ -173,9 +173,8 @@ namespace Selnevel.IJ.EvleBex.WPF.App.Properties
             }
 
             var param = exeParams?.FirstOrDefault(x => x?.ParamName == ExeParamName.Residence);
-            // Assigned even when no Residence parameter exists; in that case the america default
-            // is replaced by null.
-            ExeResidence = param?.ParamValue;
+            // When no Residence parameter exists, the america default is kept.
+            ExeResidence = param?.ParamValue ?? ExeResidence;
 
             var dotNetParam = exeParams?.FirstOrDefault(x => x?.ParamName == ExeParamName.DotNetVersion);
             DotNetVersion = dotNetParam?.ParamValue;
