@@ -690,10 +690,14 @@ namespace Selnevel.IJ.Common.View.Views
 
                 if (e.Property.Name == "Layout")
                 {
-                    // The new element is appended to uiLayout, which fills the DockPanel's free
+                    // The new element replaces any earlier one in uiLayout, which fills the DockPanel's free
                     // space; because of ContentProperty, a child written inside this control in
                     // XAML arrives here.
-                    commonPopupLayout.uiLayout.Children.Add(commonPopupLayout.Layout);
+                    commonPopupLayout.uiLayout.Children.Clear();
+                    if (commonPopupLayout.Layout != null)
+                    {
+                        commonPopupLayout.uiLayout.Children.Add(commonPopupLayout.Layout);
+                    }
                 }
 
                 if (e.Property.Name == "MainButtonText")
@@ -746,10 +750,10 @@ namespace Selnevel.IJ.Common.View.Views
 
                 if (e.Property.Name == "IsPriorityMode")
                 {
-                    // True keeps the current Background as it is; false copies whatever Background
+                    // True restores the main button's own Background; false copies whatever Background
                     // the sub button has at that moment onto the main button.
                     commonPopupLayout.uiMainButton.Background = commonPopupLayout.IsPriorityMode
-                                        ? commonPopupLayout.uiMainButton.Background
+                                        ? (SolidColorBrush)new BrushConverter().ConvertFrom("#FF9839")
                                         : commonPopupLayout.uiSubButton.Background;
                 }
 
@@ -765,10 +769,10 @@ namespace Selnevel.IJ.Common.View.Views
                     }
                     else
                     {
-                        // Ending the check sets both buttons to enabled, whatever
-                        // IsMainButtonEnable or IsSubButtonEnable were set to before.
-                        commonPopupLayout.uiMainButton.IsEnabled = true;
-                        commonPopupLayout.uiSubButton.IsEnabled = true;
+                        // Ending the check restores each button to its
+                        // IsMainButtonEnable or IsSubButtonEnable value.
+                        commonPopupLayout.uiMainButton.IsEnabled = commonPopupLayout.IsMainButtonEnable;
+                        commonPopupLayout.uiSubButton.IsEnabled = commonPopupLayout.IsSubButtonEnable;
                     }
                 }
             }
