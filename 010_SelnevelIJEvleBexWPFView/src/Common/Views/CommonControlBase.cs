@@ -2,8 +2,8 @@
  * Adds a bindable flag on top of the arrow-key base. When the flag turns false, the code walks the
  * logical tree, makes every focusable element and every generated data grid row unfocusable, and
  * clears the default button. When the flag turns true, it puts those settings back. What is needed
- * to restore them sits in static fields shared by every instance, and each constructor resets the
- * remembered button and control list. Restoring only has an effect after a disable pass has
+ * to restore them sits in static fields shared by every instance, and each enable pass resets the
+ * remembered button, control list and data grid list. Restoring only has an effect after a disable pass has
  * recorded something.
  */
 using System.Collections.Generic;
@@ -36,12 +36,6 @@ namespace Selnevel.IJ.Common.View.Views
             // The string path binds to a property of that name on the DataContext, so a change in
             // the view model drives the change callback below.
             this.SetBinding(IsEnableFocusAndDefaultProperty, "IsEnableFocusAndDefaultInWindowContents");
-
-            // default button information clear
-            restoreDefaultButton = null;
-
-            // Clear the information of the changed focusable item by the control.
-            FocusableChangedCtrl.Clear();
         }
 
         // override focustype property for each
@@ -107,7 +101,10 @@ namespace Selnevel.IJ.Common.View.Views
                     if (dataGrid != null)
                     {
                         //Add item to collection and store the information in order to return the setting.
-                        FocusableChangedDataGrid.Add(dataGrid);
+                        if (!FocusableChangedDataGrid.Contains(dataGrid))
+                        {
+                            FocusableChangedDataGrid.Add(dataGrid);
+                        }
 
                         // Rows that have not been generated, such as virtualized rows that are off
                         // screen, come back as null and are skipped.
@@ -150,8 +147,7 @@ namespace Selnevel.IJ.Common.View.Views
                 // restore default button
                 if (restoreDefaultButton != null)
                 {
-                    // The button reference is not cleared here, so a later enable sets IsDefault
-                    // on the same button again.
+                    // The button reference is cleared after restoring, once all settings are back.
                     restoreDefaultButton.IsDefault = true;
                 }
 
@@ -175,6 +171,13 @@ namespace Selnevel.IJ.Common.View.Views
                         }
                     }
                 }
+
+                // default button information clear
+                restoreDefaultButton = null;
+
+                // Clear the information of the changed focusable items.
+                FocusableChangedCtrl.Clear();
+                FocusableChangedDataGrid.Clear();
             }
         }
     }
