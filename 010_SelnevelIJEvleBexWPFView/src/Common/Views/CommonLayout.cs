@@ -174,9 +174,15 @@ namespace Selnevel.IJ.Common.View.Views
                 // 「 Layout」に当てはまるVMプロパティのEvent
                 if (e.Property.Name == "Layout")
                 {
-                    // Children.Add appends, so each new Layout value is placed alongside any
-                    // earlier element rather than replacing it.
-                    header.grid.Children.Add(header.Layout);
+                    // The previous element is removed and the new one, if any, takes its place.
+                    if (e.OldValue is UIElement oldLayout)
+                    {
+                        header.grid.Children.Remove(oldLayout);
+                    }
+                    if (e.NewValue is UIElement newLayout)
+                    {
+                        header.grid.Children.Add(newLayout);
+                    }
                 }
             }
         }
@@ -201,6 +207,7 @@ namespace Selnevel.IJ.Common.View.Views
         {
             //[設定項目]
             textBox.FontSize = DiscriptionFontSize;
+            textBox.UpdateLayout();
 
             //[pram定義]
             int DiscriptionAreaTextLineCount = textBox.LineCount;
