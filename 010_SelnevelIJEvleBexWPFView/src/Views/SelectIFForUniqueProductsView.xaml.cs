@@ -69,8 +69,8 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Views
                     {
                         return;
                     }
-                    // Controls are appended, never cleared, so each new list adds its options
-                    // after the ones already shown.
+                    // The options of an earlier list are replaced by those of the new one.
+                    ifView.stackPanel.Children.Clear();
                     for (int i = 0; i < ifView.SupportIFList.Count; i++)
                     {
                         ifView.stackPanel.Children.Add(new SelectIFControl(ifView.SupportIFList[i]));

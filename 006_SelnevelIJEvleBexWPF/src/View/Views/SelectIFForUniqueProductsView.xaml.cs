@@ -2,7 +2,7 @@
  * Builds the interface-choice screen for products with their own list of supported interfaces. The
  * constructor binds SupportIFList to the DataContext property of the same name. Each time that
  * list is set, the change handler appends one SelectIFControl per entry to stackPanel. Controls
- * for a new list are added after any that are already present.
+ * for a new list replace any that are already present.
  */
 using Selnevel.IJ.EvleBex.WPF.View.MyUserControl;
 using Selnevel.IJ.EvleBex.WPF.ViewModel.MyUserControl;
@@ -70,10 +70,11 @@ namespace Selnevel.IJ.EvleBex.WPF.View.Views
                 {
                     return;
                 }
+                control.stackPanel.Children.Clear();
                 for(int i = 0; i < control.SupportIFList.Count; i ++)
                 {
                     // Controls are added in list order, so a list of three entries adds three
-                    // SelectIFControl children, in that order, after those already in stackPanel.
+                    // SelectIFControl children, in that order, to the emptied stackPanel.
                     control.stackPanel.Children.Add(new SelectIFControl(control.SupportIFList[i]));
                 }
             }
