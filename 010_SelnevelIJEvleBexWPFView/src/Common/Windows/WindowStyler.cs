@@ -27,10 +27,11 @@ namespace Selnevel.IJ.Common.View.Windows
         private static readonly HwndSourceHook DisableKeyInputEvent = new HwndSourceHook(WndProc); // Alt+F4入力無効化処理
 
         /// <summary>
-        /// Starts as false, so a disable request before any enable returns at once. It records the
+        /// Starts as true, matching a new window whose close item is enabled, so an enable request
+        /// before any disable returns at once. It records the
         /// last request for all windows together, not per window.
         /// </summary>
-        private static bool isCurrentExitEnable = false;
+        private static bool isCurrentExitEnable = true;
 
         /// <summary>
         /// The style values are separate bits, so adding them gives the same mask as OR-ing them.
@@ -113,6 +114,8 @@ namespace Selnevel.IJ.Common.View.Windows
             // Reads the device-context value for the LOGPIXEL index and returns it as invariant
             // text, so 120 becomes "120".
             int dpi = NativeMethods.GetDeviceCaps(hdc, LogPixelsX);
+            g.ReleaseHdc(hdc);
+            g.Dispose();
             var dpiStr = dpi.ToString(CultureInfo.InvariantCulture);
 
             LoggerFactory.GetLogger().TraceLog("Obtained DPI is [" + dpiStr + "]");
