@@ -1038,8 +1038,12 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.ALM
                         if (error is { })
                         {
                             // userSelect is null when the box was never answered with one of these
-                            // two commands, and the next line then throws.
+                            // two commands, and the result is then "NONE".
                             var userSelect = error.ExecutedCommandList.FindLast(vc => vc.CommandName == "InnerCommandForSelectOKUnsupportedDevice" || vc.CommandName == "InnerMessageBoxCancelCommand");
+                            if (userSelect == null)
+                            {
+                                return "NONE";
+                            }
                             if (userSelect.CommandName == "InnerCommandForSelectOKUnsupportedDevice" && error.ViewModelName == "SearchFullPrinterViewModel")
                             {
                                 return "OKAtAllPrinterSearch";
