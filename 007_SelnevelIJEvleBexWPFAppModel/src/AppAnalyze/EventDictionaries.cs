@@ -315,8 +315,8 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.AppAnalyze
                         var printerObj = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly()?.LastOrDefault();
                         var testobj = printerObj as IMSetupPrinter;
                         // testobj is null when the list is missing, empty, or its last printer is
-                        // not an IMSetupPrinter, and reading IsDirectAvailable then throws.
-                        if (testobj.IsDirectAvailable)
+                        // not an IMSetupPrinter, and the event is then sent.
+                        if (testobj != null && testobj.IsDirectAvailable)
                         {
                             return null;
                         }
