@@ -1555,7 +1555,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
                     }
                     if (IsIgnorePrinter(printer))
                     {
-                        break;
+                        continue;
                     }
                     // CreateOrUpdate gives the same wrapper for a printer seen before, so the hash
                     // set below can tell a repeat from a new device.
@@ -1564,7 +1564,7 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel.EvleBexUseCases
                     // list, so later searches show only the chosen device.
                     if (TargetPrinter != null && !TargetPrinter.IsSamePrinter(item))
                     {
-                        break;
+                        continue;
                     }
                     // HashSet.Add returns false for an item already present. That keeps a printer
                     // reported twice, for example over two interfaces, from appearing twice in the
