@@ -125,9 +125,15 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel
         /// <returns>url</returns>
         private static string CreateUrl(WebManualType manualType, string deviceID)
         {
-            // DEV is appended after the base manual URL, so a type with no FNC entry yields a
-            // string that begins with the separator and has no base.
-            return CreateUrl(manualType) + AppModelConstants.ParamSep + @"DEV=" + GetEncodeDeviceID(deviceID);
+            // DEV is appended after the base manual URL; a type with no FNC entry yields an
+            // empty string.
+            var url = CreateUrl(manualType);
+            if (string.IsNullOrEmpty(url))
+            {
+                return string.Empty;
+            }
+
+            return url + AppModelConstants.ParamSep + @"DEV=" + GetEncodeDeviceID(deviceID);
         }
 
         /// <summary>webマニュアルのURLを作成する。</summary>
@@ -138,8 +144,15 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel
         /// <returns>url</returns>
         private static string CreateUrl(WebManualType manualType, string deviceID, string pdr, string err)
         {
-            // PDR and ERR are appended as given, with no encoding or null handling.
-            return CreateUrl(manualType, deviceID) +
+            // PDR and ERR are appended as given, with no encoding or null handling; a type with no
+            // FNC entry yields an empty string.
+            var url = CreateUrl(manualType, deviceID);
+            if (string.IsNullOrEmpty(url))
+            {
+                return string.Empty;
+            }
+
+            return url +
                 AppModelConstants.ParamSep + @"PDR=" + pdr +
                 AppModelConstants.ParamSep + @"ERR=" + err;
         }
