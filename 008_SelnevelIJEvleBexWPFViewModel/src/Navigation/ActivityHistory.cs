@@ -1,8 +1,8 @@
 /*
  * Keeps one process-wide list of screen activities in a static collection. Every instance is only
  * a view onto that list, and its CollectionChanged event forwards subscriptions to it, so all
- * instances share the same subscribers. Writes go through Add under a lock, while reads go through
- * a read-only wrapper over the live list. The Last... properties chain through ?. and
+ * instances share the same subscribers. Writes go through Add under a lock, while lookups copy the
+ * list under the same lock. The Last... properties chain through ?. and
  * LastOrDefault, so an empty history, or a last activity without processes, commands or states,
  * yields null instead of throwing.
  */
@@ -50,7 +50,7 @@ namespace Selnevel.IJ.Common.ViewModel.Activity
         /// <summary>
         /// Get the last ViewActivity that is clone from the original instance.
         /// </summary>
-        public static ViewActivity LastAsClone => ListAllAsReadOnly().LastOrDefault();
+        public static ViewActivity LastAsClone => Snapshot().LastOrDefault();
 
         /// <summary>
         /// Get the executed process list in the last ViewActivity that is clone from the original instance.
@@ -88,9 +88,20 @@ namespace Selnevel.IJ.Common.ViewModel.Activity
         /// <returns>All the history in the read-only collection</returns>
         public static ReadOnlyCollection<ViewActivity> ListAllAsReadOnly()
         {
-            // ReadOnlyCollection wraps History without copying it, so the returned view reflects
-            // later adds.
-            return new ReadOnlyCollection<ViewActivity>(History);
+            // The copy is taken under the write lock, so it does not reflect later adds.
+            return Snapshot().AsReadOnly();
+        }
+
+        /// <summary>
+        /// Copy the history under the write lock
+        /// </summary>
+        /// <returns>A copy of the history</returns>
+        private static List<ViewActivity> Snapshot()
+        {
+            lock (SyncObject)
+            {
+                return History.ToList();
+            }
         }
 
         /// <summary>
@@ -100,7 +111,7 @@ namespace Selnevel.IJ.Common.ViewModel.Activity
         public static ViewActivity LastOrDefault()
         {
             // Returns null when the history is empty.
-            return History?.LastOrDefault();
+            return Snapshot().LastOrDefault();
         }
 
         /// <summary>
@@ -110,9 +121,9 @@ namespace Selnevel.IJ.Common.ViewModel.Activity
         /// <returns>The first ViewActivity that match which type is needed</returns>
         public static ViewActivity Find(Predicate<ViewActivity> match)
         {
-            // ToList copies the entry references into a new List, so Find scans a snapshot and
-            // returns the first match or null.
-            return ListAllAsReadOnly().ToList().Find(match);
+            // Snapshot copies the entry references into a new List under the lock, so Find scans
+            // a snapshot and returns the first match or null.
+            return Snapshot().Find(match);
         }
 
         /// <summary>
@@ -124,7 +135,7 @@ namespace Selnevel.IJ.Common.ViewModel.Activity
         {
             // Scans the same kind of snapshot as Find, but from the end; null when nothing
             // matches.
-            return ListAllAsReadOnly().ToList().FindLast(match);
+            return Snapshot().FindLast(match);
         }
 
         /// <summary>
@@ -135,7 +146,7 @@ namespace Selnevel.IJ.Common.ViewModel.Activity
         public static bool Exists(Predicate<ViewActivity> match)
         {
             // False on an empty history.
-            return ListAllAsReadOnly().ToList().Exists(match);
+            return Snapshot().Exists(match);
         }
 
         /// <summary>
