@@ -48,7 +48,7 @@ namespace Selnevel.IJ.Common.ViewModel.Activity
 
                 if (skipActivity?.ViewStateList == null)
                 {
-                    currentViewActivity = new ViewActivity(viewModelName, isSkipOnBack, NavigateState.OnBack, null, nextIDtoBack);
+                    currentViewActivity = new ViewActivity(viewModelName, isSkipOnBack, NavigateState.OnBack, new List<ViewState>(), nextIDtoBack);
                 }
                 else
                 {
