@@ -99,7 +99,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             {
                 this.IsSelectSSID?.UpdateByValue(true);
                 // SelectedAccessPoint is dereferenced without a null check; the Next button is
-                // only enabled once the setter has run, though a null assignment also enables it.
+                // only enabled once the setter has run with a non-null selection.
                 this.SelectSsidEncrypt.UpdateByValue(this.SelectedAccessPoint.Authentication);
                 this.SelectSsidSignal.UpdateByValue(this.SelectedAccessPoint.SignalLevel);
                 this.SetAppAnalyzeEvent();
@@ -277,13 +277,13 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// </summary>
         public IMSetupAccessPoint SelectedAccessPoint
         {
-            // Setting this property, even to null, enables the Next button;
-            // PasswordPopupBackProcess disables it again after clearing the selection.
+            // Setting this property enables the Next button only for a non-null selection;
+            // PasswordPopupBackProcess also disables it after clearing the selection.
             get => this.selectedAccessPoint;
             set
             {
                 this.SetViewStateProperty(ref this.selectedAccessPoint, value);
-                this.IsSelectSSIDNextButtonEnable = true;
+                this.IsSelectSSIDNextButtonEnable = value != null;
             }
         }
 
