@@ -13,12 +13,12 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         {
             MsUseCase = this.ExtractAppUseCase<IMSetupMyPreparationUseCase>();
 
-            // The startup result is always Error, whatever InstallESP does.
+            // The startup result is always Ok, whatever InstallESP does.
             this.StartupProcess = () =>
             {
                 this.MsUseCase.InstallESP();
 
-                return ViewProcessResult.Error;
+                return ViewProcessResult.Ok;
             };
         }
         
