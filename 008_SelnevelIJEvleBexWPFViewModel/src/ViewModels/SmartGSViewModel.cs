@@ -935,13 +935,19 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 					return () => {
 						// The Next and Back actions move within the scene data without contacting
 						// the printer.
-						this.currentReceivedScene.GoToNextScene();
-						this.ChangeScene(this.currentReceivedScene.CurrentScene);
+						lock (this.syncObject)
+						{
+							this.currentReceivedScene.GoToNextScene();
+							this.ChangeScene(this.currentReceivedScene.CurrentScene);
+						}
 					};
 				case SmartGSButtonType.Back:
 					return () => {
-						this.currentReceivedScene.BackToPreviousScene();
-						this.ChangeScene(this.currentReceivedScene.CurrentScene);
+						lock (this.syncObject)
+						{
+							this.currentReceivedScene.BackToPreviousScene();
+							this.ChangeScene(this.currentReceivedScene.CurrentScene);
+						}
 					};
 				case SmartGSButtonType.SendData:
 					return () => {
