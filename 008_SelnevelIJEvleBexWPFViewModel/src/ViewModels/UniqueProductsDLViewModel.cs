@@ -74,7 +74,7 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
       // does nothing.
       this.CancelCommand = this.RegisterCommand(() =>
       {
-        if (this.MsOnlineProcessUseCase.IsProcessing)
+        if (this.MsOnlineProcessUseCase?.IsProcessing == true)
         {
           this.OnStartupCancelToken?.Cancel();
         }
