@@ -744,13 +744,19 @@ namespace Selnevel.IJ.Common.ViewModel.Base
                 () =>
                 {
                     this.uiControlHandler?.DisableAllControls();
-                    action?.Invoke();
-                    // Controls are re-enabled and the busy flag cleared only after the action
-                    // returns, so the whole pre-step and navigation run with the window locked and
-                    // further gated commands ignored.
-                    this.uiControlHandler?.EnableAllControls();
+                    try
+                    {
+                        action?.Invoke();
+                    }
+                    finally
+                    {
+                        // Controls are re-enabled and the busy flag cleared only after the action
+                        // returns or throws, so the whole pre-step and navigation run with the
+                        // window locked and further gated commands ignored.
+                        this.uiControlHandler?.EnableAllControls();
 
-                    this.isExecutingCommand = false;
+                        this.isExecutingCommand = false;
+                    }
                 });
         }
 
@@ -997,9 +1003,9 @@ namespace Selnevel.IJ.Common.ViewModel.Base
                     // process's return value.
                     var task = Task.Run(process);
 
-                    // Polls until the inner task has run to completion or the token is cancelled
+                    // Polls until the inner task has finished or the token is cancelled
                     // or disposed, whichever is seen first.
-                    while (task.Status != TaskStatus.RanToCompletion)
+                    while (!task.IsCompleted)
                     {
                         if (IsTokenCancelledOrDisposed(cancelToken))
                         {
@@ -1043,11 +1049,15 @@ namespace Selnevel.IJ.Common.ViewModel.Base
             if (this.isExecutingCommand)
             {
                 // Instead of being dropped, an auto-navigate request waits. It rechecks every 10
-                // ms, still holding syncObject, until the running command clears the flag, and it
-                // is dropped after all if that command navigated away.
+                // ms, releasing syncObject while it waits, until the running command clears the
+                // flag, and it is dropped after all if that command navigated away.
                 if (commandName == nameof(this.AutoNavigateCommand))
                 {
-                    Thread.Sleep(10);
+                    while (this.isExecutingCommand && !this.hasNavigated)
+                    {
+                        Monitor.Wait(this.syncObject, 10);
+                    }
+
                     return this.CanExecuteCommand(commandName);
                 }
 
