@@ -34,9 +34,14 @@ namespace Selnevel.IJ.EvleBex.WPF.View.PopupViews
         /// <param name="e">イベント引数クラス</param>
         private void SelectSsidPopupViewBase_Loaded(object sender, RoutedEventArgs e)
         {
-            // Row 0 serves as the measure for both row width and row height, so at least one row
-            // must already be generated when the view loads.
+            // Row 0 serves as the measure for both row width and row height, so the sizing is
+            // skipped when no row has been generated yet.
             DataGridRow row = (DataGridRow)this.dataGrid.ItemContainerGenerator.ContainerFromIndex(0);
+            if (row == null)
+            {
+                return;
+            }
+
             // When the rows are narrower than the grid, the last column is given a star width so
             // that it takes up the remaining space.
             if (row.ActualWidth < this.dataGrid.ActualWidth)
