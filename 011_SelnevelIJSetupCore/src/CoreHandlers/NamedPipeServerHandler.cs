@@ -32,7 +32,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 {
                 PipeSecurity pipeSecurity = new PipeSecurity();
                 pipeSecurity.AddAccessRule(new PipeAccessRule(
-                    new SecurityIdentifier(WellKnownSidType.WorldSid, null), PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                    new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null), PipeAccessRights.ReadWrite, AccessControlType.Allow));
                 using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
                 {
                     if (currentIdentity.User != null)
