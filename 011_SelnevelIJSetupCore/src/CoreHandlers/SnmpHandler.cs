@@ -406,7 +406,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                         "%PROGRAM_DATA%",
                         Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
 
-                using (var fileStream = new FileStream(filePath, FileMode.Open))
+                using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 using (var communityFileReader = new StreamReader(fileStream))
                 {
                     communityName = communityFileReader?.ReadToEnd();
@@ -415,6 +415,10 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                     {
                         return false;
                     }
+
+                    // The pattern's $ also matches before one final line feed, which is not part
+                    // of the name.
+                    communityName = communityName.TrimEnd('\n');
                 }
             }
             catch (Exception e)
