@@ -281,10 +281,11 @@ namespace Selnevel.IJ.Setup.Core.Services
 
         private string FormattedString(string str)
         {
-            // Collapses doubled backslashes before quoting: a value with two backslashes in a row,
-            // as in C:\\Tools, becomes "C:\Tools" with the quotes; a null value throws
-            // NullReferenceException.
-            string tempStr = str.Replace("\\\\", "\\");
+            // Collapses doubled backslashes, except a leading pair, before quoting: a value with two
+            // backslashes in a row, as in C:\\Tools, becomes "C:\Tools" with the quotes; a null value
+            // throws NullReferenceException.
+            string prefix = str.StartsWith("\\\\", StringComparison.Ordinal) ? "\\\\" : string.Empty;
+            string tempStr = prefix + str.Substring(prefix.Length).Replace("\\\\", "\\");
             return "\"" + tempStr + "\"";
 
         }

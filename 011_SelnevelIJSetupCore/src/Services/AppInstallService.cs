@@ -393,8 +393,9 @@ namespace Selnevel.IJ.Setup.Core.Services
         private string FormattedString(string str)
         {
             // Example: C:\\a\\b.exe becomes "C:\a\b.exe" after quoting; paths with single
-            // separators only gain the quotes.
-            string resultString = str.Replace(@"\\", @"\");
+            // separators only gain the quotes, and the leading pair of a network path is kept.
+            string prefix = str.StartsWith(@"\\", StringComparison.Ordinal) ? @"\\" : string.Empty;
+            string resultString = prefix + str.Substring(prefix.Length).Replace(@"\\", @"\");
 
             // [a\b]の場合は[”a\b"]とする
             return "\"" + resultString + "\"";
