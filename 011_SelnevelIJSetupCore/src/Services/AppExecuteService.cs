@@ -68,7 +68,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return false;
             }
 
-            string cmdFormat = FormattedString(appInfo.ExePath) + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
+            string cmdFormat = FormattedString(appInfo.ExePath).Replace("{", "{{").Replace("}", "}}") + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
             // The result has the form "exe" <EisFirstExeParam> -REG2 "deviceID" "printerName"
             // "langID" "regKey", with the first two arguments unquoted; every field must be
             // non-null, since FormattedString calls Replace on it.
@@ -106,7 +106,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return false;
             }
 
-            string cmdFormat = FormattedString(appInfo.ExePath) + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
+            string cmdFormat = FormattedString(appInfo.ExePath).Replace("{", "{{").Replace("}", "}}") + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
             // Same layout as the silent run but with -OB; no timeout is passed and the outcome is
             // not recorded in the shared store.
             string cmdLine = string.Format(CultureInfo.InvariantCulture, cmdFormat, CoreConstants.EisFirstExeParam, "-OB", FormattedString(appInfo.DeviceID), FormattedString(appInfo.PrinterName), FormattedString(appInfo.LangID_ISO), FormattedString(appInfo.RegKeyName));

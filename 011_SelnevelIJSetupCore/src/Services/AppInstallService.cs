@@ -150,7 +150,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // true and "-P" otherwise. Example: exe C:\x\s.exe and subkey K give "C:\x\s.exe" "K"
             // -B.
             string formatCmdLine
-                = this.FormattedString(installer.ExePath) + this.cmdLineSpacer + "{0} {1}";
+                = this.FormattedString(installer.ExePath).Replace("{", "{{").Replace("}", "}}") + this.cmdLineSpacer + "{0} {1}";
             string optionSilent;
             if (almAgree == true)
             {
@@ -218,7 +218,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // The command uses newSubKey, so an entry path such as SOFTWARE\Wow6432Node\X reaches
             // the program as SOFTWARE\X.
             string formatCmdLine
-                = this.FormattedString(installer.ExePath) + this.cmdLineSpacer + "{0} {1}";
+                = this.FormattedString(installer.ExePath).Replace("{", "{{").Replace("}", "}}") + this.cmdLineSpacer + "{0} {1}";
             // EIR always runs with this one option, takes no consent values and saves no send data
             // info.
             string optionSilent = "-SILENT_C";
