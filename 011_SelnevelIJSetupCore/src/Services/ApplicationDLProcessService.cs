@@ -175,7 +175,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                     = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly().LastOrDefault();
 
                 src = appDownloadInfo?.AppXMLURL;
-                dst = this.DLSrcDstMakeHandler?.GetAppXMLFilePath(printerInfo.DeviceID, appDownloadInfo.AppID);
+                dst = printerInfo == null ? null : this.DLSrcDstMakeHandler?.GetAppXMLFilePath(printerInfo.DeviceID, appDownloadInfo.AppID);
             }
 
             if (string.IsNullOrEmpty(src) || string.IsNullOrEmpty(dst))
@@ -205,7 +205,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                     = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly().LastOrDefault();
 
                 src = appDownloadInfo?.AppModuleURL;
-                dst = this.DLSrcDstMakeHandler?.GetAppModuleFilePath(printerInfo.DeviceID, appDownloadInfo.AppID);
+                dst = printerInfo == null ? null : this.DLSrcDstMakeHandler?.GetAppModuleFilePath(printerInfo.DeviceID, appDownloadInfo.AppID);
             }
 
             if (string.IsNullOrEmpty(src) || string.IsNullOrEmpty(dst))
