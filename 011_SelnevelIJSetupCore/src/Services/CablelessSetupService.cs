@@ -499,7 +499,10 @@ namespace Selnevel.IJ.Setup.Core.Services
             }
 
             // SetSendInfraInfo edits the same infraInfo object in place before it is written.
-            this.SetSendInfraInfo(targetAp, detectApByPrinter, ref infraInfo);
+            if (!this.SetSendInfraInfo(targetAp, detectApByPrinter, ref infraInfo))
+            {
+                return CLSProcessResult.CommunicationFailed;
+            }
 
             // The third argument is passed as 0, and the adapter index falls back to 0 without
             // ExecuteClsNic; only a success code maps to SendApInfoSuccess, and every other code
@@ -539,6 +542,8 @@ namespace Selnevel.IJ.Setup.Core.Services
                 {
                     return CLSDisconnectResult.ReconnectApFailed;
                 }
+
+                return CLSDisconnectResult.DiconnectionFailed;
             }
 
             // With no earlier access point there is nothing to rejoin, so the plain disconnection
@@ -919,7 +924,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                     var apInfoList = default(List<ICnwidifApInfo>);
                     this.cnwidifWrapper.GetApInfo(nic.NicIndex, string.Empty, out apInfoList);
 
-                    if (apInfoList.Count > 0)
+                    if (apInfoList != null && apInfoList.Count > 0)
                     {
                         foreach (var apInfo in apInfoList)
                         {
@@ -1025,8 +1030,8 @@ namespace Selnevel.IJ.Setup.Core.Services
             // get target ap's password
             string password = GetPassword(targetAp);
             // GetPassword returns null when neither a saved profile nor an entered password
-            // exists; this check runs before the switch, so it applies to AUTH_NONE as well.
-            if (string.IsNullOrEmpty(password))
+            // exists; an open network (AUTH_NONE) needs none.
+            if (string.IsNullOrEmpty(password) && infraInfo.Dot11InfraAuthentication != AUTH_NONE)
             {
                 // there is no password for this ap
                 return false;
@@ -1205,7 +1210,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             }
 
             var resultInfoList = default(List<ICnwidssSetupApSearchResultInfo>);
-            this.cnwidssWrapper.GetApSearchInfoList(this.TargetClsPrinter.IPv4AddressStr, this.TargetClsPrinter.MacAddress, (uint)resultCount, (uint)(this.ExecuteClsNic?.NicIndex ?? 0), out resultInfoList);
+            cnwidssError = this.cnwidssWrapper.GetApSearchInfoList(this.TargetClsPrinter.IPv4AddressStr, this.TargetClsPrinter.MacAddress, (uint)resultCount, (uint)(this.ExecuteClsNic?.NicIndex ?? 0), out resultInfoList);
             if (cnwidssError != CnwidssError.CNWIDSS_ERROR_CODE_SUCCESS)
             {
                 return false;
