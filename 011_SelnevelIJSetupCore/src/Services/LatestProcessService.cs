@@ -204,6 +204,12 @@ namespace Selnevel.IJ.Setup.Core.Services
             else
             {
                 IPrinter printer = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly().LastOrDefault();
+                if (printer == null)
+                {
+                    src = null;
+                    dst = null;
+                    return false;
+                }
 
                 src = this.DLSrcDstMakeHandler?.GetLatestXMLUrl(printer.DeviceID);
                 dst = this.DLSrcDstMakeHandler?.GetLatestFilePath(printer.DeviceID);
