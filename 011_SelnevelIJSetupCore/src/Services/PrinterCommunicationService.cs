@@ -118,12 +118,12 @@ namespace Selnevel.IJ.Setup.Core.Services
 
                         // An empty value list gives null here, the same value used when
                         // communication fails.
-                        currentSupportCode = supportCodeResult.FirstOrDefault();
-                        pdrValue = pdrResult.FirstOrDefault();
+                        currentSupportCode = supportCodeResult?.FirstOrDefault();
+                        pdrValue = pdrResult?.FirstOrDefault();
 
                         // Finished setup, or a skip, ends the check at once with no error, even if
                         // the support code changed.
-                        if (IsCompleteInitSetup(initialSetupResult.FirstOrDefault(), currentSupportCode, isSkipNotifyError))
+                        if (IsCompleteInitSetup(initialSetupResult?.FirstOrDefault(), currentSupportCode, isSkipNotifyError))
                         {
                             return false;
                         }
@@ -214,7 +214,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 List<string> pdrResult;
                 readDataListWithIvecTag.TryGetValue(CoreConstants.IvecTagPDR, out pdrResult);
                 // pdr stays null when the read fails. An empty value list also yields null.
-                pdr = pdrResult.FirstOrDefault();
+                pdr = pdrResult?.FirstOrDefault();
             }
 
             return pdr;
@@ -562,7 +562,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             }
 
             // サポートコードが未設定の場合は、成功になる.
-            if (currentSupportCode.Length == 0)
+            if (currentSupportCode?.Length == 0)
             {
                 return true;
             }
