@@ -78,6 +78,11 @@ namespace Selnevel.IJ.Setup.Core.Services
         private bool isSendData = false;
 
         /// <summary>
+        /// Guards paramSendToPrinter and isSendData between the loop and callers
+        /// </summary>
+        private readonly object sendDataLock = new object();
+
+        /// <summary>
         /// Field of isSmartGSExecuting
         /// </summary>
         private bool isSmartGSExecuting = false;
@@ -201,11 +206,14 @@ namespace Selnevel.IJ.Setup.Core.Services
             // All three fields of the shared buffer are overwritten, unlike in ButtonClick. The
             // flag is raised only after the buffer is filled, so the next ConnectPrinterStatus
             // pass sends this request instead of polling.
-            this.paramSendToPrinter.PrinterStatusName = printerStatusName;
-            this.paramSendToPrinter.CurrentSupportCode = currentSupportCode;
-            this.paramSendToPrinter.SendParam = sendPropertyString;
+            lock (this.sendDataLock)
+            {
+                this.paramSendToPrinter.PrinterStatusName = printerStatusName;
+                this.paramSendToPrinter.CurrentSupportCode = currentSupportCode;
+                this.paramSendToPrinter.SendParam = sendPropertyString;
 
-            this.isSendData = true;
+                this.isSendData = true;
+            }
         }
 
         /// <summary>
@@ -216,18 +224,21 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <param name="sendData">send Data</param>
         public void ButtonClick(string pritnerStatusName, string currentSupportCode, string sendData)
         {
-            this.paramSendToPrinter.PrinterStatusName = pritnerStatusName;
-            this.paramSendToPrinter.CurrentSupportCode = currentSupportCode;
-
-            // A null sendData keeps whatever SendParam was left by the previous request or by an
-            // auto-reply in UpdateInfo. A button with no value of its own therefore sends that
-            // earlier value along with the new status name and support code.
-            if (sendData != null)
+            lock (this.sendDataLock)
             {
-                this.paramSendToPrinter.SendParam = sendData;
-            }
+                this.paramSendToPrinter.PrinterStatusName = pritnerStatusName;
+                this.paramSendToPrinter.CurrentSupportCode = currentSupportCode;
 
-            this.isSendData = true;
+                // A null sendData keeps whatever SendParam was left by the previous request or by an
+                // auto-reply in UpdateInfo. A button with no value of its own therefore sends that
+                // earlier value along with the new status name and support code.
+                if (sendData != null)
+                {
+                    this.paramSendToPrinter.SendParam = sendData;
+                }
+
+                this.isSendData = true;
+            }
         }
 
         /// <summary>
@@ -385,7 +396,17 @@ namespace Selnevel.IJ.Setup.Core.Services
             // name, SendParam and CurrentSupportCode as filled by SendProperty, ButtonClick or
             // UpdateInfo. The buffer is not cleared afterwards, so its values carry over into
             // later requests.
-            return ivecHandler.SetConfigurationWithoutStartJob(this.paramSendToPrinter.PrinterStatusName, this.paramSendToPrinter.SendParam, this.paramSendToPrinter.CurrentSupportCode, null);
+            string printerStatusName;
+            string sendParam;
+            string currentSupportCode;
+            lock (this.sendDataLock)
+            {
+                printerStatusName = this.paramSendToPrinter.PrinterStatusName;
+                sendParam = this.paramSendToPrinter.SendParam;
+                currentSupportCode = this.paramSendToPrinter.CurrentSupportCode;
+            }
+
+            return ivecHandler.SetConfigurationWithoutStartJob(printerStatusName, sendParam, currentSupportCode, null);
         }
 
         /// <summary>
@@ -405,12 +426,15 @@ namespace Selnevel.IJ.Setup.Core.Services
             // null scene instead makes the next poll rebuild the screen.
             if (this.isSendData)
             {
+                lock (this.sendDataLock)
+                {
+                    this.isSendData = false;
+                }
+
                 if (!this.SendPrinterStatus())
                 {
                     this.ScenesDataInfo = null;
                 }
-
-                this.isSendData = false;
             }
             else
             {
