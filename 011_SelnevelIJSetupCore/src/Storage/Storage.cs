@@ -96,7 +96,10 @@ namespace Selnevel.IJ.Setup.Core.Storage
         /// </summary>
         public void RemoveAll()
         {
-            this.storage.Clear();
+            lock (this.syncObject)
+            {
+                this.storage.Clear();
+            }
         }
 
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
