@@ -173,6 +173,19 @@ namespace AppModel.Tests
         }
 
         [Fact]
+        public void EspInstallerInAGuidNamedFolderStillInstalls()
+        {
+            var folder = Path.Combine(this.Folder, "{3F2504E0-4F89-11D3-9A0C-0305E82C3301}");
+            new ZipArchive(new MemoryStream(Package("EXSP", "setup.exe"))).ExtractToDirectory(folder);
+            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo { AppID = "EXSP", AppFileFullPath = Path.Combine(folder, "EXSP"), AppVer = "6.6.0" });
+            var myPreparation = this.UseCase<EvleBexMyPreparationUseCase>();
+            myPreparation.SaveSendingInformationAgreement(false, false);
+
+            Assert.Equal(ViewProcessResult.Success, myPreparation.InstallESP());
+            Assert.True(StorageFactory.GetSharedInstanceAsReadOnly<IInstaller>().ListAllAsReadOnly().Single().IsSuccess);
+        }
+
+        [Fact]
         public void EirInstalledFromItsPackageRunsSilentlyForTheSetUpPrinter()
         {
             this.InstallUsbDriver();
