@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using Selnevel.IJ.Setup.Core;
 using Selnevel.IJ.Setup.Core.CoreObjects;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.Properties;
@@ -80,6 +81,23 @@ namespace Core.Tests
                 string folder = appService.ExecuteApplicationUnZip(places.GetAppModuleFilePath(app.AppID));
                 Assert.Equal("driver", File.ReadAllText(Path.Combine(folder, "setup.exe")));
             }
+        }
+
+        [Fact]
+        public void PrinterSpecificDownloadPlacesAreRefusedWhileNoPrinterIsStored()
+        {
+            StorageFactory.Cleanup();
+            var places = new DownloadPlaces("http://127.0.0.1/", Path.Combine(CoreWorld.State, "dl"));
+            PropertyChangedEventHandler useCaseEvents = null;
+            var latestService = new LatestProcessService(new object[] { new CnwhdlWrapper(), new CnwwapiWrapper() });
+            latestService.Initialize(places, places, places, ref useCaseEvents);
+            var appService = new ApplicationDLProcessService(new object[] { new CnwhdlWrapper() });
+            appService.Initialize(places, places, places, ref useCaseEvents);
+            var app = new AppDownloadInfo { AppID = "DRV_", AppXMLURL = "http://127.0.0.1/drv.xml", AppModuleURL = "http://127.0.0.1/drv.zip" };
+
+            Assert.False(latestService.GetSrcDstForLatestXML(LatestType.Model, out _, out _));
+            Assert.False(appService.GetSrcDstForAppXML(app, LatestType.Model, out _, out _));
+            Assert.False(appService.GetSrcDstForAppModule(app, LatestType.Common, out _, out _));
         }
 
         [Fact]

@@ -101,6 +101,56 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void ASecuredNetworkWithoutAPasswordIsNotSentToThePrinterButAnOpenNetworkIs()
+        {
+            var nics = new List<INic>();
+            var aps = new List<IAccessPoint>();
+            var clsPrinters = new List<IPrinter>();
+            var apsSeenByPrinter = new List<IAccessPoint>();
+            var service = new CablelessSetupService(new object[] { new CnwidifWrapper(), new CnwidssWrapper(), new CnwwapiWrapper() })
+            {
+                GetNicInfoCallBackAction = nics.Add,
+                SearchApCallBackAction = aps.Add,
+                SearchClsCallBackAction = clsPrinters.Add,
+                SearchApByPrinterCallBackAction = apsSeenByPrinter.Add,
+            };
+            service.SearchClsAndAps();
+            service.InitializeCls(nics.Single(n => n.NicType == NicType.Wifi), aps.Single(a => a.Ssid == "HomeNet"), (IClsPrinter)clsPrinters.Single());
+            Assert.True(service.ConnectClsPrinter() && service.ClsConnectionCheck());
+            CLSProcessResult Send(string ssid)
+            {
+                var ap = aps.Single(a => a.Ssid == ssid);
+                Assert.Equal(CLSApSearchResult.Success, service.DesignatedAPSearch(ap));
+                return service.SendInfraInfoToPrinter(ap, apsSeenByPrinter.Last());
+            }
+
+            Assert.Equal(CLSProcessResult.SendApInfoSuccess, Send("HomeNet"));
+            // Neighbor (WPA2) has no saved profile and no password was entered: the key the
+            // printer still holds for HomeNet must not go out with it.
+            Assert.Equal(CLSProcessResult.CommunicationFailed, Send("Neighbor"));
+            Assert.Equal(CLSProcessResult.SendApInfoSuccess, Send("Cafe"));
+        }
+
+        [Fact]
+        public void WithNoNetworkBeforeSetupADisconnectReportsWhetherThePrinterLinkWasDropped()
+        {
+            var nics = new List<INic>();
+            var clsPrinters = new List<IPrinter>();
+            var service = new CablelessSetupService(new object[] { new CnwidifWrapper(), new CnwidssWrapper(), new CnwwapiWrapper() })
+            {
+                GetNicInfoCallBackAction = nics.Add,
+                SearchApCallBackAction = _ => { },
+                SearchClsCallBackAction = clsPrinters.Add,
+            };
+            service.SearchClsAndAps();
+            service.InitializeCls(nics.Single(n => n.NicType == NicType.Wifi), null, (IClsPrinter)clsPrinters.Single());
+            Assert.True(service.ConnectClsPrinter());
+
+            Assert.Equal(CLSDisconnectResult.DisconnectionSuccess, service.DisconnectClsAndReconnectAp());
+            Assert.Equal(CLSDisconnectResult.DiconnectionFailed, service.DisconnectClsAndReconnectAp());
+        }
+
+        [Fact]
         public void NicStateComesFromTheWirelessAndWiredAdapters()
         {
             var service = new CablelessSetupService(new object[] { new CnwidifWrapper(), new CnwidssWrapper(), new CnwwapiWrapper() }) { GetNicInfoCallBackAction = _ => { } };
