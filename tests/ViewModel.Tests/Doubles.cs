@@ -74,6 +74,7 @@ namespace ViewModel.Tests
     {
         public readonly ManualResetEventSlim FirewallGate = new ManualResetEventSlim(true);
         public bool FirewallRegistered;
+        public Exception FirewallError;
         public ViewProcessResult DownloadResult = ViewProcessResult.CrossModelOK_Normal;
         public ViewProcessResult InstallResult = ViewProcessResult.Success;
         public bool NeedSearch;
@@ -83,6 +84,12 @@ namespace ViewModel.Tests
         public void RegisterFirewallUnblock()
         {
             this.FirewallGate.Wait();
+            var error = Interlocked.Exchange(ref this.FirewallError, null);
+            if (error != null)
+            {
+                throw error;
+            }
+
             this.FirewallRegistered = true;
         }
 

@@ -130,6 +130,47 @@ namespace ViewModel.Tests
         }
 
         [Fact]
+        public void NextFailsForLackOfNavigator_BackStillRuns()
+        {
+            this.Show<WelcomeViewModel>();
+            var canceling = this.Show<CommonProductsDLCancelingViewModel>();
+
+            // Retried until Next passes the gate its startup popup command may still hold.
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                canceling.DefaultNextButtonCommand.Execute();
+                return ActivityHistory.LastCommandAsClone?.CommandName == "DefaultNextButtonCommand";
+            }, 5000));
+            string backTo = null;
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                canceling.DefaultBackButtonCommand.Execute();
+                return this.window.Navigated.TryTake(out backTo, 50);
+            }, 5000));
+
+            Assert.Equal(nameof(WelcomeViewModel), backTo);
+        }
+
+        [Fact]
+        public void PreNextStepThrows_NextPressedAgain_Navigates()
+        {
+            this.useCase.FirewallError = new InvalidOperationException("firewall");
+            var welcome = this.Show<WelcomeViewModel>();
+
+            welcome.DefaultNextButtonCommand.Execute();
+            Assert.True(SpinWait.SpinUntil(() => this.useCase.FirewallError == null, 5000));
+            string next = null;
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                welcome.DefaultNextButtonCommand.Execute();
+                return this.window.Navigated.TryTake(out next, 50);
+            }, 5000));
+
+            Assert.Equal(nameof(CommonProductsDLViewModel), next);
+            Assert.True(this.useCase.FirewallRegistered);
+        }
+
+        [Fact]
         public void Back_PassesOverSkipOnBackScreen_AndIsRecordedAsOnBack()
         {
             this.Show<WelcomeViewModel>();
