@@ -68,7 +68,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return false;
             }
 
-            string cmdFormat = FormattedString(appInfo.ExePath) + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
+            string cmdFormat = FormattedString(appInfo.ExePath).Replace("{", "{{").Replace("}", "}}") + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
             // The result has the form "exe" <EisFirstExeParam> -REG2 "deviceID" "printerName"
             // "langID" "regKey", with the first two arguments unquoted; every field must be
             // non-null, since FormattedString calls Replace on it.
@@ -106,7 +106,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return false;
             }
 
-            string cmdFormat = FormattedString(appInfo.ExePath) + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
+            string cmdFormat = FormattedString(appInfo.ExePath).Replace("{", "{{").Replace("}", "}}") + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
             // Same layout as the silent run but with -OB; no timeout is passed and the outcome is
             // not recorded in the shared store.
             string cmdLine = string.Format(CultureInfo.InvariantCulture, cmdFormat, CoreConstants.EisFirstExeParam, "-OB", FormattedString(appInfo.DeviceID), FormattedString(appInfo.PrinterName), FormattedString(appInfo.LangID_ISO), FormattedString(appInfo.RegKeyName));
@@ -281,10 +281,11 @@ namespace Selnevel.IJ.Setup.Core.Services
 
         private string FormattedString(string str)
         {
-            // Collapses doubled backslashes before quoting: a value with two backslashes in a row,
-            // as in C:\\Tools, becomes "C:\Tools" with the quotes; a null value throws
-            // NullReferenceException.
-            string tempStr = str.Replace("\\\\", "\\");
+            // Collapses doubled backslashes, except a leading pair, before quoting: a value with two
+            // backslashes in a row, as in C:\\Tools, becomes "C:\Tools" with the quotes; a null value
+            // throws NullReferenceException.
+            string prefix = str.StartsWith("\\\\", StringComparison.Ordinal) ? "\\\\" : string.Empty;
+            string tempStr = prefix + str.Substring(prefix.Length).Replace("\\\\", "\\");
             return "\"" + tempStr + "\"";
 
         }

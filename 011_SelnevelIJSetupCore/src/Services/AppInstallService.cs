@@ -150,7 +150,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // true and "-P" otherwise. Example: exe C:\x\s.exe and subkey K give "C:\x\s.exe" "K"
             // -B.
             string formatCmdLine
-                = this.FormattedString(installer.ExePath) + this.cmdLineSpacer + "{0} {1}";
+                = this.FormattedString(installer.ExePath).Replace("{", "{{").Replace("}", "}}") + this.cmdLineSpacer + "{0} {1}";
             string optionSilent;
             if (almAgree == true)
             {
@@ -218,7 +218,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // The command uses newSubKey, so an entry path such as SOFTWARE\Wow6432Node\X reaches
             // the program as SOFTWARE\X.
             string formatCmdLine
-                = this.FormattedString(installer.ExePath) + this.cmdLineSpacer + "{0} {1}";
+                = this.FormattedString(installer.ExePath).Replace("{", "{{").Replace("}", "}}") + this.cmdLineSpacer + "{0} {1}";
             // EIR always runs with this one option, takes no consent values and saves no send data
             // info.
             string optionSilent = "-SILENT_C";
@@ -393,8 +393,9 @@ namespace Selnevel.IJ.Setup.Core.Services
         private string FormattedString(string str)
         {
             // Example: C:\\a\\b.exe becomes "C:\a\b.exe" after quoting; paths with single
-            // separators only gain the quotes.
-            string resultString = str.Replace(@"\\", @"\");
+            // separators only gain the quotes, and the leading pair of a network path is kept.
+            string prefix = str.StartsWith(@"\\", StringComparison.Ordinal) ? @"\\" : string.Empty;
+            string resultString = prefix + str.Substring(prefix.Length).Replace(@"\\", @"\");
 
             // [a\b]の場合は[”a\b"]とする
             return "\"" + resultString + "\"";
