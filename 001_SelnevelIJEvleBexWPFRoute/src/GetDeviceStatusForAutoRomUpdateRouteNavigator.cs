@@ -16,18 +16,19 @@ namespace Selnevel.IJ.EvleBex.WPF.Route
             {
                 // Missing slots or non-bool slots default to false through GetValueOrDefault.
                 var processResult = ActivityHistory.LastProcessAsClone?.ProcessResult as object[];
-                var hasNotSetPaperFeedAdjustment = (processResult?[0] as bool?).GetValueOrDefault();
-                var hasNotSetBorderlessPrinting = (processResult?[1] as bool?).GetValueOrDefault();
-                var hasDontInstallEISR = (processResult?[2] as bool?).GetValueOrDefault();
-                // Both unset flags are needed for the not-set screen; one alone goes on to the
-                // EISR checks. For example, results {true, false, true} give the head alignment
-                // guide.
-                if (hasNotSetPaperFeedAdjustment && hasNotSetBorderlessPrinting)
+                var isSupportAutoRomUpdate = (processResult?[0] as bool?).GetValueOrDefault();
+                var isNeedAutoRomUpdate = (processResult?[1] as bool?).GetValueOrDefault();
+                var isShowHeadAlignmentGuide = (processResult?[2] as bool?).GetValueOrDefault();
+                // The slots are support, need and head alignment, in that order. A supported
+                // update that still needs setting leads to the not-set screen; otherwise the head
+                // alignment flag decides. For example, results {true, false, true} give the head
+                // alignment guide.
+                if (isSupportAutoRomUpdate && isNeedAutoRomUpdate)
                 {
                     // まず第一優先で有効無効を設定できなかったら遷移する検査ビュー
                     return ViewModelNameTypes.AutoRomUpdateNotSetViewModel;
                 }
-                else if (hasDontInstallEISR)
+                else if (isShowHeadAlignmentGuide)
                 {
                     // スキャンモードインストールスキップ遷移はヘッド位置調整ビューに遷移する
                     return ViewModelNameTypes.HeadAlignmentGuideViewModel;
