@@ -63,8 +63,7 @@ namespace Selnevel.IJ.Common.View.Windows
         /// </summary>
         public static void DisableScaling(Window window)
         {
-            var style = ScalableWindowStyle;
-            DisableSelectedWindowStyle(window, style);
+            DisableSelectedWindowStyle(window, ScalableWindowStyle);
         }
 
         /// <summary>
@@ -83,8 +82,7 @@ namespace Selnevel.IJ.Common.View.Windows
         /// </summary>
         internal static void EnableExitOperation(Window window)
         {
-            var enable = true;
-            ChangeStatusOfExitOperation(window, enable);
+            ChangeStatusOfExitOperation(window, isToEnable: true);
         }
 
         /// <summary>
@@ -92,8 +90,7 @@ namespace Selnevel.IJ.Common.View.Windows
         /// </summary>
         internal static void DisableExitOperation(Window window)
         {
-            var enable = false;
-            ChangeStatusOfExitOperation(window, enable);
+            ChangeStatusOfExitOperation(window, isToEnable: false);
         }
 
         ///　生成されたwindowのHandleを取得する (AppModelのWindow Handleパラメータ用)
