@@ -23,12 +23,12 @@ namespace ViewModel.Tests
         public void EveryBindingNamesAPropertyOfTheViewModelsItsViewIsShownFor()
         {
             var root = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(root.FullName, "010_SelnevelIJEvleBexWPFView")))
+            while (!Directory.Exists(Path.Combine(root.FullName, "Selnevel.IJ.EvleBex.WPF.View")))
             {
                 root = root.Parent;
             }
 
-            var src = Path.Combine(root.FullName, "010_SelnevelIJEvleBexWPFView", "src");
+            var src = Path.Combine(root.FullName, "Selnevel.IJ.EvleBex.WPF.View", "src");
             var viewModelTypes = typeof(EvleBexViewModelBase).Assembly.GetTypes();
             var views = Directory.GetFiles(src, "*.xaml", SearchOption.AllDirectories)
                 .Select(f => XDocument.Load(f).Root)
@@ -51,9 +51,9 @@ namespace ViewModel.Tests
 
             // Popups: the screens whose code names one of the popup types the popup view shows.
             var screens = shownFor.Values.SelectMany(s => s).Distinct().ToList();
-            var mentions = Directory.GetFiles(Path.Combine(root.FullName, "008_SelnevelIJEvleBexWPFViewModel", "src"), "*.cs", SearchOption.AllDirectories)
+            var mentions = Directory.GetFiles(Path.Combine(root.FullName, "Selnevel.IJ.EvleBex.WPF.ViewModel", "src"), "*.cs", SearchOption.AllDirectories)
                 .SelectMany(f => PopupMentions(File.ReadAllText(f))).ToList();
-            var table = File.ReadAllText(Path.Combine(root.FullName, "006_SelnevelIJEvleBexWPF", "src", "App", "Properties", "AppDictionaries.cs"));
+            var table = File.ReadAllText(Path.Combine(root.FullName, "Selnevel.IJ.EvleBex.WPF", "src", "App", "Properties", "AppDictionaries.cs"));
             foreach (Match row in Regex.Matches(table, @"PopupType\.(\w+),\s*typeof\((\w+)\)"))
             {
                 var popupType = Enum.Parse(typeof(PopupType), row.Groups[1].Value);
