@@ -128,16 +128,15 @@ namespace Selnevel.IJ.EvleBex.WPF.AppModel
                     result.IsSuccess ? "Success" : "Failed",
                     result.IsNeedReboot ? "NeedReboot" : "NoNeed"));
             }
-            // Driver installer results are logged through their IInstaller view, in the same
-            // format as app results.
+            // Driver installer results are logged in the same format as app results.
             foreach (var drvresult in StorageFactory.GetSharedInstanceAsReadOnly<IDrvInstaller>().ListAllAsReadOnly())
             {
                 CrossModelHandler.TraceLog(string.Format(
                     CultureInfo.InvariantCulture,
                     @"[{0}] result:{1} / IsNeedReboot:{2}",
-                    ((IInstaller)drvresult).AppID,
-                    ((IInstaller)drvresult).IsSuccess ? "Success" : "Failed",
-                    ((IInstaller)drvresult).IsNeedReboot ? "NeedReboot" : "NoNeed"));
+                    drvresult.AppID,
+                    drvresult.IsSuccess ? "Success" : "Failed",
+                    drvresult.IsNeedReboot ? "NeedReboot" : "NoNeed"));
             }
         }
     }

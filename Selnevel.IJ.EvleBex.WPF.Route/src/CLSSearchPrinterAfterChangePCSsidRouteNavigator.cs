@@ -15,9 +15,8 @@ namespace Selnevel.IJ.EvleBex.WPF.Route
         /// <returns>ViewModel名</returns>
         public override string GetNextViewModelName()
         {
-            // The process result read below is unused; only the command decides.
+            // Only the command decides.
             string commandName = ActivityHistory.LastCommandAsClone?.CommandName;
-            object lastProcessResult = ActivityHistory.LastProcessAsClone?.ProcessResult;
 
             switch (commandName)
             {

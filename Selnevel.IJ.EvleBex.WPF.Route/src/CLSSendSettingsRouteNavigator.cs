@@ -31,9 +31,6 @@ namespace Selnevel.IJ.EvleBex.WPF.Route
                 else
                 {
                     // 本体再起動を検知不可能
-                    bool isSleepMode = (resultValues?.ElementAtOrDefault(1) as bool?) == false;
-
-                    // isSleepMode above is computed but does not affect the result.
                     return @"SearchPrinterAfterCLSViewModel";
                 }
             }

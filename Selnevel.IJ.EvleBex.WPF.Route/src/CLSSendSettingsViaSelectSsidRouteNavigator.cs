@@ -30,10 +30,7 @@ namespace Selnevel.IJ.EvleBex.WPF.Route
                 }
                 else
                 {
-                    // 本体再起動を検知不可能
-                    bool isSleepMode = (resultValues?.ElementAtOrDefault(1) as bool?) == false;
-
-                    // isSleepMode is not used; both false and null lead here.
+                    // 本体再起動を検知不可能: false and null both lead here.
                     return @"SearchPrinterAfterCLSViaSelectSsidViewModel";
                 }
             }

@@ -14,12 +14,9 @@ namespace Selnevel.IJ.EvleBex.WPF.Route
         /// <returns>ViewModel名</returns>
         public override string GetNextViewModelName()
         {
-            // Both reads use null-conditionals, so an empty history gives a null command name and
-            // falls to the default branch.
+            // The read uses null-conditionals, so an empty history gives a null command name and
+            // falls to the default branch; routing here depends only on the command name.
             string commandName = ActivityHistory.LastCommandAsClone?.CommandName;
-            // This result is read but no branch below uses it; routing here depends only on the
-            // command name.
-            object lastProcessResult = ActivityHistory.LastProcessAsClone?.ProcessResult;
 
             switch (commandName)
             {
