@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Xml.Linq;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
 using Selnevel.IJ.Setup.Core.Properties;
@@ -38,6 +41,23 @@ namespace Core.Tests
             Assert.Equal("XK200 series", Assert.IsAssignableFrom<IWifiInfraPrinter>(Assert.Single(found)).DeviceID);
             var wired = Assert.IsAssignableFrom<IWiredInfraPrinter>(service.SearchInfraPrinterByIp(IPAddress.Parse("127.0.0.23")));
             Assert.Equal("02:00:00:00:02:03", wired.MacAddress);
+        }
+
+        [Fact]
+        public void ATargetPrinterThatAnswersAtOnceBeforeAnotherIsFoundByTheWaitingSearch()
+        {
+            // Answers come with no wait, the target first and then a second wired printer.
+            var world = XElement.Load(Environment.GetEnvironmentVariable("SELNEVEL_STUB_WORLD"));
+            world.Element("pc").SetAttributeValue("snmpWaitMs", 0);
+            world.Add(new XElement("printer", new XAttribute("model", "XK500 series"), new XAttribute("serial", "AA0000005"), new XAttribute("mac", "02:00:00:00:02:05"), new XAttribute("link", "wired"), new XAttribute("ip", "127.0.0.25")));
+            var path = Path.Combine(CoreWorld.State, "world.xml");
+            world.Save(path);
+            Environment.SetEnvironmentVariable("SELNEVEL_STUB_WORLD", path);
+            var service = new SnmpLanSearchService(new object[] { new CnwidsdWrapper() });
+            var target = service.SearchInfraPrinterByIp(IPAddress.Parse("127.0.0.23"));
+
+            Assert.True(service.SearchTargetWiredLanPrinter(ref target, null));
+            Assert.Equal("XK300 series", target.DeviceID);
         }
 
         [Fact]

@@ -80,9 +80,15 @@ namespace ViewModel.Tests
         }
 
         [Fact]
-        public void AgreeEula_GoesToLocationServiceCheck()
+        public void AgreeEula_GoesToLocationServiceCheck_OnlyOnceALicenceTextWasRead()
         {
-            this.Show<EulaViewModel>().AgreeEULACommand.Execute();
+            // No licence file lies next to the test runner, so the screen starts with no text.
+            var eula = this.Show<EulaViewModel>();
+            eula.AgreeEULACommand.Execute();
+            Assert.False(this.window.Navigated.TryTake(out _, 200));
+
+            eula.EulaText = "licence";
+            eula.AgreeEULACommand.Execute();
 
             Assert.Equal("CheckLocationServiceViewModel", this.window.NextName());
         }

@@ -33,8 +33,14 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
             this.EulaText = GetEulaTextFromFile(this.eulaFolder);
             this.MsUseCase = this.ExtractAppUseCase<IMSetupMyPreparationUseCase>();
 
+            // With no licence text read there is nothing to agree to, so the button does nothing.
             this.AgreeEULACommand = this.RegisterCommand(() =>
             {
+                if (string.IsNullOrEmpty(this.EulaText))
+                {
+                    return;
+                }
+
                 this.GoToNext();
             }, nameof(this.AgreeEULACommand), ViewCommandType.Type2);
 
@@ -80,8 +86,8 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
         /// </summary>
         internal string GetEulaTextFromFile(string eulaFolder)
         {
-            // If the file is missing or cannot be read, the empty string is returned and the
-            // screen shows no text.
+            // If the file is missing or cannot be read, the empty string is returned, the screen
+            // shows no text and the licence cannot be agreed to.
             string eulaText = string.Empty;
             string eulaFile = string.Empty;
 

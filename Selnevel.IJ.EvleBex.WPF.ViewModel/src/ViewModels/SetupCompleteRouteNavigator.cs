@@ -1,7 +1,7 @@
 /*
  * Leaves the setup complete screen for FinishRebootPCViewModel when the PreNextProcess entry
- * recorded a boxed true, and for FinishViewModel otherwise, including false or null. First throws
- * if no PreNextProcess entry exists.
+ * recorded the values { reboot flag, end screen type } with the flag true, and for FinishViewModel
+ * otherwise, including false or null. First throws if no PreNextProcess entry exists.
  */
 using System.Linq;
 using Selnevel.IJ.Common.ViewModel.Activity;
@@ -16,8 +16,8 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
     {
         internal override string GetNextViewModelName()
         {
-            if (Equals(ActivityHistory.LastProcessListAsClone.First(vp => vp.ProcessName == "PreNextProcess")
-                .ProcessResult,
+            if (Equals((ActivityHistory.LastProcessListAsClone.First(vp => vp.ProcessName == "PreNextProcess")
+                .ProcessResult as object[])?.FirstOrDefault(),
                 true))
             {
                 return nameof(FinishRebootPCViewModel);

@@ -1,6 +1,7 @@
 /*
  * Chooses the screen after the key check from the name of the last recorded command: the yes and
- * no inner commands each map to a fixed screen, and anything else maps to null.
+ * no inner commands and the two interface-selection inner commands each map to a fixed screen, and
+ * anything else maps to null.
  */
 using Selnevel.IJ.Common.ViewModel.Activity;
 
@@ -33,6 +34,12 @@ namespace Selnevel.IJ.EvleBex.WPF.ViewModel.ViewModels
 
                 case nameof(WCKeyCheckViewModel.InnerGotoWCNoCommand):
                     return "WebTRLCLSViewModel";
+
+                case nameof(WCKeyCheckViewModel.InnerSelectIFForCommonProductsCommand):
+                    return "SelectIFForCommonProductsViewModel";
+
+                case nameof(WCKeyCheckViewModel.InnerSelectIFForUniqueProductsCommand):
+                    return "SelectIFForUniqueProductsViewModel";
 
                 default:
                     return null;

@@ -57,7 +57,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <summary>
         /// The detected printers.
         /// </summary>
-        private List<IPrinter> detectedPrinters = new List<IPrinter>();
+        private readonly List<IPrinter> detectedPrinters = new List<IPrinter>();
 
         #endregion Declaration
 
@@ -313,6 +313,13 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return false;
             }
 
+            // Clearing before the searches start stops printers from a previous search from
+            // matching, and keeps those that answer at once.
+            lock (this.detectedPrinters)
+            {
+                this.detectedPrinters.Clear();
+            }
+
             // Both searches run on thread-pool threads with a null address, where the by-address
             // methods pass a literal address; the callback may therefore run on either thread, and
             // both may run at the same time.
@@ -368,11 +375,9 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <param name="filter">The filter.</param>
         private void SearchCallBack(NotifyCollectionChangedEventArgs e, Func<IPrinter, bool> filter)
         {
-            // Every event replaces the field with a new list, so detectedPrinters holds only the
-            // printers from the latest event; a null event or a non-Add action leaves it empty.
-            // Readers that take a snapshot, such as SearchTargetNetworkPrinter, see whichever list
-            // the field points to at that moment.
-            this.detectedPrinters = new List<IPrinter>();
+            // Every event adds to detectedPrinters, so printers from earlier events and from the
+            // other address family stay; a null event or a non-Add action adds nothing. The list is
+            // locked, because the IPv4 and IPv6 callbacks may run at the same time.
             if (e != null && e.Action == NotifyCollectionChangedAction.Add)
             {
                 foreach (var item in e.NewItems)
@@ -390,7 +395,10 @@ namespace Selnevel.IJ.Setup.Core.Services
                     if (filter(printer))
                     {
                         this.SearchCallBackAction?.Invoke(printer);
-                        this.detectedPrinters.Add(printer);
+                        lock (this.detectedPrinters)
+                        {
+                            this.detectedPrinters.Add(printer);
+                        }
                     }
                 }
             }
@@ -435,16 +443,20 @@ namespace Selnevel.IJ.Setup.Core.Services
                 throw new ArgumentNullException("printer");
             }
 
-            // Clearing stops printers from a previous search from matching before the new results
-            // arrive.
-            this.detectedPrinters.Clear();
-
             var searchTask = task;
-            // Polls every 10 ms until the search task finishes; each pass copies the current list,
-            // because callbacks on other threads replace it while this loop reads.
-            while (!searchTask.IsCompleted)
+            // Polls every 10 ms until the search task finishes, with one last pass after it has
+            // finished; each pass copies the current list, because callbacks on other threads add
+            // to it while this loop reads.
+            var isSearchCompleted = false;
+            while (!isSearchCompleted)
             {
-                var tempPrinters = new List<IPrinter>(this.detectedPrinters);
+                isSearchCompleted = searchTask.IsCompleted;
+                List<IPrinter> tempPrinters;
+                lock (this.detectedPrinters)
+                {
+                    tempPrinters = new List<IPrinter>(this.detectedPrinters);
+                }
+
                 foreach (var item in tempPrinters)
                 {
                     if (!printer.IsSamePrinter(item))
@@ -467,7 +479,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 Thread.Sleep(10);
             }
 
-            // Reached once the task has completed without a match in any poll.
+            // Reached once the task has completed without a match in any poll, the last included.
             return false;
         }
 
